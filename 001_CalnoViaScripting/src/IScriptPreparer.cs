@@ -1,0 +1,6 @@
+namespace CalnoVia.Scripting;
+
+public interface IScriptPreparer
+{
+    string Prepare(string script);
+}

@@ -1,0 +1,9 @@
+namespace CalnoVia.Scripting;
+
+public enum MixedContentItemType
+{
+    Literal,
+    Variable,
+    Script,
+    EqualScript,
+}

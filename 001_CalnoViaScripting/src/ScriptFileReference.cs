@@ -1,0 +1,102 @@
+using CalnoVia.Text;
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+
+namespace CalnoVia.Scripting;
+
+public partial class ScriptFileReference(string filePath, IScriptPreparer preparer) : IScriptReference
+{
+    private bool isCompiled;
+
+    public string FilePath { get; private set; } = filePath;
+
+    public DateTime FileDateTime { get; private set; }
+
+    public bool IsCompiled
+    {
+        get => IsCompiledAndNotChanged();
+        set => isCompiled = value;
+    }
+
+    public Type? TheType { get; set; }
+
+    public int LineOffset { get; set; }
+
+    public string? ScriptClass { get; set; }
+
+    public string ScriptName => FilePath;
+
+    public IScriptPreparer? Preparer { get; private set; } = preparer;
+
+    public string GetScript()
+    {
+        string wekaScript;
+
+        try
+        {
+            using (StreamReader sr = new(FilePath))
+            {
+                string script = sr.ReadToEnd();
+
+                if (Preparer != null)
+                {
+                    script = ReplaceClassName(script);
+
+                    wekaScript = Preparer.Prepare(script);
+
+                    LineOffset = wekaScript.LineThatStartsWith(script.GetFirstLine());
+                }
+                else
+                    wekaScript = script;
+            }
+        }
+        catch (Exception ex)
+        {
+            throw new Exception(string.Format("Error reading script from '{0}'", FilePath), ex);
+        }
+
+        return wekaScript;
+    }
+
+    private static readonly Regex _reClassNameReplace = _reClassName();
+
+    private static string ReplaceClassName(string script)
+    {
+        if (script.IndexOf("%ClassName%") != -1)
+        {
+            return script;
+        }
+
+        string result = _reClassNameReplace.Replace(script, "class %ClassName%", 1);
+
+        return result;
+    }
+
+    private bool IsCompiledAndNotChanged()
+    {
+        if (UpdateFileDateTime())
+        {
+            isCompiled = false;
+        }
+
+        return isCompiled;
+    }
+
+    private bool UpdateFileDateTime()
+    {
+        DateTime dtUpdated = File.GetLastWriteTime(FilePath);
+
+        if (dtUpdated != FileDateTime)
+        {
+            FileDateTime = dtUpdated;
+
+            return true;
+        }
+
+        return false;
+    }
+
+    [GeneratedRegex(@"^\s*class\s+([a-z0-9_]*)\b", RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Compiled, "en-US")]
+    private static partial Regex _reClassName();
+}

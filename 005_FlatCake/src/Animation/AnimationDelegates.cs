@@ -1,0 +1,3 @@
+namespace FlatCake.Animation;
+public delegate void AnimationAction();
+public delegate bool AnimationFinishedEvaluator();

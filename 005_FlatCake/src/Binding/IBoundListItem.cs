@@ -1,0 +1,7 @@
+namespace FlatCake.Binding;
+
+public interface IBoundListItem
+{
+    string Text { get; }
+    bool Enabled { get; set; }
+}

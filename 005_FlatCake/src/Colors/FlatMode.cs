@@ -1,0 +1,7 @@
+namespace FlatCake.Colors;
+
+public enum FlatMode
+{
+    Light,
+    Dark
+}

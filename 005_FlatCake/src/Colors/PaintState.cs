@@ -1,0 +1,10 @@
+namespace FlatCake.Colors;
+
+public enum PaintState
+{
+    Normal,
+    Disabled,
+    Focused,
+    Hover,
+    Pressed
+}

@@ -1,0 +1,51 @@
+using CalnoVia.Colors;
+
+namespace FlatCake.Colors;
+internal readonly struct TextBoxColors
+{
+    private readonly Color back;
+    private readonly Color border;
+    private readonly Color fore;
+    private readonly Color borderLessFore;
+    private readonly Color placeholder;
+
+    public TextBoxColors(string back, string border, string fore, string borderLessFore, string placeHolder)
+    {
+        this.back = CssColor.GetColor(back);
+        this.border = CssColor.GetColor(border);
+        this.fore = CssColor.GetColor(fore);
+        this.borderLessFore = CssColor.GetColor(borderLessFore);
+        this.placeholder = CssColor.GetColor(placeHolder);
+    }
+    public Color BackColor
+    {
+        get => back;
+        init => back = value;
+    }
+
+    public Color BorderColor
+    {
+        get => border;
+        init => border = value;
+    }
+
+    public Color ForeColor
+    {
+        get => fore;
+        init => fore = value;
+    }
+    public Color BorderLessForeColor
+    {
+        get => borderLessFore;
+        init => borderLessFore = value;
+    }
+
+    public Color PlaceHolderColor
+    {
+        get => placeholder;
+        init => placeholder = value;
+    }
+
+    public override string ToString() =>
+        $"Back={BackColor.ToHex()}, Border={BorderColor.ToHex()}, Fore={ForeColor.ToHex()}, BorderLessFore={BorderLessForeColor.ToHex()}, PlaceHolder={PlaceHolderColor.ToHex()}";
+}

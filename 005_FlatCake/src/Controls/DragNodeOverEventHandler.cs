@@ -1,0 +1,2 @@
+namespace FlatCake.Controls;
+public delegate void DragNodeOverEventHandler(object sender, DragNodeOverEventArgs e);

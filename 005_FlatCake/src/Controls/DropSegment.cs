@@ -1,0 +1,8 @@
+namespace FlatCake.Controls;
+internal enum DropSegment
+{
+    None,
+    Above,
+    On,
+    Below,
+}

@@ -1,0 +1,2 @@
+namespace FlatCake.Controls;
+public delegate void DroppedDownEventHandler(object sender, System.EventArgs e);

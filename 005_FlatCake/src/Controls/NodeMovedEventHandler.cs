@@ -1,0 +1,2 @@
+namespace FlatCake.Controls;
+public delegate void NodeMovedEventHandler(object sender, NodeMovedEventArgs e);

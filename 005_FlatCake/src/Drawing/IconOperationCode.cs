@@ -1,0 +1,10 @@
+namespace FlatCake.Drawing;
+
+internal enum IconOperationCode
+{
+    NoOp,
+    Character,
+    Overlay,
+    FlipVertical,
+    FlipHorizontal
+}

@@ -1,0 +1,7 @@
+using System.Drawing;
+
+namespace FlatCake.Interfaces;
+public interface IImage
+{
+    Image? Image { get; }
+}

@@ -1,0 +1,8 @@
+namespace GedSite;
+
+public interface IFormatData
+{
+	FormatDataRecordType RecordType { get; }
+
+	bool OpenNewContainer => false;
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using CalnoVia.Text;
+using CalnoVia.VariableExpression;
+using CalnoVia.VariableFormatter;
+
+namespace GedSite.Variables.FamilyHistorian
+{
+    class Diff : IFunction
+    {
+        private const string kMissingOrInvalid = "Missing or Invalid parameters for 'Diff()'";
+
+        public ExpressionType ExpressionType
+        {
+            get { return ExpressionType.Integer; }
+        }
+
+        public bool CallBoolean(FormatterContext context, List<IExpression> parameters)
+        {
+            return GetResult(context, parameters) != 0;
+        }
+
+        public int CallInteger(FormatterContext context, List<IExpression> parameters)
+        {
+            return GetResult(context, parameters);
+        }
+
+        public bool CallOuter(FormatterContext context, List<IExpression> parameters)
+        {
+            string result = GetResult(context, parameters).ToString();
+            bool found = !result.IsNullOrEmpty();
+            if (found) context.StringBuilder.Append(result);
+            return found;
+        }
+
+        public string CallString(FormatterContext context, List<IExpression> parameters)
+        {
+            return GetResult(context, parameters).ToString();
+        }
+
+        private static int GetResult(FormatterContext context, List<IExpression> parameters)
+        {
+            if (parameters.Count != 2) throw new ParserException(kMissingOrInvalid);
+
+            int a = FamilyHistorianParameters.GetInteger(context, parameters[0]);
+            int b = FamilyHistorianParameters.GetInteger(context, parameters[1]);
+            return Math.Abs(a - b);
+        }
+    }
+}

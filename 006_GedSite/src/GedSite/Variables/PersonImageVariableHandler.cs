@@ -1,0 +1,102 @@
+#region
+using System;
+using GedSite.ExhibitHandlers;
+using CalnoVia.Genealogy;
+using CalnoVia.Html;
+using CalnoVia.Text;
+using CalnoVia.Utility;
+using CalnoVia.VariableFormatter;
+#endregion
+namespace GedSite.Variables;
+
+internal sealed class PersonImageVariableHandler : IVariableHandler
+{
+    private int _personId;
+    private readonly string _value;
+
+    public PersonImageVariableHandler(
+        FormatterContext context,
+        string parameters
+    )
+    {
+        Handler = this;
+        var variableContext = context.AppContext as VariableContext;
+        var outputContext = variableContext!.OutputContext;
+        var imageRenderOptions = GetImageRenderOptions(context, parameters);
+        if(imageRenderOptions is null)
+        {
+            _value = string.Empty;
+        }
+        else
+        {
+            var htmlBuilder = new HtmlBuilder();
+            UserItemImagePerson.EmitImage(outputContext, htmlBuilder, _personId, imageRenderOptions);
+            _value = (htmlBuilder.ToString());
+        }
+    }
+
+    public IVariableHandler Handler { get; }
+
+    public bool IncludePrefix { get; set; }
+
+    public bool Emit(
+        FormatterContext context,
+        string? parameters
+    )
+    {
+        context.StringBuilder.Append(_value);
+        return (!string.IsNullOrEmpty(_value));
+    }
+
+    private ImageRenderOptions? GetImageRenderOptions(
+        FormatterContext context,
+        string parameters
+    )
+    {
+        var strArrays = new string[7] { "0", "200", "250", "left", "", "T", "T" };
+        for(var i = 0; i < strArrays.Length; i++)
+        {
+            var tuple = parameters.SplitAt(':', '\\');
+            if(!string.IsNullOrEmpty(tuple.Item1))
+            {
+                strArrays[i] = tuple.Item1;
+            }
+            parameters = tuple.Item2;
+        }
+        if(string.IsNullOrEmpty(strArrays[0].Trim()))
+        {
+            strArrays[0] = "0";
+        }
+        if(!int.TryParse(strArrays[0], out _personId))
+        {
+            return (null);
+        }
+        var variableContext = context.AppContext as VariableContext;
+        var outputContext = variableContext!.OutputContext;
+        if(_personId <= 0)
+        {
+            _personId = outputContext.Subject.ID;
+        }
+        var fullHRef = outputContext.PersonLink.GetFullHRef(_personId);
+        if(!int.TryParse(strArrays[1], out var width))
+        {
+            width = 200;
+        }
+        if(!int.TryParse(strArrays[2], out var height))
+        {
+            height = 250;
+        }
+        var link = true;
+        if(!string.IsNullOrEmpty(strArrays[5]))
+        {
+            link = !("TtYyLl".IndexOf(strArrays[5][0]) == -1);
+        }
+        var caption = true;
+        if(!string.IsNullOrEmpty(strArrays[6]))
+        {
+            caption = !("TtYyCc".IndexOf(strArrays[6][0]) == -1);
+        }
+        var imageRenderOption = new ImageRenderOptions(strArrays[3], width, height, fullHRef, strArrays[4], link, caption);
+        return (imageRenderOption);
+    }
+}

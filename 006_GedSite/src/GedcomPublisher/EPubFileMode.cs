@@ -1,0 +1,8 @@
+namespace GedcomPublisher;
+
+public enum EPubFileMode
+{
+    EPUB3,
+
+    MOBI
+}
