@@ -28,6 +28,7 @@ public class XBaseRecord : IXBaseRecord
         this.xbTable = xbTable;
         this.fileLength = xbTable.BinaryReader.BaseStream.Length;
         this.recordLength = xbTable.Header.RecordLength;
+        this.expectedPosition = xbTable.FirstRecordOffset;
         this.Fields = [];
 
         foreach (var xbColumn in xbTable.Columns)
