@@ -97,6 +97,5 @@ public partial class ScriptFileReference(string filePath, IScriptPreparer prepar
         return false;
     }
 
-    [GeneratedRegex(@"^\s*class\s+([a-z0-9_]*)\b", RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Compiled, "en-US")]
-    private static partial Regex _reClassName();
+    private static Regex _reClassName() => new(@"^\s*class\s+([a-z0-9_]*)\b", RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Compiled);
 }

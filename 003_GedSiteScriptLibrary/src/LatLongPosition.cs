@@ -16,6 +16,9 @@ namespace GedSite.ScriptLibrary
         /// Position the place latitude / longitude page
         /// contents at bottom of the page.
         /// </summary>
-        Bottom = 1
+        Bottom = 1,
+
+        /// <summary>The default position (the top of the page).</summary>
+        Default = Top
     };
 }

@@ -48,6 +48,10 @@ namespace GedSite.ScriptLibrary
         /// The menu item is at the side menu and bottom of
         /// the page, but not at the top of the page or menu bar.
         /// </summary>
-        SideBottom = Bottom + SideMenu
+        SideBottom = Bottom + SideMenu,
+
+        /// <summary>The publisher's names; the page menus hold the previous/next page links.</summary>
+        TopMenuBar = Top, LevelMenuBar = MenuBar, LevelSideMenu = SideMenu, LevelBottomMenu = Bottom,
+        LeftPageMenu = 0x10, RightPageMenu = 0x20
     }
 }

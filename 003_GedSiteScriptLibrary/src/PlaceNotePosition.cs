@@ -20,5 +20,8 @@ namespace GedSite.ScriptLibrary
         /// Position the place note below the exhibits.
         /// </summary>
         BelowExhibits = 2,
+
+        /// <summary>The default position (above the exhibits).</summary>
+        Default = AboveExhibits,
     };
 }

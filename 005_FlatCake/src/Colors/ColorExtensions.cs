@@ -23,7 +23,7 @@ namespace FlatCake.Colors
 		{
 			// Dark, Blue and Hover give "dark-" + "blue" + "-hover", that is "dark-blue-hover";
 			// the dashes come from the prefix and suffix, so the colour part carries none.
-			return string.Concat(mode.GetKey(), color.GetKey(), state.GetKey());
+			return string.Concat(mode.GetKey().ToString(), color.GetKey().ToString(), state.GetKey().ToString());
 		}
 
 		/// <summary>

@@ -3,5 +3,7 @@ namespace FlatCake.Colors;
 public enum FlatMode
 {
     Light,
-    Dark
+    Dark,
+    Day = Light,
+    Night = Dark
 }

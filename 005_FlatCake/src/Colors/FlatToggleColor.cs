@@ -11,7 +11,7 @@ internal static class FlatToggleColor
         if (state == PaintState.Focused)
             state = PaintState.Normal;
 
-        var key = GetKey(FlatOptions.Options.Mode, FlatOptions.Options.Color, state);
+        var key = ColorExtensions.GetKey(FlatOptions.Options.Mode, FlatOptions.Options.Color, state);
 
         if (_colors.TryGetValue(key, out var colors))
             return colors;

@@ -9,7 +9,7 @@ internal static class TabControlBorderColor
     {
         _colors = InitializeColors();
 
-        var key = GetKey(FlatOptions.Options.Mode, FlatOptions.Options.Color, state);
+        var key = ColorExtensions.GetKey(FlatOptions.Options.Mode, FlatOptions.Options.Color, state);
 
         if (_colors.TryGetValue(key, out var colors))
             return colors;

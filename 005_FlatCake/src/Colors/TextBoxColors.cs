@@ -9,13 +9,13 @@ internal readonly struct TextBoxColors
     private readonly Color borderLessFore;
     private readonly Color placeholder;
 
-    public TextBoxColors(string back, string border, string fore, string borderLessFore, string placeHolder)
+    public TextBoxColors(string backColor, string borderColor, string foreColor, string placeholderColor, string readOnlyColor)
     {
-        this.back = CssColor.GetColor(back);
-        this.border = CssColor.GetColor(border);
-        this.fore = CssColor.GetColor(fore);
-        this.borderLessFore = CssColor.GetColor(borderLessFore);
-        this.placeholder = CssColor.GetColor(placeHolder);
+        this.back = CssColor.GetColor(backColor);
+        this.border = CssColor.GetColor(borderColor);
+        this.fore = CssColor.GetColor(foreColor);
+        this.borderLessFore = CssColor.GetColor(placeholderColor);
+        this.placeholder = CssColor.GetColor(readOnlyColor);
     }
     public Color BackColor
     {

@@ -110,7 +110,7 @@ public partial class ColorSlider1D : UserControl
     private void UpdateColorsAndFonts()
     {
         // handle light/dark mode colors
-        if (FlatOptions.Options.Mode == Mode.Light)
+        if (FlatOptions.Options.Mode == Colors.FlatMode.Light)
         {
             _markerColor = CssColor.GetColor("666");
             _markerFocusedColor = CssColor.GetColor("F00");

@@ -374,7 +374,7 @@ public sealed class FlatLabel : Label
         {
             return false;
         }
-        var words = Text.Replace("\n", "").Split('-', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+        var words = Text.Replace("\n", "").Split('-').Select(w => w.Trim()).Where(w => w.Length > 0).ToArray();
         if (words.Length < 2)
         {
             return false;

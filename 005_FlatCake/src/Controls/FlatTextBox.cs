@@ -160,7 +160,7 @@ public class FlatTextBox : UserControl
     using (Graphics g = CreateGraphics())
     {
       proposedSize = new Size(int.MaxValue, int.MaxValue);
-      widthAndHeight = TextRenderer.MeasureText(g, s, Font, proposedSize);
+      widthAndHeight = TextRenderer.MeasureText(g, s.ToString(), Font, proposedSize);
 
       // Add the control's padding on every side.
       height = widthAndHeight.Height + Padding.Top + Padding.Bottom;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using AvsAnLib;
+using AvsAnResult = AvsAnLib.AvsAn.Result;
 
 namespace CalnoVia.Utility
 {

@@ -1,0 +1,42 @@
+/*
+ * Lets controls be dropped onto a tile at design time (the tile holds and repaints its children)
+ * and hides the inherited button entries that the tile paints itself: colours, font, images, flat
+ * style and text alignment (the text is always drawn bottom left).
+ */
+namespace FlatCake.Design
+{
+	using System.Collections;
+	using Microsoft.DotNet.DesignTools.Designers;
+
+	/// <summary>
+	/// Designer for FlatTile
+	/// Removes some properties from the property window
+	/// </summary>
+	[System.Diagnostics.CodeAnalysis.SuppressMessage("Style", "IDE0022:Use expression body for method", Justification = "Why?")]
+	internal class FlatTileDesigner : ParentControlDesigner
+	{
+		protected override void PreFilterProperties(IDictionary properties)
+		{
+			properties.Remove("AutoEllipsis");			// Not supported
+			properties.Remove("BackColor");				// background color. Depends on state and mode
+			properties.Remove("BackgroundImage");		// Not supported
+			properties.Remove("BackgroundImageLayout");	// Not supported
+			properties.Remove("FlatAppearance");		// Always the same appearance
+			properties.Remove("FlatStyle");				// Always Flat
+			properties.Remove("Font");					// font comes from FlatOptions
+			properties.Remove("ForeColor");				// foreground color. Depends on state
+			properties.Remove("Image");					// Not supported
+			properties.Remove("ImageAlign");			// Not supported
+			properties.Remove("ImageIndex");			// Not supported
+			properties.Remove("ImageKey");				// Not supported
+			properties.Remove("ImageList");				// Not supported
+			properties.Remove("Padding");				// Not supported
+			properties.Remove("RightToLeft");			// Won't support right to left languages
+			properties.Remove("TextAlign");				// text always sits bottom left
+			properties.Remove("TextImageRelation");		// No image, so no relation to the text
+			properties.Remove("UseCompatibleTextRendering");
+			properties.Remove("UseVisualStyleBackColor");
+			base.PreFilterProperties(properties);
+		}
+	}
+}
