@@ -18,12 +18,12 @@ public sealed class EditMenuTests : IDisposable
 	];
 
 	private readonly Form form = new();
+	private readonly ToolStripMenuItem edit = new("Edit");
 	private readonly EditMenuManager manager;
 	private readonly Dictionary<EditMenuCommand, ToolStripMenuItem> items = [];
 
 	public EditMenuTests()
 	{
-		var edit = new ToolStripMenuItem("Edit");
 		form.MainMenuStrip = new MenuStrip();
 		form.MainMenuStrip.Items.Add(edit);
 		form.Controls.Add(form.MainMenuStrip);
@@ -49,11 +49,18 @@ public sealed class EditMenuTests : IDisposable
 		return control;
 	}
 
-	private void Click(EditMenuCommand command) => items[command].PerformClick();
+	// Opening the menu updates the items, as in the program; a disabled item does not click.
+	private void Click(EditMenuCommand command)
+	{
+		edit.ShowDropDown();
+		items[command].PerformClick();
+		edit.HideDropDown();
+	}
 
 	private string Enabled()
 	{
-		manager.UpdateState();
+		edit.ShowDropDown();
+		edit.HideDropDown();
 		return string.Join(" ", Commands.Where(c => items[c].Enabled));
 	}
 
@@ -61,8 +68,10 @@ public sealed class EditMenuTests : IDisposable
 	public void CommandsRunOnTheFocusedTextBox()
 	{
 		var textBox = Focus(new TextBox { Text = "hello world" });
+		textBox.ClearUndo();
 		textBox.Select(0, 5);
-		Assert.Equal("Cut Copy Delete SelectAll", Enabled().Replace("Undo ", ""));
+		Clipboard.Clear();
+		Assert.Equal("Cut Copy Delete SelectAll", Enabled());
 
 		Click(EditMenuCommand.Cut);
 		Assert.Equal(" world", textBox.Text);

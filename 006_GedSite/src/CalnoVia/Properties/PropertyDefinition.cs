@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Xml;
+using CalnoVia.Html;
 
 namespace CalnoVia.Properties
 {
@@ -43,6 +44,15 @@ namespace CalnoVia.Properties
 
         /// <summary>Any other attribute of the definition (what a control needs), else an empty string.</summary>
         public string GetAttribute(string name) => _element?.GetAttribute(name) ?? string.Empty;
+
+        /// <summary>
+        /// Writes the definition as an entry of a Languages file: its name, and the value of a strings-* key.
+        /// </summary>
+        public void AppendLocalizedXml(HtmlBuilder xml)
+        {
+            string value = Key.StartsWith("strings", System.StringComparison.Ordinal) ? HtmlUtility.GetAttribute("v", DefaultValue) : string.Empty;
+            xml.Append("  ").Tag("p", string.Empty, HtmlUtility.GetAttribute("k", Key), HtmlUtility.GetAttribute("n", Name), value).AppendLine();
+        }
 
         internal virtual void Load(XmlElement element)
         {

@@ -33,7 +33,7 @@ namespace CalnoVia.Utility
         /// <summary>Adds a folder at that place in the search order; 0 is searched first.</summary>
         public void AddFolder(string folder, int priority)
         {
-            _searchOrder.Insert(System.Math.Min(System.Math.Max(priority, 0), _searchOrder.Count), folder);
+            _searchOrder.Insert(priority, folder);
         }
 
         /// <summary>Returns the full path of the relative file in the first folder that has it, else null.</summary>

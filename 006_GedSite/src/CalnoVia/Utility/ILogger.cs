@@ -5,8 +5,6 @@ namespace CalnoVia.Utility
     /// </summary>
     public interface ILogger
     {
-        bool IsDebugEnabled { get; }
-
         bool IsInfoEnabled { get; }
 
         void Debug(string message, params object[] args);

@@ -11,7 +11,7 @@ namespace CalnoVia.Utility
         /// <summary>Returns the logger of the class that declares <paramref name="method"/>.</summary>
         public static ILogger GetLogger(MethodBase method)
         {
-            return GetLogger(method?.DeclaringType ?? typeof(LogManager));
+            return GetLogger(method.DeclaringType);
         }
 
         public static ILogger GetLogger(Type type)
@@ -28,8 +28,6 @@ namespace CalnoVia.Utility
             {
                 _log = log;
             }
-
-            public bool IsDebugEnabled => _log.IsDebugEnabled;
 
             public bool IsInfoEnabled => _log.IsInfoEnabled;
 

@@ -15,10 +15,10 @@ namespace CalnoVia.Logging
     /// </summary>
     public class Log4netFactory
     {
-        public const string ApplicationAppenderName = "LogFileForApplication";
-        public const string GedcomAppenderName = "LogFileForGEDCOM";
-        public const string ApplicationLogFileName = "Application.log";
-        public const string GedcomLogFileName = "GEDCOM.log";
+        private const string kApplicationAppenderName = "LogFileForApplication";
+        private const string kGedcomAppenderName = "LogFileForGEDCOM";
+        private const string kApplicationLogFileName = "Application.log";
+        private const string kGedcomLogFileName = "GEDCOM.log";
         private const string kGedcomLoggerName = "CalnoVia.GEDCOM";
         private const string kLayout = "%date %-5level %logger - %message%newline";
 
@@ -31,11 +31,11 @@ namespace CalnoVia.Logging
             _hierarchy = (Hierarchy)LogManager.GetRepository(typeof(Log4netFactory).Assembly);
             _hierarchy.ResetConfiguration();
 
-            _hierarchy.Root.AddAppender(NewAppender(ApplicationAppenderName, Path.Combine(logsFolderPath, ApplicationLogFileName), true));
+            _hierarchy.Root.AddAppender(NewAppender(kApplicationAppenderName, Path.Combine(logsFolderPath, kApplicationLogFileName), true));
             _hierarchy.Root.Level = Level.Debug;
 
             var gedcomLogger = (log4net.Repository.Hierarchy.Logger)_hierarchy.GetLogger(kGedcomLoggerName);
-            gedcomLogger.AddAppender(NewAppender(GedcomAppenderName, Path.Combine(logsFolderPath, GedcomLogFileName), false));
+            gedcomLogger.AddAppender(NewAppender(kGedcomAppenderName, Path.Combine(logsFolderPath, kGedcomLogFileName), false));
 
             _hierarchy.Configured = true;
         }

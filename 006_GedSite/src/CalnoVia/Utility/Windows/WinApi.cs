@@ -5,12 +5,16 @@ using System.Windows.Forms;
 namespace CalnoVia.Windows
 {
     /// <summary>
-    /// The window calls the edit menu makes, written with Windows Forms rather than user32, so
+    /// The window calls of the edit menu and the flat controls, written with Windows Forms rather than user32, so
     /// that they work under Mono as well as on Windows. Handles are those of Windows Forms
     /// controls.
     /// </summary>
     public static class WinApi
     {
+        private const uint WM_VSCROLL = 0x0115;
+        private const int SB_LINEUP = 0;
+        private const int SB_LINEDOWN = 1;
+
         /// <summary>
         /// The handle of the control that has the focus in the active form (or, where no window
         /// manager makes a form active, the form that holds the focus), or 0.
@@ -115,6 +119,34 @@ namespace CalnoVia.Windows
                 return false;
             }
             return control is TextBoxBase && Clipboard.ContainsText();
+        }
+    
+        /// <summary>
+        /// Scrolls a tree view one line up or down for WM_VSCROLL with SB_LINEUP or SB_LINEDOWN;
+        /// other messages are not handled. Returns 0.
+        /// </summary>
+        public static nint SendMessage(nint handle, uint message, nuint wParam, int lParam)
+        {
+            if (message == WM_VSCROLL && GetFrameworkControl(handle) is TreeView treeView && treeView.TopNode != null)
+            {
+                TreeNode top = wParam == SB_LINEUP ? treeView.TopNode.PrevVisibleNode
+                    : wParam == SB_LINEDOWN ? treeView.TopNode.NextVisibleNode : null;
+                if (top != null)
+                {
+                    treeView.TopNode = top;
+                }
+            }
+            return IntPtr.Zero;
+        }
+
+        /// <summary>
+        /// The flat controls hide the system scroll bars to draw their own. Windows Forms gives
+        /// no managed way to hide a bar it shows, and its scroll properties, which the flat bars
+        /// follow, must stay as they are, so nothing is changed. Returns true.
+        /// </summary>
+        public static bool ShowScrollBar(nint handle, int bar, int show)
+        {
+            return true;
         }
     }
 }
