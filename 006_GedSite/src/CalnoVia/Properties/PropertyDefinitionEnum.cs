@@ -27,7 +27,7 @@ namespace CalnoVia.Properties
             foreach (XmlElement value in element.SelectNodes("e"))
             {
                 string key = value.GetAttribute("k");
-                Values.Add(new PropertySourceListItem(key, value.HasAttribute("n") ? value.GetAttribute("n") : key));
+                Values.Add(new PropertySourceListItem(key, value.HasAttribute("n") ? value.GetAttribute("n") : GetNameFromKey(key)));
             }
         }
     }

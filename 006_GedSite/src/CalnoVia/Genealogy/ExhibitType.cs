@@ -1,0 +1,16 @@
+namespace CalnoVia.Genealogy;
+
+/// <summary>
+/// The kind of an exhibit (multimedia item).
+/// </summary>
+public enum ExhibitType
+{
+	Unknown = 0,
+	Image,
+	Photograph,
+	Text,
+	Document,
+	Audio,
+	Video,
+	Web,
+}

@@ -1,0 +1,11 @@
+namespace CalnoVia.Genealogy;
+
+/// <summary>
+/// How the items of a list are separated.
+/// </summary>
+public enum FormatDataListType
+{
+	CommaSeparated,
+	SemicolonSeparated,
+	RowSeparated,
+}
