@@ -637,6 +637,9 @@ public class FlatListBox : UserControl
     private void InitializeComponent()
     {
         listBox = new ListBox();
+        // set as .NET's ListBox gives them when unset: Mono's asks the parent, which asks it back
+        listBox.ForeColor = SystemColors.WindowText;
+        listBox.BackColor = SystemColors.Window;
         SuspendLayout();
         // 
         // listBox

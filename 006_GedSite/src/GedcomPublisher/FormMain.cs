@@ -1702,7 +1702,7 @@ namespace GedcomPublisher
 
         private static string GetLogFileName(string applicationLogFilename)
         {
-            string processId = Environment.ProcessId.ToString();
+            string processId = Process.GetCurrentProcess().Id.ToString();
             string file_name = $"{applicationLogFilename}-p{processId}.log";
             string path = Path.Combine(ApplicationInformation.LogsFolderPath, file_name);
             if (File.Exists(path))

@@ -10,7 +10,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Reflection;
 using System.Xml;
-using CalnoVia.Genealogy.Database;
+using static CalnoVia.Genealogy.Database;
 
 namespace GedcomPublisher
 	{

@@ -1,5 +1,5 @@
 using CalnoVia.Genealogy;
-using CalnoVia.Genealogy.Database;
+using static CalnoVia.Genealogy.Database;
 using CalnoVia.Text;
 
 namespace GedcomPublisher

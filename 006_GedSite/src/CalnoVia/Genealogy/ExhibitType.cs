@@ -7,10 +7,12 @@ public enum ExhibitType
 {
 	Unknown = 0,
 	Image,
-	Photograph,
 	Text,
 	Document,
 	Audio,
 	Video,
-	Web,
+
+	/// <summary>An image (the names the web output asks for).</summary>
+	Photograph = Image,
+	Web = Image,
 }

@@ -1,0 +1,145 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Xml;
+using CalnoVia.Menus;
+using CalnoVia.Utility;
+using FlatCake.Controls;
+
+namespace CalnoVia.Properties
+{
+    /// <summary>
+    /// The window that edits one item of a list: a properties panel of the item's group over a
+    /// copy of the item, with a menu bar (that a dialog handler may add to) and OK/Cancel. The
+    /// group's dialog handler (an <see cref="IGroupDialogHandler"/> made with the item's context, the
+    /// group key and whether the item is new) follows the editing and may refuse the saving.
+    /// </summary>
+    public class FormPropertyEditor : Form
+    {
+        private readonly PropertiesContext _pc;
+        private readonly IGroupDialogHandler _handler;
+        private readonly PropertiesControl _propertiesControl;
+
+        public FormPropertyEditor(PropertiesContext itemContext, IGroupDialogHandler handler)
+        {
+            _pc = itemContext;
+            _handler = handler;
+            Text = itemContext.GetName(itemContext.DefinitionsGroupKey);
+            Icon = ApplicationInformation.FormIcon;
+            ShowIcon = Icon != null;
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterParent;
+            Size = new Size(900, 620);
+
+            var menuStrip = new MenuStrip();
+            MenuManager = new MenuManager(menuStrip);
+
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(6) };
+            var cancel = new FlatButton { Text = itemContext.GetName("ui.button-cancel"), DialogResult = DialogResult.Cancel, Width = 90 };
+            var ok = new FlatButton { Text = "OK", Width = 90 };
+            ok.Click += Ok_Click;
+            buttons.Controls.Add(cancel);
+            buttons.Controls.Add(ok);
+            AcceptButton = ok;
+            CancelButton = cancel;
+
+            _propertiesControl = new PropertiesControl(itemContext);
+            _propertiesControl.PropertyValueChanged += (sender, e) => _handler?.PropertyValueChanged(sender, e);
+            Controls.Add(_propertiesControl);
+            Controls.Add(buttons);
+            Controls.Add(menuStrip);
+            MainMenuStrip = menuStrip;
+            _propertiesControl.AddGroups();
+            if (itemContext.EditorWindowSplitterDistance > 0)
+            {
+                _propertiesControl.SplitterDistance = itemContext.EditorWindowSplitterDistance;
+            }
+        }
+
+        /// <summary>The window's menu bar.</summary>
+        public MenuManager MenuManager { get; }
+
+        /// <summary>
+        /// Edits the item (null: a new item of <paramref name="groupKey"/>) of the list <paramref name="listKey"/>
+        /// under the context's parent element. Returns the item as saved, else null.
+        /// </summary>
+        public static XmlElement EditItem(IWin32Window owner, PropertiesContext propertiesContext, string listKey, XmlElement item, string groupKey)
+        {
+            var file = propertiesContext.File;
+            bool wasChanged = file.Changed;
+            bool newItem = item == null;
+            XmlElement edited;
+            if (newItem)
+            {
+                edited = propertiesContext.ParentElement.OwnerDocument.CreateElement("p");
+                edited.SetAttribute("k", groupKey);
+            }
+            else
+            {
+                edited = (XmlElement)item.CloneNode(true);
+            }
+
+            var itemContext = propertiesContext.ShallowCopy();
+            itemContext.ParentElement = edited;
+            itemContext.DefinitionsGroupKey = groupKey;
+            string handlerName = propertiesContext.Definitions.GetGroup(groupKey)?.Handler ?? string.Empty;
+            var handler = handlerName.Length > 0
+                ? (IGroupDialogHandler)propertiesContext.Definitions.CreateHandler(handlerName, itemContext, groupKey, newItem)
+                : null;
+
+            DialogResult result;
+            using (var form = new FormPropertyEditor(itemContext, handler))
+            {
+                handler?.DialogOpen();
+                result = form.ShowDialog(owner);
+                propertiesContext.EditorWindowSplitterDistance = form._propertiesControl.SplitterDistance;
+            }
+
+            if (result != DialogResult.OK)
+            {
+                file.Changed = wasChanged;
+                return null;
+            }
+
+            if (newItem)
+            {
+                var list = file.GetValueElement(propertiesContext.ParentElement, listKey);
+                if (list == null)
+                {
+                    list = (XmlElement)propertiesContext.ParentElement.AppendChild(propertiesContext.ParentElement.OwnerDocument.CreateElement("p"));
+                    list.SetAttribute("k", listKey);
+                }
+                list.AppendChild(edited);
+            }
+            else
+            {
+                item.ParentNode.ReplaceChild(edited, item);
+            }
+            file.Changed = true;
+            return edited;
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (DialogResult != DialogResult.OK)
+            {
+                _handler?.DialogClose(false);
+            }
+            base.OnFormClosing(e);
+        }
+
+        private void Ok_Click(object sender, EventArgs e)
+        {
+            // The value being typed is given first.
+            ActiveControl = null;
+            if (_handler != null && !_handler.CanSave())
+            {
+                System.Media.SystemSounds.Beep.Play();
+                return;
+            }
+
+            _handler?.DialogClose(true);
+            DialogResult = DialogResult.OK;
+        }
+    }
+}
