@@ -1,27 +1,27 @@
-using CalnoVia.Text;
-
 namespace CalnoVia.VariableFormatter;
 
 /// <summary>
-/// Text output as written (backslash escapes removed when the formatter removes escapes).
+/// Text output as written (its escapes removed when the formatter removes escapes).
 /// </summary>
 public class EmitText : Emitter
 {
-	private readonly bool _hasEscapes;
-
-	public EmitText(string text, bool hasEscapes)
+	public EmitText(string text, string unescapedText)
 		: base(TokenType.Literal)
 	{
 		Text = text;
-		_hasEscapes = hasEscapes && text.IndexOf('\\') != -1;
+		UnescapedText = unescapedText;
 	}
 
+	/// <summary>The text as written.</summary>
 	public string Text { get; }
+
+	/// <summary>The text without its escapes.</summary>
+	public string UnescapedText { get; }
 
 	/// <summary>Text is not a value: it returns false.</summary>
 	public override bool Emit(FormatterContext context)
 	{
-		context.StringBuilder.Append(_hasEscapes && context.RemoveEscapes ? Text.RemoveEscapes() : Text);
+		context.StringBuilder.Append(context.RemoveEscapes ? UnescapedText : Text);
 		return false;
 	}
 

@@ -19,4 +19,7 @@ public class SwitchToken : Token
 	public string SwitchOperator { get; }
 
 	public string SwitchVariable { get; set; }
+
+	/// <summary>The token that names the tested variable (its text is mapped with the others).</summary>
+	public Token? VariableToken { get; set; }
 }
