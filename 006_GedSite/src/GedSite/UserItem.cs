@@ -8,7 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
-using static GedSite.ScriptLibrary;
+using GedSite.ScriptLibrary;
 
 namespace GedSite
 {

@@ -13,7 +13,8 @@ namespace CalnoVia.FamilyHistorian
     /// Formats the variables of Family Historian source templates. The parser maps the template's data
     /// references to the names of the source's parts (TITLE, NOTE, TEXT…) and of its repository's parts
     /// (Repository.Name, Repository.Address…); the parts are set with SetParts("default", …) and
-    /// SetParts("Repository", …). Codes with a registered handler go to that handler.
+    /// SetParts("Repository", …). Codes with a registered handler go to that handler. The dispatcher
+    /// itself emits like the handler of its code.
     /// </summary>
     public sealed class SourceDispatcher : IVariableDispatcher, IVariableHandler
     {
@@ -62,6 +63,10 @@ namespace CalnoVia.FamilyHistorian
             _handlers[code] = handlerType;
         }
 
+        /// <summary>
+        /// Gets the handler of a code: a registered handler; a part of another group for <c>Group.Part</c>
+        /// (e.g. Repository.Name); else a part of the source.
+        /// </summary>
         public IVariableHandler GetItemHandler(FormatterContext context, string parameters)
         {
             var codeAndParameters = new CodeAndParameters(parameters);
@@ -71,33 +76,35 @@ namespace CalnoVia.FamilyHistorian
                 var handler = (IVariableHandler)Activator.CreateInstance(handlerType, context, codeAndParameters.Parameters);
                 return handler.Handler;
             }
+            var (group, part, count) = codeAndParameters.Code.SplitAt('.');
+            if (count == 2)
+            {
+                return new NamedPartsHandler(context, part, group, null).Handler;
+            }
             if (UsePartHandler)
             {
                 return new HtmlPartsHandler(context, parameters).Handler;
             }
-            return this;
+            return new NamedPartsHandler(context, codeAndParameters.Code, string.Empty, null).Handler;
         }
 
-        /// <summary>
-        /// Writes the part named by <paramref name="parameters"/>: <c>Group.Part</c>, or a part of the default group
-        /// (options after ':' are for the part handler).
-        /// </summary>
+        public ISwitchHandler GetSwitchHandler(FormatterContext context, EmitSwitchStart emitter)
+        {
+            throw new NotSupportedException("Switch operator '" + emitter.SwitchOperator + "'");
+        }
+
         public bool Emit(FormatterContext context, string parameters)
         {
-            var (name, _, _) = parameters.SplitAt(':');
-            var (group, part, count) = name.SplitAt('.');
-            if (count < 2)
-            {
-                (group, part) = (kDefaultGroup, group);
-            }
-            var value = GetParts(group)?[part] ?? string.Empty;
-            context.StringBuilder.Append(value);
-            return value.Length > 0;
+            return GetItemHandler(context, parameters).Emit(context, parameters);
         }
 
         public INamedParts GetParts(string group)
         {
-            return _partsGroups.TryGetValue(group, out var parts) ? parts : null;
+            if (_partsGroups.TryGetValue(group, out var parts) || _partsGroups.TryGetValue(kDefaultGroup, out parts))
+            {
+                return parts;
+            }
+            return null;
         }
 
         public void SetParts(string group, INamedParts parts)

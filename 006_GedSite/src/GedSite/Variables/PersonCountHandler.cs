@@ -1,3 +1,4 @@
+using CalnoVia.Genealogy;
 using CalnoVia.Text;
 using CalnoVia.VariableFormatter;
 using System.Collections.Generic;

@@ -23,8 +23,8 @@ namespace GedSite.Variables
       private readonly Regex _removeYearReX;
       private readonly bool _tagName;
 
-      [GeneratedRegex(@"(?:^\d{4}|\d{4}$)", RegexOptions.None)]
-      private static partial Regex RemoveYearRe();
+      private static readonly Regex _removeYearRe = new(@"(?:^\d{4}|\d{4}$)", RegexOptions.None);
+      private static Regex RemoveYearRe() => _removeYearRe;
 
       public TagLabelHandler( FormatterContext context, string parameters )
          {

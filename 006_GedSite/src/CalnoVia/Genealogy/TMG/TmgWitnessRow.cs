@@ -2,7 +2,7 @@ using XBaseReader;
 
 namespace CalnoVia.TMG;
 
-/// <summary>A participant of an event other than its principals (table _E: EPER, GNUM event, PRIMARY, ROLE, WSENTENCE memo).</summary>
+/// <summary>A participant of an event other than its principals (table _E: EPER, GNUM event, PRIMARY, ROLE, WSENTENCE and WITMEMO memos).</summary>
 public sealed class TmgWitnessRow : TmgRow
 {
 	[XBaseColumn(Field = "EPER", Index = 0)] public int Person { get; set; }
@@ -10,6 +10,7 @@ public sealed class TmgWitnessRow : TmgRow
 	[XBaseColumn(Field = "PRIMARY", Index = 2)] public bool Primary { get; set; }
 	[XBaseColumn(Field = "ROLE", Index = 3)] public string Role { get; set; } = string.Empty;
 	[XBaseColumn(Field = "WSENTENCE", Index = 4)] public string Sentence { get; set; } = string.Empty;
+	[XBaseColumn(Field = "WITMEMO", Index = 5)] public string Memo { get; set; } = string.Empty;
 
 	public override int ID => Event;
 
@@ -20,5 +21,6 @@ public sealed class TmgWitnessRow : TmgRow
 		Primary = Flag(xbRecord, 2);
 		Role = Text(xbRecord, 3);
 		Sentence = Text(xbRecord, 4);
+		Memo = Text(xbRecord, 5);
 	}
 }

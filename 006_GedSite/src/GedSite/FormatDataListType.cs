@@ -1,4 +1,4 @@
-namespace CalnoVia.Genealogy;
+namespace GedSite;
 
 /// <summary>
 /// How the items of a list are separated.

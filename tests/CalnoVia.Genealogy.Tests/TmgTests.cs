@@ -1,0 +1,81 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using CalnoVia.Genealogy;
+using CalnoVia.TMG;
+using Xunit;
+
+namespace CalnoVia.Genealogy.Tests;
+
+/// <summary>Writes the FoxPro tables of a small TMG project (character columns) and converts them.</summary>
+public class TmgTests
+{
+	private static void WriteDbf(string path, string columns, params string[] rows)
+	{
+		string[] names = columns.Split(',');
+		string[][] values = rows.Select(r => r.Split('~')).ToArray();
+		int[] lengths = names.Select((_, i) => Math.Max(1, values.Select(v => v[i].Length).DefaultIfEmpty(1).Max())).ToArray();
+		using var w = new BinaryWriter(File.Create(path));
+		w.Write((byte)3); w.Write(new byte[] { 126, 1, 1 }); w.Write(values.Length);
+		w.Write((short)(33 + 32 * names.Length)); w.Write((short)(1 + lengths.Sum())); w.Write(new byte[20]);
+		for (int i = 0; i < names.Length; i++)
+		{
+			w.Write(Encoding.ASCII.GetBytes(names[i].PadRight(11, '\0'))); w.Write((byte)'C'); w.Write(0);
+			w.Write((byte)lengths[i]); w.Write(new byte[15]);
+		}
+		w.Write((byte)0x0D);
+		foreach (string[] row in values)
+		{
+			w.Write((byte)' ');
+			w.Write(Encoding.GetEncoding(1252).GetBytes(string.Concat(row.Select((v, i) => v.PadRight(lengths[i])))));
+		}
+		w.Write((byte)0x1A);
+	}
+
+	[Fact]
+	public void Convert_PeopleEventsWitnessesFamiliesAndSources()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "tmgtests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		string b = Path.Combine(folder, "fam__");
+		WriteDbf(b + "$.dbf", "PER_NO,SEX,LIVING,DSID", "1~M~N~1", "2~F~N~1", "3~F~?~1", "4~M~N~2");
+		WriteDbf(b + "_N.dbf", "RECNO,NPER,ALTYPE,PRIMARY,NDATE,SRNAMEDISP", "1~1~1~T~~Smith, John", "2~2~1~T~~Brown, Mary", "3~3~1~T~~Smith, Ann");
+		WriteDbf(b + "_G.dbf", "RECNO,ETYPE,PER1,PER2,EDATE,PLACENUM,EFOOT", "1~2~1~0~119000112000~1~", "2~3~1~2~119240303000~1~", "3~2~3~0~0about 1925~0~at home||by the fire");
+		WriteDbf(b + "_E.dbf", "EPER,GNUM,PRIMARY,ROLE,WSENTENCE,WITMEMO", "3~2~F~Witness~[W] was there~Bridesmaid");
+		WriteDbf(b + "_F.dbf", "CHILD,PARENT,PTYPE,PRIMARY", "3~2~5~T", "3~1~4~T");
+		WriteDbf(b + "_P.dbf", "RECNO,DETAIL,CITY,COUNTY,STATE,COUNTRY", "1~~Leeds~Yorkshire~~England");
+		WriteDbf(b + "_T.dbf", "ETYPENUM,ETYPENAME,GEDCOM_TAG,ETGROUP,TSENTENCE", "1~Name~NAME~6~", "2~Birth~BIRT~1~[P] was born <[D]> <[L]>", "3~Marriage~MARR~2~");
+		WriteDbf(b + "_M.dbf", "MAJNUM,TITLE", "1~Parish register");
+		WriteDbf(b + "_S.dbf", "MAJSOURCE,STYPE,SUBNUM,CITDETAIL", "1~E~1~p. 12");
+		WriteDbf(b + "_R.dbf", "RECNO,NAME", "1~County Archive");
+		WriteDbf(b + "_W.dbf", "MNUMBER,RNUMBER,PRIMARY", "1~1~T");
+
+		var tables = new TmgTables(b + ".PJC");
+		tables.Load(1, null);
+		var repositories = new RepositoryConverter();
+		repositories.Convert(tables);
+		var sources = new SourceConverter();
+		sources.Convert(tables, repositories.Repositories);
+		var people = new PersonConverter();
+		people.Convert(tables, sources.Sources);
+		Directory.Delete(folder, true);
+
+		Assert.Equal(3, people.People.Count);
+		Person john = people.People[1], mary = people.People[2], ann = people.People[3];
+		Assert.Equal("Ann", ann.Name.Parts["Given"]);
+		Assert.Same(john, ann.Father);
+		Assert.Same(mary, ann.Mother);
+		Family family = Assert.Single(people.Families);
+		Assert.Equal(1924, family.Marriage!.Date!.Year);
+		Assert.Equal("Witness", family.Marriage.Participants.Get(ann)!.Role);
+		Assert.Equal(1900, john.Birth!.Date!.Year);
+		Assert.Equal("Leeds", john.Birth.Place!.Parts["City"]);
+		Assert.Equal("Bridesmaid", family.Marriage.Memo["@3@"]);
+		Assert.Equal("about 1925", ann.Birth!.Date!.Text);
+		Assert.Equal("by the fire", ann.Birth.Memo["NOTE2"]);
+		Citation citation = john.Birth.Citations.Single();
+		Assert.Equal("p. 12", citation.Parts["Page"]);
+		Assert.Equal("County Archive", citation.Repository!.Parts["Name"]);
+		Assert.Equal("[P] was born <[D]> <[L]>", people.TagTypes.GetTagTypeList()[1].Roles["Principal"].AllTemplate!.ToString());
+	}
+}
