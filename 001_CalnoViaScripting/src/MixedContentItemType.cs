@@ -6,4 +6,8 @@ public enum MixedContentItemType
     Variable,
     Script,
     EqualScript,
+    Plain = Literal, MarkupText = Literal,
+    DirectScript = Variable,
+    InlineScript = Script, ExpressionScript = Script,
+    EqtScript = EqualScript, EqualSignScript = EqualScript,
 }

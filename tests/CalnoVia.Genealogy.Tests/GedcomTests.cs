@@ -49,6 +49,8 @@ public class GedcomTests
 1 CHIL @I3@
 1 MARR
 2 DATE 3 MAR 1924
+2 _SHAR @I3@
+3 ROLE Bridesmaid
 0 @S1@ SOUR
 1 TITL Parish register
 0 @O1@ OBJE
@@ -85,7 +87,7 @@ public class GedcomTests
 		file.Load(gedPath, doc.FileEncoding, 65536);
 		new ConvertFromGedcom(doc, null!).ConvertRecords(new RuntimeConfigurationPath(Path.GetTempPath()), null, null);
 
-		Assert.Equal(36, file.LineCount);
+		Assert.Equal(38, file.LineCount);
 		Assert.Equal("Family Historian", Database.SourceApplication);
 		Assert.Equal(3, Database.People.Count);
 		Person jose = Database.People[1], mary = Database.People[2], ann = Database.People[3];
@@ -93,6 +95,7 @@ public class GedcomTests
 		Assert.Same(jose, ann.Father);
 		Assert.Same(mary, ann.Mother);
 		Assert.Equal(1924, Database.Families[1].Marriage!.Date!.Year);
+		Assert.Equal("Bridesmaid", Database.Families[1].Marriage!.Participants.Get(ann)!.Role);
 		Assert.Equal(1900, jose.Birth!.Date!.Year);
 		Assert.Equal("Leeds", jose.Birth.Place!.Parts["Part1"]);
 		Citation citation = jose.Birth.Citations.Single();
@@ -104,32 +107,35 @@ public class GedcomTests
 		Assert.Equal("photos/jose.jpg", photo.RawFilePath);
 	}
 
-	[Fact]
-	public void Preview_EncodingFromByteOrderMarkElseCharRecordElseUserChoice()
+	[Theory]
+	[InlineData("ANSI", new byte[] { 0xE9 }, "Ren\u00e9")]
+	[InlineData("ANSEL", new byte[] { 0xE2, (byte)'e', (byte)' ', 0xB5 }, "Ren\u00e9 \u00e6")]
+	public void Preview_CharRecordChoosesEncoding_UserChoiceOverridesIt(string charValue, byte[] name, string expected)
 	{
-		byte[] ansi = Encoding.ASCII.GetBytes("0 HEAD\r\n1 CHAR ANSI\r\n1 SOUR X\r\n0 @I1@ INDI\r\n1 NAME Ren\u00e9\r\n");
-		ansi[ansi.Length - 3] = 0xE9;
-		string path = WriteTemp("ansi.ged", ansi);
+		byte[] head = Encoding.ASCII.GetBytes("0 HEAD\r\n1 CHAR " + charValue + "\r\n1 SOUR X\r\n0 @I1@ INDI\r\n1 NAME Ren");
+		string path = WriteTemp(charValue + ".ged", head.Concat(name).Concat(new byte[] { 13, 10 }).ToArray());
 		var preview = new GedcomPreviewLoader(path);
-		Assert.Equal(1252, preview.FileEncoding.CodePage);
 		Assert.Equal("X", preview.SourRecordValue);
+
+		var doc = new GedDocument(preview.FileEncoding);
+		new GedFile(doc).Load(path, doc.FileEncoding, 4096);
+		Assert.Equal(expected, doc.GetRecord("I1")!.ChildValue("NAME"));
 		preview.CharRecordValue = "UTF-8";
 		Assert.Equal(65001, preview.FileEncoding.CodePage);
-
-		var doc = new GedDocument(Encoding.GetEncoding(1252));
-		new GedFile(doc).Load(path, doc.FileEncoding, 4096);
-		Assert.Equal("René", doc.GetRecord("I1")!.ChildValue("NAME"));
 	}
 
 	[Fact]
-	public void Load_ContinuationAndOutOfPlaceLines()
+	public void Load_ContinuationOutOfPlaceLinesAndLineEdits()
 	{
 		string path = WriteTemp("lines.ged", Encoding.ASCII.GetBytes(
 			"0 @N1@ NOTE First\n1 CONT\n1 CONT third\n  1 CONC  end\n0 @I1@ INDI\n2 DATE orphan\n1 NAME A /B/\n0 TRLR\n"));
-		var doc = new GedDocument(Encoding.ASCII);
+		var doc = new GedDocument(Encoding.ASCII) { Editor = new GedLineEditor() };
+		doc.Editor.Add("", "NOTE", "third end$", "3rd end"); // sees the joined value
+		doc.Editor.Add("INDI", "NAME", "/B/", "/Bee/");
+		doc.Editor.Add("FAM", "NAME", "A", "X");
 		new GedFile(doc).Load(path, doc.FileEncoding, 4096);
-		Assert.Equal("First\n\nthird end", doc.GetRecord("@N1@")!.Value);
+		Assert.Equal("First\n\n3rd end", doc.GetRecord("@N1@")!.Value);
 		GedElement indi = doc.GetRecord("I1")!;
-		Assert.Equal("NAME", indi.Children.Single().Tag);
+		Assert.Equal("A /Bee/", indi.Children.Single().Value);
 	}
 }

@@ -38,7 +38,8 @@ public class TmgTests
 		string folder = Path.Combine(Path.GetTempPath(), "tmgtests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(folder);
 		string b = Path.Combine(folder, "fam__");
-		WriteDbf(b + "$.dbf", "PER_NO,SEX,LIVING,DSID", "1~M~N~1", "2~F~N~1", "3~F~?~1", "4~M~N~2");
+		WriteDbf(b + "$.dbf", "PER_NO,SEX,LIVING,DSID,FLAG1", "1~M~N~1~Y", "2~F~N~1~N", "3~F~?~1~N", "4~M~N~2~N");
+		WriteDbf(b + "_C.dbf", "FLAGNAME,FLAGFIELD,DSID", "Emigrant~FLAG1~1");
 		WriteDbf(b + "_N.dbf", "RECNO,NPER,ALTYPE,PRIMARY,NDATE,SRNAMEDISP", "1~1~1~T~~Smith, John", "2~2~1~T~~Brown, Mary", "3~3~1~T~~Smith, Ann");
 		WriteDbf(b + "_G.dbf", "RECNO,ETYPE,PER1,PER2,EDATE,PLACENUM,EFOOT", "1~2~1~0~119000112000~1~", "2~3~1~2~119240303000~1~", "3~2~3~0~0about 1925~0~at home||by the fire");
 		WriteDbf(b + "_E.dbf", "EPER,GNUM,PRIMARY,ROLE,WSENTENCE,WITMEMO", "3~2~F~Witness~[W] was there~Bridesmaid");
@@ -63,6 +64,7 @@ public class TmgTests
 		Assert.Equal(3, people.People.Count);
 		Person john = people.People[1], mary = people.People[2], ann = people.People[3];
 		Assert.Equal("Ann", ann.Name.Parts["Given"]);
+		Assert.Equal("Y", john.Attributes["Emigrant"]);
 		Assert.Same(john, ann.Father);
 		Assert.Same(mary, ann.Mother);
 		Family family = Assert.Single(people.Families);

@@ -1,5 +1,4 @@
 using CalnoVia.VariableFormatter;
-using GedSite.Variables;
 
 namespace CalnoVia.RootsMagic;
 
@@ -14,7 +13,7 @@ internal sealed class RootsMagicSwitchPrivate : ISwitchHandler
 
 	private readonly RootsMagicSwitchValue _livingSwitch;
 
-	public RootsMagicSwitchPrivate(VariableDispatcher variableDispatcher, FormatterContext context, EmitSwitchStart emitter)
+	public RootsMagicSwitchPrivate(IVariableDispatcher variableDispatcher, FormatterContext context, EmitSwitchStart emitter)
 	{
 		string person = emitter.SwitchVariable.Length > 0 ? new CodeAndParameters(emitter.SwitchVariable).Code : kDefaultVariable;
 		_livingSwitch = new RootsMagicSwitchValue(variableDispatcher, context, emitter, person + kLivingTest);

@@ -1,5 +1,4 @@
 using CalnoVia.VariableFormatter;
-using GedSite.Variables;
 
 namespace CalnoVia.RootsMagic;
 
@@ -17,12 +16,12 @@ internal sealed class RootsMagicSwitchValue : ISwitchHandler
 	private readonly string _variable;
 	private readonly int _alternatives;
 
-	public RootsMagicSwitchValue(VariableDispatcher variableDispatcher, FormatterContext context, EmitSwitchStart emitter)
+	public RootsMagicSwitchValue(IVariableDispatcher variableDispatcher, FormatterContext context, EmitSwitchStart emitter)
 		: this(variableDispatcher, context, emitter, emitter.SwitchVariable)
 	{
 	}
 
-	internal RootsMagicSwitchValue(VariableDispatcher variableDispatcher, FormatterContext context, EmitSwitchStart emitter, string variable)
+	internal RootsMagicSwitchValue(IVariableDispatcher variableDispatcher, FormatterContext context, EmitSwitchStart emitter, string variable)
 	{
 		_variable = variable;
 		_alternatives = emitter.Alternatives;

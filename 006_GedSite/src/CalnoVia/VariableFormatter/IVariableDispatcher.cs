@@ -3,16 +3,13 @@ using CalnoVia.Utility;
 namespace CalnoVia.VariableFormatter;
 
 /// <summary>
-/// Finds the handler for a variable code and the handler for a switch.
+/// Finds the handler for a variable code and the handler for a switch. As a handler itself it
+/// writes a variable that has no handler.
 /// </summary>
-public interface IVariableDispatcher
+public interface IVariableDispatcher : IVariableHandler
 {
 	/// <summary>The application's object the handlers work on.</summary>
 	object AppContext { get; }
-
-	IVariableHandler Handler { get; }
-
-	bool IncludePrefix { get; set; }
 
 	bool UsePartHandler { get; set; }
 
@@ -31,6 +28,4 @@ public interface IVariableDispatcher
 	INamedParts GetParts(string group);
 
 	void SetParts(string group, INamedParts parts);
-
-	bool Emit(FormatterContext context, string parameters);
 }

@@ -11,8 +11,9 @@ public class VariableMapInfo
 	{
 	}
 
-	public VariableMapInfo(string inputVariable, string outputText, bool isPersonVariable)
-		: this(inputVariable, inputVariable, outputText, null, isPersonVariable)
+	/// <param name="optionalPColon">A person variable (it may be written with a "P:" before it).</param>
+	public VariableMapInfo(string inputVariable, string outputText, bool optionalPColon)
+		: this(inputVariable, inputVariable, outputText, null, optionalPColon)
 	{
 	}
 

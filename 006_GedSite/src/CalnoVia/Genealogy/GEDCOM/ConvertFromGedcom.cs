@@ -15,13 +15,13 @@ namespace CalnoVia.GEDCOM;
 /// A record's ID is the number in its cross-reference id ("I12" gives 12); records without one, or
 /// whose number is taken, get the next free ID. Tags are the INDI/FAM lines whose tag the loader rules
 /// name (<see cref="GedDocument.TagRules"/>), EVEN/FACT lines (typed by their TYPE), and custom "_" lines
-/// that have a DATE or PLAC. A tag's value goes in Memo["Text"], its notes in Memo["NOTE"].
+/// that have a DATE or PLAC. A tag's value goes in Memo["Text"], its notes in Memo["NOTE"]; _SHAR lines add
+/// the people they point at as witnesses (role from ROLE). Families are made from FAM records.
 /// </remarks>
 public class ConvertFromGedcom
 {
 	private static readonly ILogger log = LogManager.GetLogger(MethodBase.GetCurrentMethod());
 	private readonly GedDocument _document;
-	private readonly PropertiesContext _pc;
 	private readonly GenDateParser _dateParser = new GenDateParser();
 	private readonly GenTagTypes _tagTypes = new GenTagTypes();
 	private readonly Dictionary<string, Person> _people = new Dictionary<string, Person>();
@@ -30,18 +30,19 @@ public class ConvertFromGedcom
 	private readonly Dictionary<string, Repository> _repositories = new Dictionary<string, Repository>();
 	private readonly Dictionary<string, Exhibit> _exhibits = new Dictionary<string, Exhibit>();
 	private readonly Dictionary<string, Place> _places = new Dictionary<string, Place>();
+	private readonly RecordList<Exhibit> _allExhibits = new RecordList<Exhibit>();
 	private int _tagID;
 
+	/// <param name="propertiesContext">The project's properties (no loading option reads them yet).</param>
 	public ConvertFromGedcom(GedDocument document, PropertiesContext propertiesContext)
 	{
 		_document = document;
-		_pc = propertiesContext;
 	}
 
 	public event ProgressChangedEventHandler? ProgressChanged;
 
 	/// <summary>Converts the records and fills <see cref="Database"/>.</summary>
-	/// <param name="rtPath">The runtime folder.</param>
+	/// <param name="rtPath">The runtime folder (not needed by the conversion so far).</param>
 	/// <param name="sourceParser">The parser of the application's source templates (a
 	/// CalnoVia.VariableFormatter.Parser, typed object because that assembly is above this one), or null.</param>
 	/// <param name="sourceDispatcher">The dispatcher of the application's source templates (an IVariableDispatcher), or null.</param>
@@ -57,12 +58,11 @@ public class ConvertFromGedcom
 		var families = MakeRecords("FAM", id => new Family(id), _families);
 		var sources = MakeRecords("SOUR", id => new Source(id), _sources);
 		var repositories = MakeRecords("REPO", id => new Repository(id), _repositories);
-		var exhibits = new RecordList<Exhibit>();
 		foreach (GedElement record in _document.Children.Where(r => r.Tag == "OBJE" && r.Xref.Length > 0))
 		{
-			Exhibit exhibit = MakeExhibit(record, exhibits.HighestID + 1);
+			Exhibit exhibit = MakeExhibit(record, _allExhibits.HighestID + 1);
 			_exhibits[record.Xref] = exhibit;
-			exhibits.Add(exhibit);
+			_allExhibits.Add(exhibit);
 		}
 
 		int done = 0;
@@ -102,7 +102,7 @@ public class ConvertFromGedcom
 		Database.Families = families;
 		Database.Sources = sources;
 		Database.Repositories = repositories;
-		Database.Exhibits = exhibits;
+		Database.Exhibits = _allExhibits;
 		var places = new RecordList<Place>();
 		foreach (Place place in _places.Values)
 		{
@@ -350,13 +350,21 @@ public class ConvertFromGedcom
 		return tag;
 	}
 
-	/// <summary>Adds the line's notes, citations and exhibits to the tag.</summary>
+	/// <summary>Adds the line's notes, citations, exhibits and shared participants (_SHAR @I@ with a ROLE) to the tag.</summary>
 	private void AddDetails(GedElement line, Tag tag)
 	{
 		foreach (GedElement child in line.Children)
 		{
 			switch (child.Tag)
 			{
+				case "_SHAR":
+					if (_people.TryGetValue(child.Pointer, out Person? witness))
+					{
+						string role = child.ChildValue("ROLE");
+						tag.Participants.Add(new Participant(witness, ParticipantCode.Event, false, role.Length > 0 ? role : "Witness"));
+						witness.Tags.Add(tag);
+					}
+					break;
 				case "NOTE":
 					string note = NoteText(child);
 					tag.Memo["NOTE"] = tag.Memo["NOTE"].Length > 0 ? tag.Memo["NOTE"] + "\n" + note : note;
@@ -425,7 +433,7 @@ public class ConvertFromGedcom
 
 	#region Exhibits
 
-	/// <summary>Adds the exhibit of an OBJE line (a link to an OBJE record, or one in place) to the owner.</summary>
+	/// <summary>Adds the exhibit of an OBJE line (a link to an OBJE record, or one in place, which gets the next ID) to the owner.</summary>
 	private void AddExhibit(GedElement obje, Exhibits exhibits, IHasExhibits owner)
 	{
 		if (!_exhibits.TryGetValue(obje.Pointer, out Exhibit? exhibit))
@@ -435,7 +443,8 @@ public class ConvertFromGedcom
 				log.Warn("Line {0}: no OBJE record {1}", obje.LineNumber, obje.Value);
 				return;
 			}
-			exhibit = MakeExhibit(obje, 0);
+			exhibit = MakeExhibit(obje, _allExhibits.HighestID + 1);
+			_allExhibits.Add(exhibit);
 		}
 		if (obje.ChildValue("_PRIM") == "Y")
 		{

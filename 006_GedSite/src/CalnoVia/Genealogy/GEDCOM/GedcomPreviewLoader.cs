@@ -10,9 +10,8 @@ namespace CalnoVia.GEDCOM;
 /// </summary>
 /// <remarks>
 /// A byte order mark decides the encoding (UTF-8, UTF-16). Otherwise <see cref="CharRecordValue"/>
-/// (the user's choice), else the file's CHAR: UTF-8/UTF8 and UNICODE as named; ANSEL, ASCII,
-/// ANSI and anything else are read as Windows-1252, which holds ASCII (ANSEL's diacritics
-/// are not decoded).
+/// (the user's choice), else the file's CHAR: UTF-8/UTF8, UNICODE and ANSEL as named; ASCII,
+/// ANSI and anything else are read as Windows-1252, which holds ASCII.
 /// </remarks>
 public class GedcomPreviewLoader
 {
@@ -106,6 +105,8 @@ public class GedcomPreviewLoader
 					return new UTF8Encoding(false);
 				case "UNICODE":
 					return Encoding.Unicode;
+				case "ANSEL":
+					return new AnselEncoding();
 				default:
 					return Encoding.GetEncoding(1252);
 			}

@@ -4,9 +4,10 @@ namespace CalnoVia.TMG;
 
 /// <summary>
 /// Converts the people of a TMG project with their names (_N), events (_G) and witnesses (_E),
-/// citations (_S), places (_P) and tag types (_T). TMG keeps no families: each child's primary
-/// parents make one, and so does each couple of a marriage or divorce event. An event's memo is
-/// Memo["NOTE"] (its "||" parts NOTE1, NOTE2…), a witness's memo Memo["@ID@"].
+/// citations (_S), places (_P) and tag types (_T); the project's flags (_C) become the people's
+/// attributes. TMG keeps no families: each child's primary parents make one, and so does each
+/// couple of a marriage or divorce event. An event's memo is Memo["NOTE"] (its "||" parts NOTE1,
+/// NOTE2…), a witness's memo Memo["@ID@"].
 /// </summary>
 public class PersonConverter
 {
@@ -47,6 +48,10 @@ public class PersonConverter
 			if (row.Living is "Y" or "N")
 			{
 				person.Living = row.Living == "Y";
+			}
+			foreach (KeyValuePair<string, string> flag in row.Flags)
+			{
+				person.Attributes[flag.Key] = flag.Value;
 			}
 			People.Add(person);
 		}

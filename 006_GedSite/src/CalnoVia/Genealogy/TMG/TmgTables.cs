@@ -6,8 +6,8 @@ namespace CalnoVia.TMG;
 /// <summary>
 /// The FoxPro tables of a TMG project: beside "Name__.PJC" lie "Name__$.dbf" (people), "_N"
 /// (names), "_G" (events), "_E" (witnesses), "_F" (parent/child), "_P" (places), "_T" (tag types),
-/// "_M" (master sources), "_S" (citations), "_R" (repositories), "_W" (source/repository links)
-/// and "_D" (data sets).
+/// "_M" (master sources), "_S" (citations), "_R" (repositories), "_W" (source/repository links),
+/// "_C" (person flags) and "_D" (data sets).
 /// </summary>
 public class TmgTables
 {
@@ -19,6 +19,7 @@ public class TmgTables
 	/// <summary>The project's path without its extension; each table's path is this with the table's letter added.</summary>
 	public string BasePath { get; }
 
+	public List<TmgFlagRow> Flags { get; private set; } = new List<TmgFlagRow>();
 	public List<TmgPersonRow> People { get; private set; } = new List<TmgPersonRow>();
 	public List<TmgNameRow> Names { get; private set; } = new List<TmgNameRow>();
 	public List<TmgEventRow> Events { get; private set; } = new List<TmgEventRow>();
@@ -37,7 +38,10 @@ public class TmgTables
 	/// <param name="progress">Called with the percentage done after each table.</param>
 	public void Load(int dsid, Action<int>? progress)
 	{
-		People = Read<TmgPersonRow>("$").Where(p => dsid == 0 || p.DSID == dsid).ToList();
+		Flags = Read<TmgFlagRow>("_C").Where(f => dsid == 0 || f.DSID == dsid || f.DSID == 0).ToList();
+		// The flags' columns are read with the people, each under the flag's name.
+		var flagColumns = Flags.Select((f, i) => new ClassColumn(f.Field, TmgPersonRow.FirstFlagIndex + i, f.Name, false));
+		People = ReadTable<TmgPersonRow>(TablePath("$"), flagColumns).Where(p => dsid == 0 || p.DSID == dsid).ToList();
 		progress?.Invoke(10);
 		Names = Read<TmgNameRow>("_N");
 		Events = Read<TmgEventRow>("_G");
@@ -57,11 +61,11 @@ public class TmgTables
 	public List<T> Read<T>(string letter) where T : TmgRow, new() => ReadTable<T>(TablePath(letter));
 
 	/// <summary>Reads the rows of a table that are not deleted.</summary>
-	public static List<T> ReadTable<T>(string path) where T : TmgRow, new()
+	public static List<T> ReadTable<T>(string path, IEnumerable<ClassColumn>? extraColumns = null) where T : TmgRow, new()
 	{
 		var rows = new List<T>();
 		using XBaseTable table = new XBaseTable(path);
-		var record = new XBaseRecordFromClass<T>(table) { SkipDeleted = true };
+		var record = new XBaseRecordFromClass<T>(table, extraColumns) { SkipDeleted = true };
 		while (table.Read(record))
 		{
 			rows.Add(record.Record!);

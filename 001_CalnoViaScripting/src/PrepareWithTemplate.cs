@@ -1,0 +1,21 @@
+using CalnoVia.Utility;
+using System.IO;
+
+namespace CalnoVia.Scripting;
+
+/// <summary>
+/// Prepares a script by putting its code in the place of <c>%Script%</c> in a template file,
+/// a C# source that holds the usings and, around the code, what the script needs to become a class
+/// (named <c>%ClassName%</c>, replaced when the script is compiled).
+/// </summary>
+public sealed class PrepareWithTemplate(FolderSet folders, string templatePath) : IScriptPreparer
+{
+    private const string ScriptMarker = "%Script%";
+
+    public string Prepare(string script)
+    {
+        string path = folders.GetFilePath(templatePath) ?? throw new FileNotFoundException(string.Format("Script template '{0}' not found", templatePath), templatePath);
+
+        return File.ReadAllText(path).Replace(ScriptMarker, script);
+    }
+}

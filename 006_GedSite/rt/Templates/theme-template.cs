@@ -1,0 +1,6 @@
+using System;
+using System.Linq;
+using CalnoVia.Html;
+using GedSite.ScriptLibrary;
+
+%Script%
