@@ -1,8 +1,12 @@
 using System.Runtime.CompilerServices;
-using CalnoVia.Genealogy;
+using CalnoVia.VariableFormatter;
 
-namespace CalnoVia.VariableFormatter;
+namespace CalnoVia.Genealogy;
 
+/// <summary>
+/// Role templates as the formatter reads them. In the program (it needs the formatter's types),
+/// in namespace CalnoVia.Genealogy, which all its callers import.
+/// </summary>
 public static class RoleTemplateExtensions
 {
 	private static readonly ConditionalWeakTable<IRoleTemplate, ParsedTemplate> _parsed = new ConditionalWeakTable<IRoleTemplate, ParsedTemplate>();

@@ -11,6 +11,19 @@ namespace GedcomPublisher.Properties
     {
         public static Settings Default { get; } = (Settings)Synchronized(new Settings());
 
+        /// <summary>
+        /// Saves every setting: Mono's provider writes a value that was not set in this run as
+        /// empty, so each is set to itself first.
+        /// </summary>
+        public override void Save()
+        {
+            foreach (SettingsProperty property in Properties)
+            {
+                this[property.Name] = this[property.Name];
+            }
+            base.Save();
+        }
+
         [UserScopedSetting]
         [DefaultSettingValue("")]
         public string form_item_editor_placement
