@@ -28,6 +28,11 @@ public enum ChildListFormat
 	/// Include an ordinal number for each child.
 	/// </summary>
 	Numbered = 8,
+
+	/// <summary>
+	/// The container flags (Default, Grid, List), without Numbered.
+	/// </summary>
+	ContainerMask = Default | Grid | List,
 }
 
 /// <summary>

@@ -108,7 +108,7 @@ public partial class Format
     public virtual FormatDataRecordType RecordTypeForContainer(IFormatData formatData)
     {
         // Clear container when new one start
-        if (formatData.OpenNewContainer)
+        if (formatData is FormatDataNewContainer || formatData is FormatDataList { OpenNewContainer: true })
         {
             containerState.SetValue(FormatDataRecordType.None);
         }
@@ -301,6 +301,15 @@ public partial class Format
     protected string GetGender(char gender)
     {
         return GetStringByGender(genderLabels, gender);
+    }
+    #endregion
+    #region GetLiving
+    /// <summary>
+    /// GetLiving
+    /// </summary>
+    protected string GetLiving(bool living)
+    {
+        return livingStates[living ? 0 : 1];
     }
     #endregion
     #region GetParentLabel

@@ -22,7 +22,7 @@ public class FormatDataPerson : IFormatData
 	/// <param name="lifespan">The lifespan.</param>
 	/// <param name="isPrimary">if set to <c>true</c> the person is a primary member of the family.</param>
 	/// <param name="showPrimary">if set to <c>true</c> [show primary].</param>
-	public FormatDataPerson(Person person, string name, string lifespan, bool isPrimary, bool showPrimary)
+	public FormatDataPerson(Person person, string name, string lifespan, bool isPrimary, bool showPrimary = false)
 	{
 		RecordType = FormatDataRecordType.Person;
 		ID = person.ID;

@@ -76,7 +76,7 @@ namespace GedSite
         {
             if (parent is not null && this._oc.PersonFilter.ShowPersonByArea(parent, PersonFilterArea.IsParent))
             {
-                var formattedName = parent.Name.Format(null, PartsFormatType.None);
+                var formattedName = parent.Name.Format(null, CalnoVia.Utility.PartsFormatType.None);
                 string lifespan = string.Empty;
                 if (this._oc.PersonFilter.ShowPersonByArea(parent, PersonFilterArea.HasLifespan))
                 {

@@ -32,7 +32,7 @@ namespace GedSite
 				height = _pc.File.GetValueInt(_valueElement, "item.thumbnail-height", false);
 			}
 			string hrefOnClick = _oc.PersonLink.GetFullHRef(personId);
-			var imageRenderOptions = new ExhibitHandlers.ImageRenderOptions(alignment, width, height, hrefOnClick, cssClass, showLightbox, scaleWidth: true);
+			var imageRenderOptions = new ExhibitHandlers.ImageRenderOptions(alignment, width, height, hrefOnClick, cssClass, showLightbox, caption: true);
 			EmitImage(_oc, html, personId, imageRenderOptions);
 			if (addReference)
 			{

@@ -1,4 +1,3 @@
-using AvsAn;
 using GedSite.Mapping;
 using CalnoVia.Genealogy;
 using CalnoVia.Genealogy.Criteria;

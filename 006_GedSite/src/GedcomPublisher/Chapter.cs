@@ -100,6 +100,9 @@ namespace GedcomPublisher
 		{
 		}
 
+		// emitted as a chapter (EmitChapter), never as an item of another page
+		public override void EmitContent(Page page, HtmlBuilder html) { }
+
 		public void EmitChapter(OutputContext outputContext)
 		{
 			Chapter.log.Info("Making chapter '{0}' ({1})", GetPlainTitle(), FileName);

@@ -12,6 +12,9 @@ namespace GedcomPublisher {
     internal class ChapterPeople : GedSite.UserItem, IChapterMembers {
         private static readonly ILogger log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod()!);
 
+        // emitted by its chapter (Chapter.EmitChapterMembers), never as an item
+        public override void EmitContent(GedSite.Page page, HtmlBuilder html) { }
+
         private readonly struct LineageState {
             private readonly int _generation;
             private readonly Person? _parent;
@@ -538,7 +541,7 @@ namespace GedcomPublisher {
                     // close current table if there are less than PeopleFurtherReserve entries left
                     if (_people.Count >= lop.PeoplePerTable && lop.CurrentTablePeople > 0 && lop.CurrentTablePeople > lop.PeoplePerTable - lop.PeoplePerTableReserve) {
                         lop.TableClose(html);
-                        lop.TableOpen(html, onNewPage: true);
+                        lop.TableOpen(html, isContinuation: true);
                     }
                 }
 

@@ -23,6 +23,9 @@ namespace GedcomPublisher
 			PageBreak = oc.PropertiesContext.File.GetValueBoolean(element, @"item.page-break", false);
 		}
 
+		// emitted by its chapter (Chapter.EmitChapterMembers), never as an item
+		public override void EmitContent(Page page, HtmlBuilder html) { }
+
 		public int PersonID { get; }
 
 		public bool PageBreak { get; }

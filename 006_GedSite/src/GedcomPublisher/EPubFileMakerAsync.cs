@@ -10,7 +10,6 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.IO.Compression;
-using CalnoVia.Genealogy.GedForms;
 using CalnoVia.Properties;
 using CalnoVia.Utility;
 using CalnoVia.Windows;
@@ -172,7 +171,7 @@ namespace GedcomPublisher
             return CompressionLevel.NoCompression;
          }
 
-         return CompressionLevel.SmallestSize;
+         return CompressionLevel.Optimal;
       }
 
       private string GetZipPath(string file)

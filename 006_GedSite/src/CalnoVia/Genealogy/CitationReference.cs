@@ -3,7 +3,7 @@ namespace CalnoVia.Genealogy;
 /// <summary>
 /// A numbered note (footnote) of a person's entry or chapter: its text and the citation it was made from.
 /// </summary>
-public class CitationReference
+public class CitationReference : IHasExhibits
 {
 	public CitationReference(int referenceNumber, string text, Citation? citation)
 	{
@@ -21,4 +21,7 @@ public class CitationReference
 	public int SourceID => Citation?.SourceID ?? -1;
 
 	public Exhibits? Exhibits => Citation?.Exhibits;
+
+	/// <summary>Links (HTML) written after the note's text; none unless a loader adds them.</summary>
+	public List<string>? ExternalLinks { get; set; }
 }

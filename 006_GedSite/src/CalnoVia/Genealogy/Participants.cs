@@ -18,6 +18,9 @@ public class Participants : IEnumerable<Participant>
 	/// <summary>Adds an empty place (no person), e.g. for an unknown parent.</summary>
 	public void AddNull(ParticipantCode code, string role) => _items.Add(new Participant(null, code, false, role));
 
+	/// <summary>Adds a participant whose person is set later (<see cref="Participant.Update"/>).</summary>
+	public void AddNull(Participant participant) => _items.Add(participant);
+
 	public void Add(Participants participants)
 	{
 		foreach (var participant in participants)

@@ -57,19 +57,6 @@ public class Place : IHasID, IHasExhibits
 	}
 
 	/// <summary>
-	/// Formats the place in its own style, leaving out the parts that the sentence already used.
-	/// </summary>
-	public string Format(IUsedParts? usedParts)
-	{
-		if (CustomFormat == null)
-		{
-			return Format(new FormatPlaceStandard());
-		}
-		var values = CustomFormat.Where(name => usedParts == null || !usedParts.PartUsed(name)).Select(name => Parts[name].Trim()).Where(v => v.Length > 0);
-		return string.Join(", ", values);
-	}
-
-	/// <summary>
 	/// Gets whether the place has a part that takes "at" rather than "in" (a detail or addressee).
 	/// </summary>
 	public bool HasAtPart(bool includeDetail)

@@ -92,7 +92,9 @@ namespace CalnoVia.Properties
 
         public bool GetValueBoolean(XmlElement parent, string key) => IsTrue(GetValueString(parent, key));
 
-        public bool GetValueBoolean(XmlElement parent, string key, bool global) => IsTrue(GetValueString(parent, key, global));
+        /// <summary>The item's own value; <paramref name="defaultValue"/> when the item lacks the key.</summary>
+        public bool GetValueBoolean(XmlElement parent, string key, bool defaultValue) =>
+            GetValueElement(parent, key) == null ? defaultValue : IsTrue(GetValueString(parent, key));
 
         public int GetValueInt(string key) => ToInt(GetValueString(key));
 

@@ -152,7 +152,7 @@ namespace GedSite.ExhibitHandlers
         exhibit.FilePath,
         GedSitePaths.ExhibitFolderName,
         outputFileName,
-        copyIfExists: false);
+        overWrite: false);
 
       return exhibit;
     }

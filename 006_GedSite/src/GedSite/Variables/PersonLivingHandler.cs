@@ -29,4 +29,12 @@ internal sealed class PersonLivingHandler : PersonValueHandler
             Handler = context.VariableDispatcher.GetItemHandler(context, context.CurrentCode + suffix);
         }
     }
+
+    public override string GetPersonValue(
+        FormatterContext context,
+        Participant participant
+    )
+    {
+        return (_livingStates[participant.Person.Living ? 0 : 1]);
+    }
 }

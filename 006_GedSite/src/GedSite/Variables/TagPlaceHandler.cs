@@ -396,7 +396,7 @@ namespace GedSite.Variables
 
         private string GetPlacePartNumber(FormatterContext context, Place place)
         {
-            string[] partsFormatted = GetFormattedPlace(context, place).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+            string[] partsFormatted = GetFormattedPlace(context, place).Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
             int partNumber = _partNumbers[0] > 0 ? _partNumbers[0] - 1 : partsFormatted.Length + _partNumbers[0];
             if (partNumber >= 0 && partNumber < partsFormatted.Length)
             {
@@ -407,7 +407,7 @@ namespace GedSite.Variables
 
         private string GetPlacePartNumbers(FormatterContext context, Place place)
         {
-            string[] partsFormatted = GetFormattedPlace(context, place).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+            string[] partsFormatted = GetFormattedPlace(context, place).Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
             var sbOutput = new StringBuilder();
             for (int nextPartNumber = 0; nextPartNumber < _partNumbers.Count; nextPartNumber++)
             {

@@ -140,7 +140,7 @@ namespace GedSite.Variables
 				return text;
 
 			if (text.Length >= 64)
-				text = string.Concat(text.AsSpan(0, 64), "...".AsSpan());
+				text = text.Substring(0, 64) + "...";
 
 			if (text.IndexOfAny(crlf) != -1)
 			{

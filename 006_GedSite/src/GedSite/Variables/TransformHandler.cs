@@ -1,5 +1,4 @@
 using System;
-using GedSite.TextCodes;
 using CalnoVia.Text;
 using CalnoVia.Utility;
 using CalnoVia.VariableFormatter;

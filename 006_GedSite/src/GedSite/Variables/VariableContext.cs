@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using GedSite.Help;
-using GedSite.Options;
 using CalnoVia.Genealogy;
 using CalnoVia.Properties;
 using CalnoVia.Text;

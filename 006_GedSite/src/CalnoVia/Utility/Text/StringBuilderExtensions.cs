@@ -45,5 +45,22 @@ namespace CalnoVia.Text
             }
             return sb;
         }
+
+        /// <summary>Whether the builder's text starts with the value (ordinal).</summary>
+        public static bool StartsWith(this StringBuilder sb, string value)
+        {
+            if (sb.Length < value.Length)
+            {
+                return false;
+            }
+            for (int i = 0; i < value.Length; i++)
+            {
+                if (sb[i] != value[i])
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
     }
 }

@@ -228,6 +228,9 @@ namespace CalnoVia.Text
             }
         }
 
+        /// <summary>The enum value whose name matches the text (case ignored), else the enum's default value.</summary>
+        public static T ToEnum<T>(this string s) where T : struct, Enum => Enum.TryParse(s, true, out T value) ? value : default;
+
         #endregion
 
         #region changing
