@@ -129,10 +129,9 @@ namespace CalnoVia.Windows
             timer.Tick += (sender, e) =>
             {
                 timer.Dispose();
-                if (!IsDisposed)
-                {
-                    Close();
-                }
+                // Disposed rather than closed: under Mono, Close does nothing while a message
+                // box that the caller shows after the task is open.
+                Dispose();
             };
             timer.Start();
         }

@@ -80,7 +80,8 @@ namespace CalnoVia.Genealogy.Forms
                 TreeNode root = _treeRecord.Nodes.Add(person.ToString() + ", " + person.Gender);
                 foreach (Tag tag in person.Tags)
                 {
-                    TreeNode tagNode = root.Nodes.Add((tag.TagType?.Label + " " + tag.Date?.Format()).Trim());
+                    string value = tag is TagName name ? name.Format() : tag.Date?.Format();
+                    TreeNode tagNode = root.Nodes.Add((tag.TagType?.Label + " " + value).Trim());
                     string memo = tag.Memo["Text"];
                     if (!string.IsNullOrEmpty(memo))
                     {

@@ -1,0 +1,65 @@
+using System.ComponentModel;
+using System.IO.Compression;
+using System.Reflection;
+using System.Windows.Forms;
+using CalnoVia.Genealogy;
+using CalnoVia.Properties;
+using CalnoVia.Utility;
+using GedSite;
+using Xunit;
+
+namespace GedcomPublisher.Tests;
+
+public class BookTests
+{
+	// a GEDCOM file loaded and made into an ePub book, as FormMain's open and "make book" commands do
+	[Fact]
+	public void GedcomFileBecomesAnEPubBook()
+	{
+		var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		var ged = Path.Combine(folder, "family.ged");
+		File.WriteAllText(ged, "0 HEAD\n1 CHAR UTF-8\n0 @I1@ INDI\n1 NAME John /Smith/\n1 SEX M\n1 BIRT\n2 DATE 1 JAN 1900\n1 FAMS @F1@\n0 @I2@ INDI\n1 NAME Mary /Jones/\n1 SEX F\n1 FAMS @F1@\n0 @I3@ INDI\n1 NAME Ann /Smith/\n1 SEX F\n1 FAMC @F1@\n0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n1 CHIL @I3@\n0 TRLR\n");
+		var project = Path.Combine(folder, "family.gpfile");
+		File.WriteAllText(project, File.ReadAllText(Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Templates", "new.gpfile")).Replace(
+			"<p k=\"chapters.chapters\" />",
+			"<p k=\"chapters.chapters\"><p k=\"item-chapter\"><p k=\"item.title\" v=\"People\"/><p k=\"item.show-title\" v=\"1\"/><p k=\"item.include-in-toc\" v=\"1\"/>"
+			+ "<p k=\"item-chapter.user-items\"><p k=\"item-chapter-people\"/></p></p></p>").Replace(
+			"<p k=\"person-entry.pe-items\" />",
+			"<p k=\"person-entry.pe-items\"><p k=\"pe-item-subject-name\"/><p k=\"pe-item-family-sections\"/></p>"));
+
+		// the window is made bare (its own constructor builds the whole UI); its start-up steps are called as it calls them
+		var form = (FormMain)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(FormMain));
+		typeof(FormMain).BaseType!.GetConstructor(Type.EmptyTypes)!.Invoke(form, null);
+		var pc = (PropertiesContext)typeof(FormMain).GetMethod("InitializePropertiesContext", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, null)!;
+		typeof(FormMain).BaseType!.GetMethod("SetPropertiesContext", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(form, [pc]);
+		typeof(FormMain).GetMethod("SetScriptAssemblies", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, null);
+		new ApplicationFile(form, pc, "Gedcom Publisher", ".gpfile").Open(project);
+		pc.Paths.BasePath = project;
+		Directory.CreateDirectory(pc.Paths.InputFolder());
+		pc.Localizer.LocalizeFileValues("en-us", pc.Definitions);
+		new PropertyStrings().ApplyStrings(pc, "en-us");
+		pc.File.SetPropertyValue("database.database", ged);
+
+		Database.Clear();
+		var loader = new GedcomLoaderAsync(form, ged, form.InitializeRootElement(ged, ApplicationInformation.RtPath, ""), pc);
+		Run(loader.Run, h => loader.WorkCompleted += h);
+		OutputFolderManager.MakeOutputFolders(pc);
+		var maker = new BookMakerAsync(form, pc);
+		Run(maker.Run, h => maker.WorkCompleted += h);
+
+		using var book = ZipFile.OpenRead(Path.Combine(folder, "family.epub"));
+		string Read(string name) => new StreamReader(book.GetEntry(name)!.Open()).ReadToEnd();
+		Assert.Contains("href=\"up/ch1.xhtml\"", Read("OPS/content.opf"));
+		Assert.Contains(">Ann Smith</h2>", Read("OPS/up/ch1.xhtml"));
+	}
+
+	private static void Run(Action run, Action<RunWorkerCompletedEventHandler> subscribe)
+	{
+		RunWorkerCompletedEventArgs? done = null;
+		subscribe((s, e) => done = e);
+		run();
+		while (done == null) Application.DoEvents();
+		if (done.Error != null) throw new Exception("task failed", done.Error);
+	}
+}
