@@ -48,7 +48,7 @@ namespace CalnoVia.Properties.Tests
 
             Assert.False(file.Changed);
             Assert.Equal("Smith & Jones <1850>\r\nsecond line", loaded.GetValueString("main.site-title"));
-            Assert.False(loaded.GetEnabled((XmlElement)loaded.GetValueElement("person-entry.pe-items").FirstChild));
+            Assert.False(loaded.GetEnabled((XmlElement)loaded.GetValueElement("person-entry.pe-items").LastChild));
             Assert.Equal(ProgramVersion.Version, loaded.Version);
         }
 

@@ -52,9 +52,12 @@ namespace CalnoVia.Windows.Tests
         {
             using var form = new EditorForm();
             form.Show();
-            form.TextBox.Focus();
             form.TextBox.Select(0, 0);
-            Application.DoEvents();
+            for (var clock = Stopwatch.StartNew(); !form.TextBox.Focused && clock.ElapsedMilliseconds < 5000;)
+            {
+                form.TextBox.Focus();
+                Application.DoEvents();
+            }
 
             ToolStripMenuItem edit = form.Item(MenuKey.Edit);
             edit.ShowDropDown();

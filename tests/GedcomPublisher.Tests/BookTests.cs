@@ -21,12 +21,7 @@ public class BookTests
 		var ged = Path.Combine(folder, "family.ged");
 		File.WriteAllText(ged, "0 HEAD\n1 CHAR UTF-8\n0 @I1@ INDI\n1 NAME John /Smith/\n1 SEX M\n1 BIRT\n2 DATE 1 JAN 1900\n1 FAMS @F1@\n0 @I2@ INDI\n1 NAME Mary /Jones/\n1 SEX F\n1 FAMS @F1@\n0 @I3@ INDI\n1 NAME Ann /Smith/\n1 SEX F\n1 FAMC @F1@\n0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n1 CHIL @I3@\n0 TRLR\n");
 		var project = Path.Combine(folder, "family.gpfile");
-		File.WriteAllText(project, File.ReadAllText(Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Templates", "new.gpfile")).Replace(
-			"<p k=\"chapters.chapters\" />",
-			"<p k=\"chapters.chapters\"><p k=\"item-chapter\"><p k=\"item.title\" v=\"People\"/><p k=\"item.show-title\" v=\"1\"/><p k=\"item.include-in-toc\" v=\"1\"/>"
-			+ "<p k=\"item-chapter.user-items\"><p k=\"item-chapter-people\"/></p></p></p>").Replace(
-			"<p k=\"person-entry.pe-items\" />",
-			"<p k=\"person-entry.pe-items\"><p k=\"pe-item-subject-name\"/><p k=\"pe-item-family-sections\"/></p>"));
+		File.Copy(Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Templates", "new.gpfile"), project);
 
 		// the window is made bare (its own constructor builds the whole UI); its start-up steps are called as it calls them
 		var form = (FormMain)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(FormMain));
@@ -51,7 +46,9 @@ public class BookTests
 		using var book = ZipFile.OpenRead(Path.Combine(folder, "family.epub"));
 		string Read(string name) => new StreamReader(book.GetEntry(name)!.Open()).ReadToEnd();
 		Assert.Contains("href=\"up/ch1.xhtml\"", Read("OPS/content.opf"));
-		Assert.Contains(">Ann Smith</h2>", Read("OPS/up/ch1.xhtml"));
+		var chapter = Read("OPS/up/ch1.xhtml");
+		Assert.Contains(">Ann Smith</h2>", chapter);
+		Assert.Contains("\">Children of John Smith and <a href=\"../up/ch1.xhtml#i2\">Mary Jones</a>: (1900–)</h3>", chapter);
 	}
 
 	private static void Run(Action run, Action<RunWorkerCompletedEventHandler> subscribe)
