@@ -55,6 +55,19 @@ public class XBaseRecord : IXBaseRecord
 
     public bool Read(BinaryReader binaryReader)
     {
+        // A deleted record skipped with SkipDeleted is not returned: the next record is read instead.
+        while (ReadRecord(binaryReader))
+        {
+            if (!(IsDeleted && SkipDeleted))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    private bool ReadRecord(BinaryReader binaryReader)
+    {
         // Reaching the end of the stream returns false without raising an error.
         if (binaryReader.BaseStream.Position == fileLength)
         {
@@ -92,8 +105,8 @@ public class XBaseRecord : IXBaseRecord
                     if (IsDeleted && SkipDeleted)
                     {
                         // The flag byte is already consumed, so only recordLength - 1 bytes
-                        // remain. For a 50-byte record, 49 are skipped. Fields are not read and
-                        // keep the values of the last row read, yet Read still returns true.
+                        // remain. For a 50-byte record, 49 are skipped. Fields are not read, and
+                        // Read goes on to the next record.
                         byteReader.Skip(recordLength - 1);
                     }
                     else

@@ -17,6 +17,7 @@ public class XBaseTableTests : IDisposable
 		("Ann Smith", 42, new DateTime(1901, 2, 3), true, "Born in Leeds.", false),
 		("Gone Away", 7, new DateTime(1950, 1, 1), false, "deleted row", true),
 		("Bob Jones", 5, new DateTime(1999, 12, 31), false, "Moved to York in 1920.", false),
+		("Last Gone", 9, new DateTime(1960, 6, 6), false, "deleted last row", true),
 	];
 
 	public XBaseTableTests() => Directory.CreateDirectory(folder);
@@ -57,6 +58,21 @@ public class XBaseTableTests : IDisposable
 			Assert.Equal(new[] { expected.Name, expected.Age.ToString(), expected.Born.ToString("yyyyMMdd"), expected.Alive ? "T" : "F", expected.Notes }, values);
 		}
 		Assert.Equal(People.Length, i);
+	}
+
+	[Theory]
+	[InlineData("dbase3")]
+	[InlineData("foxpro")]
+	public void RecordSkipsDeletedRowsInTheMiddleAndAtTheEnd(string format)
+	{
+		using var table = new XBaseTable(WriteTable(format));
+		var record = new XBaseRecord(table) { SkipDeleted = true };
+		var read = new List<string>();
+		while (table.Read(record))
+		{
+			read.Add(record.Fields[0].ToString()!);
+		}
+		Assert.Equal(["Ann Smith", "Bob Jones"], read);
 	}
 
 	[Theory]
