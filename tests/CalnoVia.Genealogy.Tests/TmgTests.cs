@@ -7,7 +7,7 @@ using Xunit;
 
 namespace CalnoVia.Genealogy.Tests;
 
-/// <summary>Writes the FoxPro tables of a small TMG project (character columns) and converts them.</summary>
+/// <summary>Writes the FoxPro tables of a small TMG project (character columns), named as TMG names them, and converts them.</summary>
 public class TmgTests
 {
 	private static void WriteDbf(string path, string columns, params string[] rows)
@@ -37,21 +37,21 @@ public class TmgTests
 	{
 		string folder = Path.Combine(Path.GetTempPath(), "tmgtests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(folder);
-		string b = Path.Combine(folder, "fam__");
+		string b = Path.Combine(folder, "fam_");
 		WriteDbf(b + "$.dbf", "PER_NO,SEX,LIVING,DSID,FLAG1", "1~M~N~1~Y", "2~F~N~1~N", "3~F~?~1~N", "4~M~N~2~N");
-		WriteDbf(b + "_C.dbf", "FLAGNAME,FLAGFIELD,DSID", "Emigrant~FLAG1~1");
-		WriteDbf(b + "_N.dbf", "RECNO,NPER,ALTYPE,PRIMARY,NDATE,SRNAMEDISP", "1~1~1~T~~Smith, John", "2~2~1~T~~Brown, Mary", "3~3~1~T~~Smith, Ann");
-		WriteDbf(b + "_G.dbf", "RECNO,ETYPE,PER1,PER2,EDATE,PLACENUM,EFOOT", "1~2~1~0~119000112000~1~", "2~3~1~2~119240303000~1~", "3~2~3~0~0about 1925~0~at home||by the fire");
-		WriteDbf(b + "_E.dbf", "EPER,GNUM,PRIMARY,ROLE,WSENTENCE,WITMEMO", "3~2~F~Witness~[W] was there~Bridesmaid");
-		WriteDbf(b + "_F.dbf", "CHILD,PARENT,PTYPE,PRIMARY", "3~2~5~T", "3~1~4~T");
-		WriteDbf(b + "_P.dbf", "RECNO,DETAIL,CITY,COUNTY,STATE,COUNTRY", "1~~Leeds~Yorkshire~~England");
-		WriteDbf(b + "_T.dbf", "ETYPENUM,ETYPENAME,GEDCOM_TAG,ETGROUP,TSENTENCE", "1~Name~NAME~6~", "2~Birth~BIRT~1~[P] was born <[D]> <[L]>", "3~Marriage~MARR~2~");
-		WriteDbf(b + "_M.dbf", "MAJNUM,TITLE", "1~Parish register");
-		WriteDbf(b + "_S.dbf", "MAJSOURCE,STYPE,SUBNUM,CITDETAIL", "1~E~1~p. 12");
-		WriteDbf(b + "_R.dbf", "RECNO,NAME", "1~County Archive");
-		WriteDbf(b + "_W.dbf", "MNUMBER,RNUMBER,PRIMARY", "1~1~T");
+		WriteDbf(b + "c.dbf", "FLAGNAME,FLAGFIELD,DSID", "Emigrant~FLAG1~1");
+		WriteDbf(b + "n.dbf", "RECNO,NPER,ALTYPE,PRIMARY,NDATE,SRNAMEDISP", "1~1~1~T~~Smith, John", "2~2~1~T~~Brown, Mary", "3~3~1~T~~Smith, Ann");
+		WriteDbf(b + "g.dbf", "RECNO,ETYPE,PER1,PER2,EDATE,PLACENUM,EFOOT", "1~2~1~0~119000112000~1~", "2~3~1~2~119240303000~1~", "3~2~3~0~0about 1925~0~at home||by the fire");
+		WriteDbf(b + "e.dbf", "EPER,GNUM,PRIMARY,ROLE,WSENTENCE,WITMEMO", "3~2~F~Witness~[W] was there~Bridesmaid");
+		WriteDbf(b + "f.dbf", "CHILD,PARENT,PTYPE,PRIMARY", "3~2~5~T", "3~1~4~T");
+		WriteDbf(b + "p.dbf", "RECNO,DETAIL,CITY,COUNTY,STATE,COUNTRY", "1~~Leeds~Yorkshire~~England");
+		WriteDbf(b + "t.dbf", "ETYPENUM,ETYPENAME,GEDCOM_TAG,ETGROUP,TSENTENCE", "1~Name~NAME~6~", "2~Birth~BIRT~1~[P] was born <[D]> <[L]>", "3~Marriage~MARR~2~");
+		WriteDbf(b + "m.dbf", "MAJNUM,TITLE", "1~Parish register");
+		WriteDbf(b + "s.dbf", "MAJSOURCE,STYPE,SUBNUM,CITDETAIL", "1~E~1~p. 12");
+		WriteDbf(b + "r.dbf", "RECNO,NAME", "1~County Archive");
+		WriteDbf(b + "w.dbf", "MNUMBER,RNUMBER,PRIMARY", "1~1~T");
 
-		var tables = new TmgTables(b + ".PJC");
+		var tables = new TmgTables(b + "_.pjc");
 		tables.Load(1, null);
 		var repositories = new RepositoryConverter();
 		repositories.Convert(tables);

@@ -4,10 +4,10 @@ using XBaseReader;
 namespace CalnoVia.TMG;
 
 /// <summary>
-/// The FoxPro tables of a TMG project: beside "Name__.PJC" lie "Name__$.dbf" (people), "_N"
+/// The FoxPro tables of a TMG project: beside "Name__.PJC" lie "Name_$.dbf" (people), "_N"
 /// (names), "_G" (events), "_E" (witnesses), "_F" (parent/child), "_P" (places), "_T" (tag types),
 /// "_M" (master sources), "_S" (citations), "_R" (repositories), "_W" (source/repository links),
-/// "_C" (person flags) and "_D" (data sets).
+/// "_C" (person flags) and "_D" (data sets): "Name_N.dbf" and so on.
 /// </summary>
 public class TmgTables
 {
@@ -16,7 +16,7 @@ public class TmgTables
 		BasePath = Path.Combine(Path.GetDirectoryName(projectPath) ?? string.Empty, Path.GetFileNameWithoutExtension(projectPath));
 	}
 
-	/// <summary>The project's path without its extension; each table's path is this with the table's letter added.</summary>
+	/// <summary>The project's path without its extension; each table's path is this less its last "_", with the table's letter added.</summary>
 	public string BasePath { get; }
 
 	public List<TmgFlagRow> Flags { get; private set; } = new List<TmgFlagRow>();
@@ -32,7 +32,7 @@ public class TmgTables
 	public List<TmgRepositoryRow> Repositories { get; private set; } = new List<TmgRepositoryRow>();
 	public List<TmgRepositoryLinkRow> RepositoryLinks { get; private set; } = new List<TmgRepositoryLinkRow>();
 
-	public string TablePath(string letter) => BasePath + letter + ".dbf";
+	public string TablePath(string letter) => BasePath[..^1] + letter.TrimStart('_') + ".dbf";
 
 	/// <summary>Reads the tables; the people are those of the data set (all when <paramref name="dsid"/> is 0).</summary>
 	/// <param name="progress">Called with the percentage done after each table.</param>
