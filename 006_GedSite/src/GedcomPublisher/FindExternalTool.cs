@@ -18,7 +18,7 @@ namespace GedcomPublisher
             programFilesFolder = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles)
                                              .Replace(" (x86)", string.Empty);
             programFilesX86Folder = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86);
-            pathRoot = Path.GetPathRoot(programFilesFolder);
+            pathRoot = Path.GetPathRoot(programFilesFolder + "/");
             appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             // Tinkerer uses 'C:\Users\<user>\AppData\Roaming'
             // while WindirStat 1.1.2 uses 'C:\Users\<user>\AppData\Local'

@@ -46,10 +46,10 @@ namespace CalnoVia.Utility
             return string.Empty;
         }
 
-        /// <summary>Puts the path in double quotes when it holds a space, for a command line.</summary>
+        /// <summary>The folder's path ending in a separator, so that a file name can follow it on a command line.</summary>
         public static string QualifyPath(string path)
         {
-            return path != null && path.IndexOf(' ') >= 0 ? "\"" + path + "\"" : path;
+            return path.EndsWith(Path.DirectorySeparatorChar.ToString(), StringComparison.Ordinal) ? path : path + Path.DirectorySeparatorChar;
         }
     }
 }

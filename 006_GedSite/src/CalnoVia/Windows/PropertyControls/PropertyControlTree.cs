@@ -12,7 +12,7 @@ namespace CalnoVia.PropertyControls
     /// <summary>
     /// A list property: its items (the &lt;p k="item-group"&gt; children of the list's element) as a
     /// tree, an item's own lists as its branches. The check box is the item's item.enabled, the text
-    /// its item.title (else the name of its group). Items are added, edited (in a
+    /// its item.title, or the key the definition's title attribute names (else the name of its group). Items are added, edited (in a
     /// <see cref="FormPropertyEditor"/>), removed and moved with the buttons; the item groups that
     /// the list may hold are the definition's items attribute, else the kinds it already holds.
     /// </summary>
@@ -174,7 +174,7 @@ namespace CalnoVia.PropertyControls
             var definitions = PropertiesContext.Definitions;
             foreach (XmlElement item in list.SelectNodes("p"))
             {
-                string title = PropertiesContext.File.GetValueString(item, kTitle);
+                string title = PropertiesContext.File.GetValueString(item, Definition.GetAttribute("title") is { Length: > 0 } titleKey ? titleKey : kTitle);
                 var node = new TreeNode(title.Length > 0 && title != "0" ? title : PropertiesContext.GetName(item.GetAttribute("k")))
                 {
                     Tag = item,
