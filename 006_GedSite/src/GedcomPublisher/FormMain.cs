@@ -1738,9 +1738,12 @@ namespace GedcomPublisher
                         message,
                         MessageBoxButtons.OK, "");
             }
-            else
+            else if (!DesktopOpener.Open(path))
             {
-                Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+                _messenger.ShowMessage(
+                    Messenger.MessageSeverity.Error,
+                    $"'{path}' could not be opened.",
+                    MessageBoxButtons.OK, "");
             }
         }
 
@@ -1754,9 +1757,12 @@ namespace GedcomPublisher
                     message,
                     MessageBoxButtons.OK, "");
             }
-            else
+            else if (!DesktopOpener.Open(path))
             {
-                Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+                _messenger.ShowMessage(
+                    Messenger.MessageSeverity.Error,
+                    $"'{path}' could not be opened.",
+                    MessageBoxButtons.OK, "");
             }
         }
         

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Xml;
@@ -68,14 +67,7 @@ namespace CalnoVia.PropertyControls
                 ? localPath
                 : string.Format(BaseUrlFormat, dash < 0 ? culture : culture.Substring(0, dash), dash < 0 ? string.Empty : culture.Substring(dash), page);
             log.Info("Opening help '{0}' for '{1}'", address, key);
-            try
-            {
-                Process.Start(new ProcessStartInfo(address) { UseShellExecute = true });
-            }
-            catch (Exception ex) when (ex is System.ComponentModel.Win32Exception || ex is InvalidOperationException || ex is FileNotFoundException)
-            {
-                log.Warn("Help '{0}' could not be opened: {1}", address, ex.Message);
-            }
+            DesktopOpener.Open(address);
         }
 
         private string GetPage(string key)
