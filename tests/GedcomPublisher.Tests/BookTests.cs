@@ -10,6 +10,7 @@ using Xunit;
 
 namespace GedcomPublisher.Tests;
 
+[Collection("Database")]
 public class BookTests
 {
 	// a GEDCOM file loaded and made into an ePub book, as FormMain's open and "make book" commands do

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -158,7 +159,7 @@ namespace GedSite
                 var filePath = Path.Combine(_outputFolder, fileName);
                 try
                 {
-                    var imageUrl = kUrlPrefix + exhibit.Key;
+                    var imageUrl = (ConfigurationManager.AppSettings["MediaUrlPrefix"] ?? kUrlPrefix) + exhibit.Key;
                     byte[] imageData = await client.GetByteArrayAsync(imageUrl);
                     await File.WriteAllBytesAsync(filePath, imageData);
                     Interlocked.Increment(ref _downloaded);

@@ -467,6 +467,10 @@ public class ConvertFromGedcom
 		if (path.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || path.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
 		{
 			exhibit.Url = path;
+			// An online media item: the key its address ends with, and its type, name the file the download button saves.
+			string remoteName = Path.GetFileName(path.Split('?', '#')[0]);
+			exhibit.Attributes["RemoteId"] = Path.GetFileNameWithoutExtension(remoteName);
+			exhibit.Attributes["RemoteType"] = form.Length > 0 ? form : Path.GetExtension(remoteName).TrimStart('.').ToLowerInvariant();
 		}
 		else
 		{
