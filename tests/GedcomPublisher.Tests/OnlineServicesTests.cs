@@ -38,10 +38,9 @@ public sealed class OnlineServicesTests : IDisposable
 			config.AppSettings.Settings.Add(key, value);
 		}
 		config.Save();
-		ConfigurationManager.RefreshSection("appSettings");
-		// Mono's RefreshSection does nothing: its configuration system is made to read the file again
-		var system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
-		system?.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(system, null);
+		// Mono keeps the configuration it read first (System.Web's, once any HTML encoding ran) and its RefreshSection does nothing: a new one reads the file again
+		var client = typeof(ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem")!;
+		typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static)!.SetValue(null, Activator.CreateInstance(client, true));
 		log4net.Config.BasicConfigurator.Configure(log4net.LogManager.GetRepository(typeof(Messenger).Assembly), _log);
 	}
 
