@@ -35,6 +35,9 @@ public class BookTests
 		pc.Localizer.LocalizeFileValues("en-us", pc.Definitions);
 		new PropertyStrings().ApplyStrings(pc, "en-us");
 		pc.File.SetPropertyValue("database.database", ged);
+		// the UUID that File › New stores is the book's identifier
+		string uuid = Guid.NewGuid().ToString();
+		pc.File.SetPropertyValue("metadata.epub-identifier-uuid", uuid);
 
 		Database.Clear();
 		var loader = new GedcomLoaderAsync(form, ged, form.InitializeRootElement(ged, ApplicationInformation.RtPath, ""), pc);
@@ -45,7 +48,9 @@ public class BookTests
 
 		using var book = ZipFile.OpenRead(Path.Combine(folder, "family.epub"));
 		string Read(string name) => new StreamReader(book.GetEntry(name)!.Open()).ReadToEnd();
-		Assert.Contains("href=\"up/ch1.xhtml\"", Read("OPS/content.opf"));
+		var opf = Read("OPS/content.opf");
+		Assert.Contains("href=\"up/ch1.xhtml\"", opf);
+		Assert.Contains($">urn:uuid:{uuid}</dc:identifier>", opf);
 		var chapter = Read("OPS/up/ch1.xhtml");
 		Assert.Contains(">Ann Smith</h2>", chapter);
 		Assert.Contains("\">Children of John Smith and <a href=\"../up/ch1.xhtml#i2\">Mary Jones</a>: (1900–)</h3>", chapter);
