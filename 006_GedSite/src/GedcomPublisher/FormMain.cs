@@ -1742,7 +1742,7 @@ namespace GedcomPublisher
             {
                 _messenger.ShowMessage(
                     Messenger.MessageSeverity.Error,
-                    $"'{path}' could not be opened.",
+                    string.Format(_pc.GetName("ui.error-cannot-open"), path),
                     MessageBoxButtons.OK, "");
             }
         }
@@ -1761,7 +1761,7 @@ namespace GedcomPublisher
             {
                 _messenger.ShowMessage(
                     Messenger.MessageSeverity.Error,
-                    $"'{path}' could not be opened.",
+                    string.Format(_pc.GetName("ui.error-cannot-open"), path),
                     MessageBoxButtons.OK, "");
             }
         }

@@ -288,7 +288,7 @@ namespace GedcomPublisher
 				case @".js":
 					return kMimeTypeJS;
 				}
-			log.Error(@"Unrecognized extension '{0}' for '{1}'", extension[1..], file);
+			log.Error(@"Unrecognized extension '{0}' for '{1}'", extension.TrimStart('.'), file);
 			return string.Empty;
 			}
 		private string GetOpfHRef(string file)
