@@ -1252,6 +1252,10 @@ namespace GedcomPublisher
                     _messenger.ShowMessage(Messenger.MessageSeverity.Error, string.Format("Error \"{0}\" loading '{1}'", e.Error.Message, filePath), MessageBoxButtons.OK, "");
                     _pc.AddDataList(TagTypeLoader.TagTypesGroupKey, new List<IPropertySourceListItem>());
                 }
+                else
+                {
+                    MakePendingBook();
+                }
             }
             finally
             {
@@ -1481,6 +1485,10 @@ namespace GedcomPublisher
                     _messenger.ShowMessage(Messenger.MessageSeverity.Error, string.Format("Error \"{0}\" loading '{1}'", e.Error.Message, filePath), MessageBoxButtons.OK, "");
                     _pc.AddDataList(TagTypeLoader.TagTypesGroupKey, new List<IPropertySourceListItem>());
                 }
+                else
+                {
+                    MakePendingBook();
+                }
             }
             finally
             {
@@ -1491,6 +1499,16 @@ namespace GedcomPublisher
         private void MenuFileMakeSite_Click(object sender, EventArgs e)
         {
             MakeBookAsync();
+        }
+
+        /// <summary>Makes the book once the data is loaded, when the program was started with -m or -mx.</summary>
+        private void MakePendingBook()
+        {
+            if (_startup.MakePending)
+            {
+                _startup.MakePending = false;
+                MakeBookAsync();
+            }
         }
 
         private void MakeBookAsync()
@@ -1560,6 +1578,10 @@ namespace GedcomPublisher
             }
             TagTypeLoader.ResetTagTypeSentenceCompilation();
             EnableMenuItems();
+            if (_startup.ExitPending)
+            {
+                Close();
+            }
         }
         
         private void MenuUtilityOpenSentenceTest_Click(object sender, EventArgs e)
