@@ -53,6 +53,17 @@ namespace CalnoVia.Properties.Tests
         }
 
         [Fact]
+        public void FileWhoseRootIsNotAProjectIsRefused()
+        {
+            string path = Path.Combine(_temp, "page.gpfile");
+            const string page = "<html><body><p>Not a project</p></body></html>";
+            File.WriteAllText(path, page);
+
+            Assert.Throws<XmlException>(() => new PropertyFile(new PropertyDefinitions()).Load(path));
+            Assert.Equal(page, File.ReadAllText(path));
+        }
+
+        [Fact]
         public void MissingKeyReadsAsTheDefinitionsDefault()
         {
             var pc = NewContext(new FolderSet(_rt));

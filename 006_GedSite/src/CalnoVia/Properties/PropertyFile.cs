@@ -52,6 +52,10 @@ namespace CalnoVia.Properties
         {
             var document = new XmlDocument();
             document.Load(filePath);
+            if (document.DocumentElement.Name != kProperty)
+            {
+                throw new XmlException($"'{filePath}' is not a project file: its root is <{document.DocumentElement.Name}>, not <{kProperty}>.");
+            }
             _document = document;
             FilePath = filePath;
             Changed = false;
