@@ -384,7 +384,6 @@ namespace GedcomPublisher
             MenuManager.AddClickHandler("ui.menu-file-save-as", new EventHandler(MenuFileSaveAs_Click));
             MenuManager.AddClickHandler("ui.menu-file-close", new EventHandler(MenuFileClose_Click));
             MenuManager.AddClickHandler("ui.menu-file-exit", new EventHandler(MenuFileExit_Click));
-            MenuManager.GetMenuItem("ui.menu-file-exit").Click += MenuFileExit_Click;
 
             // Additions to File menu...
 
