@@ -92,6 +92,9 @@ namespace GedcomPublisher
 
         private static void SetInitialFonts()
         {
+            FlatCake.FlatOptions.Options.Mode = (FlatCake.Colors.FlatMode)Properties.Settings.Default.ui_mode;
+            FlatCake.FlatOptions.Options.Color = (FlatCake.Colors.FlatCakeColor)Properties.Settings.Default.ui_color_theme;
+            FlatCake.FlatOptions.Options.SetMenuRenderer();
             if (!string.IsNullOrEmpty(Properties.Settings.Default.ui_button_font))
             {
                 FlatCake.FlatOptions.Options.ButtonFont = FontFromSettings("ui_button_font");

@@ -105,7 +105,7 @@ namespace GedcomPublisher.Properties
         }
 
         [UserScopedSetting]
-        [DefaultSettingValue("0")]
+        [DefaultSettingValue("1")]
         public int ui_color_theme
         {
             get => (int)this[nameof(ui_color_theme)];
