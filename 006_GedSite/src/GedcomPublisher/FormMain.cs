@@ -821,6 +821,7 @@ namespace GedcomPublisher
             if (e.PropertyValue.Key.Equals("database.database", StringComparison.OrdinalIgnoreCase))
             {
                 LoadDataDocumentAsync(false);
+                e.PropertyValue.Value = _pc.File.GetValueString(e.PropertyValue.Key);
             }
             else if (e.PropertyValue.Key.Equals("language.site-language", StringComparison.OrdinalIgnoreCase))
             {
