@@ -123,13 +123,15 @@ namespace CalnoVia.Properties
         public void SetPropertyValue(XmlElement parent, string key, string value)
         {
             value ??= string.Empty;
+            // A value that the file already reads (its own, or the definition's default) changes nothing.
+            bool changed = GetValueString(parent, key, false) != value;
             var element = GetValueElement(parent, key);
             if (element == null)
             {
                 element = (XmlElement)parent.AppendChild(parent.OwnerDocument.CreateElement(kProperty));
                 element.SetAttribute(kKey, key);
             }
-            else if (element.HasAttribute(kValue) && element.GetAttribute(kValue) == value)
+            else if (!changed)
             {
                 return;
             }
@@ -139,7 +141,7 @@ namespace CalnoVia.Properties
                 element.RemoveChild(valueElement);
             }
             element.SetAttribute(kValue, value);
-            Changed = true;
+            Changed |= changed;
         }
 
         #endregion Values
