@@ -16,12 +16,7 @@ public class BookTests
 	[Fact]
 	public void GedcomFileBecomesAnEPubBook()
 	{
-		var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(folder);
-		var ged = Path.Combine(folder, "family.ged");
-		File.WriteAllText(ged, "0 HEAD\n1 CHAR UTF-8\n0 @I1@ INDI\n1 NAME John /Smith/\n1 SEX M\n1 BIRT\n2 DATE 1 JAN 1900\n1 FAMS @F1@\n0 @I2@ INDI\n1 NAME Mary /Jones/\n1 SEX F\n1 FAMS @F1@\n0 @I3@ INDI\n1 NAME Ann /Smith/\n1 SEX F\n1 FAMC @F1@\n0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n1 CHIL @I3@\n0 TRLR\n");
-		var project = Path.Combine(folder, "family.gpfile");
-		File.Copy(Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Templates", "new.gpfile"), project);
+		var (folder, ged, project) = MakeProject();
 
 		// the window is made bare (its own constructor builds the whole UI); its start-up steps are called as it calls them
 		var form = (FormMain)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(FormMain));
@@ -49,6 +44,44 @@ public class BookTests
 		var chapter = Read("OPS/up/ch1.xhtml");
 		Assert.Contains(">Ann Smith</h2>", chapter);
 		Assert.Contains("\">Children of John Smith and <a href=\"../up/ch1.xhtml#i2\">Mary Jones</a>: (1900–)</h3>", chapter);
+	}
+
+	// "./run -mx family.gpfile": the project opened at the start is made into a book once its data file is loaded, and the program ends
+	[Fact]
+	public void ProjectGivenWithMakeAndExitSwitchIsMadeAndTheProgramEnds()
+	{
+		var (folder, ged, project) = MakeProject();
+		var file = new PropertyFile(new PropertyDefinitions());
+		file.Load(project);
+		file.SetPropertyValue("database.database", ged);
+		file.SaveAs(project);
+
+		// as Main starts it; the licence form that FormLoad shows first is left out, its next step is called
+		typeof(Program).GetProperty("Log4netFactory", BindingFlags.NonPublic | BindingFlags.Static)!.SetValue(null, new CalnoVia.Logging.Log4netFactory(folder));
+		using var form = new FormMain();
+		var startup = new Startup(["GedcomPublisher.exe", "-mx", project]);
+		typeof(FormMain).GetField("_startup", BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(form, startup);
+		bool closed = false;
+		form.FormClosed += (s, e) => closed = true;
+		_ = form.Handle;
+		typeof(FormMain).GetMethod("OpenStartupDocument", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(form, [startup]);
+		var until = DateTime.Now.AddMinutes(1);
+		while (!closed && DateTime.Now < until) Application.DoEvents();
+
+		Assert.True(closed);
+		Assert.True(File.Exists(Path.Combine(folder, "family.epub")));
+		Assert.True(File.Exists(Path.Combine(folder, "family-mobi.epub")));
+	}
+
+	private static (string Folder, string Ged, string Project) MakeProject()
+	{
+		var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		var ged = Path.Combine(folder, "family.ged");
+		File.WriteAllText(ged, "0 HEAD\n1 CHAR UTF-8\n0 @I1@ INDI\n1 NAME John /Smith/\n1 SEX M\n1 BIRT\n2 DATE 1 JAN 1900\n1 FAMS @F1@\n0 @I2@ INDI\n1 NAME Mary /Jones/\n1 SEX F\n1 FAMS @F1@\n0 @I3@ INDI\n1 NAME Ann /Smith/\n1 SEX F\n1 FAMC @F1@\n0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n1 CHIL @I3@\n0 TRLR\n");
+		var project = Path.Combine(folder, "family.gpfile");
+		File.Copy(Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Templates", "new.gpfile"), project);
+		return (folder, ged, project);
 	}
 
 	private static void Run(Action run, Action<RunWorkerCompletedEventHandler> subscribe)
