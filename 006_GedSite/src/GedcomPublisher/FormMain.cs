@@ -92,6 +92,9 @@ namespace GedcomPublisher
 
         private static void SetInitialFonts()
         {
+            FlatCake.FlatOptions.Options.Mode = (FlatCake.Colors.FlatMode)Properties.Settings.Default.ui_mode;
+            FlatCake.FlatOptions.Options.Color = (FlatCake.Colors.FlatCakeColor)Properties.Settings.Default.ui_color_theme;
+            FlatCake.FlatOptions.Options.SetMenuRenderer();
             if (!string.IsNullOrEmpty(Properties.Settings.Default.ui_button_font))
             {
                 FlatCake.FlatOptions.Options.ButtonFont = FontFromSettings("ui_button_font");
@@ -384,7 +387,6 @@ namespace GedcomPublisher
             MenuManager.AddClickHandler("ui.menu-file-save-as", new EventHandler(MenuFileSaveAs_Click));
             MenuManager.AddClickHandler("ui.menu-file-close", new EventHandler(MenuFileClose_Click));
             MenuManager.AddClickHandler("ui.menu-file-exit", new EventHandler(MenuFileExit_Click));
-            MenuManager.GetMenuItem("ui.menu-file-exit").Click += MenuFileExit_Click;
 
             // Additions to File menu...
 
@@ -819,6 +821,7 @@ namespace GedcomPublisher
             if (e.PropertyValue.Key.Equals("database.database", StringComparison.OrdinalIgnoreCase))
             {
                 LoadDataDocumentAsync(false);
+                e.PropertyValue.Value = _pc.File.GetValueString(e.PropertyValue.Key);
             }
             else if (e.PropertyValue.Key.Equals("language.site-language", StringComparison.OrdinalIgnoreCase))
             {
@@ -1252,6 +1255,10 @@ namespace GedcomPublisher
                     _messenger.ShowMessage(Messenger.MessageSeverity.Error, string.Format("Error \"{0}\" loading '{1}'", e.Error.Message, filePath), MessageBoxButtons.OK, "");
                     _pc.AddDataList(TagTypeLoader.TagTypesGroupKey, new List<IPropertySourceListItem>());
                 }
+                else
+                {
+                    MakePendingBook();
+                }
             }
             finally
             {
@@ -1481,6 +1488,10 @@ namespace GedcomPublisher
                     _messenger.ShowMessage(Messenger.MessageSeverity.Error, string.Format("Error \"{0}\" loading '{1}'", e.Error.Message, filePath), MessageBoxButtons.OK, "");
                     _pc.AddDataList(TagTypeLoader.TagTypesGroupKey, new List<IPropertySourceListItem>());
                 }
+                else
+                {
+                    MakePendingBook();
+                }
             }
             finally
             {
@@ -1491,6 +1502,16 @@ namespace GedcomPublisher
         private void MenuFileMakeSite_Click(object sender, EventArgs e)
         {
             MakeBookAsync();
+        }
+
+        /// <summary>Makes the book once the data is loaded, when the program was started with -m or -mx.</summary>
+        private void MakePendingBook()
+        {
+            if (_startup.MakePending)
+            {
+                _startup.MakePending = false;
+                MakeBookAsync();
+            }
         }
 
         private void MakeBookAsync()
@@ -1560,6 +1581,10 @@ namespace GedcomPublisher
             }
             TagTypeLoader.ResetTagTypeSentenceCompilation();
             EnableMenuItems();
+            if (_startup.ExitPending)
+            {
+                Close();
+            }
         }
         
         private void MenuUtilityOpenSentenceTest_Click(object sender, EventArgs e)

@@ -52,6 +52,10 @@ namespace CalnoVia.Properties
         {
             var document = new XmlDocument();
             document.Load(filePath);
+            if (document.DocumentElement.Name != kProperty)
+            {
+                throw new XmlException($"'{filePath}' is not a project file: its root is <{document.DocumentElement.Name}>, not <{kProperty}>.");
+            }
             _document = document;
             FilePath = filePath;
             Changed = false;
@@ -119,13 +123,15 @@ namespace CalnoVia.Properties
         public void SetPropertyValue(XmlElement parent, string key, string value)
         {
             value ??= string.Empty;
+            // A value that the file already reads (its own, or the definition's default) changes nothing.
+            bool changed = GetValueString(parent, key, false) != value;
             var element = GetValueElement(parent, key);
             if (element == null)
             {
                 element = (XmlElement)parent.AppendChild(parent.OwnerDocument.CreateElement(kProperty));
                 element.SetAttribute(kKey, key);
             }
-            else if (element.HasAttribute(kValue) && element.GetAttribute(kValue) == value)
+            else if (!changed)
             {
                 return;
             }
@@ -135,7 +141,7 @@ namespace CalnoVia.Properties
                 element.RemoveChild(valueElement);
             }
             element.SetAttribute(kValue, value);
-            Changed = true;
+            Changed |= changed;
         }
 
         #endregion Values
