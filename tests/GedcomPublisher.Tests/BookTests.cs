@@ -8,6 +8,9 @@ using CalnoVia.Utility;
 using GedSite;
 using Xunit;
 
+// one test at a time: the windows' background work reports back through the test thread's message loop
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace GedcomPublisher.Tests;
 
 [Collection("Database")]

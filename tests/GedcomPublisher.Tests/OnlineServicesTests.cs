@@ -42,6 +42,8 @@ public sealed class OnlineServicesTests : IDisposable
 		var client = typeof(ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem")!;
 		typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static)!.SetValue(null, Activator.CreateInstance(client, true));
 		log4net.Config.BasicConfigurator.Configure(log4net.LogManager.GetRepository(typeof(Messenger).Assembly), _log);
+		// messages without a main window (another test's may be closed by now)
+		Messenger.CreateInstance(null!, _pc);
 	}
 
 	public void Dispose()
@@ -51,15 +53,15 @@ public sealed class OnlineServicesTests : IDisposable
 		log4net.LogManager.GetRepository(typeof(Messenger).Assembly).ResetConfiguration();
 	}
 
-	// stubs/releases.txt's newest release is 1.0.0 (newsletter 2)
+	// stubs/releases.txt's newest release is 3.0.1 (newsletter 3)
 	[Fact]
 	public void VersionCheckTellsOfANewerReleaseTheNewestOrABeta()
 	{
-		string newer = AnswerMessages(() => CheckForNewVersion.Check(_pc, new Version(0, 9, 5), null!));
-		Assert.Contains("A new version is available." + Environment.NewLine + Environment.NewLine + "Version 1.0.0: ", newer);
+		string newer = AnswerMessages(() => CheckForNewVersion.Check(_pc, new Version(3, 0, 0), null!));
+		Assert.Contains("A new version is available." + Environment.NewLine + Environment.NewLine + "Version 3.0.1: ", newer);
 		Assert.Contains("Message answered No", newer);
-		Assert.Contains("You have the latest version." + Environment.NewLine + Environment.NewLine + "Version 1.0.0: ", AnswerMessages(() => CheckForNewVersion.Check(_pc, new Version(1, 0, 0), null!)));
-		Assert.Contains("You are using a beta version.", AnswerMessages(() => CheckForNewVersion.Check(_pc, new Version(1, 0, 3), null!)));
+		Assert.Contains("You have the latest version." + Environment.NewLine + Environment.NewLine + "Version 3.0.1: ", AnswerMessages(() => CheckForNewVersion.Check(_pc, new Version(3, 0, 1), null!)));
+		Assert.Contains("You are using a beta version.", AnswerMessages(() => CheckForNewVersion.Check(_pc, new Version(3, 0, 3), null!)));
 	}
 
 	[Fact]

@@ -64,6 +64,8 @@ namespace CalnoVia.Properties
         public void SaveAs(string filePath)
         {
             log.Info("Saving '{0}'", filePath);
+            // A saved file is in this version's form (GedPubFileConverter has brought it up to date).
+            DocumentElement.SetAttribute(kVersion, ProgramVersion.Version.ToString());
             Save(_document, filePath);
             FilePath = filePath;
             Changed = false;
