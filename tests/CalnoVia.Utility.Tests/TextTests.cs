@@ -94,7 +94,7 @@ namespace CalnoVia.Utility.Tests
         {
             var handler = new Pages();
             new PagerByGroups<Key>(new[] { "A", "A", "A", "B", "B", "C" }.Select(k => new Key(k)), handler, CultureInfo.InvariantCulture).RenderCollection();
-            Assert.Equal("1:A[1-3]AAA|2:B[4-6]BBC|", handler.Log.ToString());
+            Assert.Equal("1:A[0-2]AAA|2:B[3-5]BBC|", handler.Log.ToString());
         }
 
         private sealed class Key(string key) : IPagerByGroupsKey

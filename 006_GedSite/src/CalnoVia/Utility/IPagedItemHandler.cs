@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace CalnoVia.Utility
 {
     /// <summary>
-    /// Renders the pages and items that a pager hands it. Item numbers are one-based.
+    /// Renders the pages and items that a pager hands it. A page's first and last items are zero-based indexes into the collection.
     /// </summary>
     public interface IPagedItemHandler<T>
     {

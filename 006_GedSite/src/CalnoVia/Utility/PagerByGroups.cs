@@ -47,13 +47,13 @@ namespace CalnoVia.Utility
             {
                 CurrentPage++;
                 Item = _items[first];
-                _handler.PageStart(this, _items, CurrentPage, first + 1, last + 1);
+                _handler.PageStart(this, _items, CurrentPage, first, last);
                 for (int i = first; i <= last; i++)
                 {
                     Item = _items[i];
                     _handler.RenderItem(this, _items, Item);
                 }
-                _handler.PageEnd(this, _items, CurrentPage, first + 1, last + 1);
+                _handler.PageEnd(this, _items, CurrentPage, first, last);
             }
             _handler.CollectionEnd(this, _items);
         }
