@@ -28,8 +28,10 @@ public class NamedPartsHandler : IVariableHandler
 	/// <summary>The part's text, or the empty string.</summary>
 	public string GetValue(FormatterContext context, string part)
 	{
-		INamedParts? parts = _parts ?? context.VariableDispatcher.GetParts(_group);
-		return parts?[part] ?? string.Empty;
+		// "Group.Part" reads a part of another group, as Repository.Name
+		int dot = _parts == null ? part.IndexOf('.') : -1;
+		INamedParts? parts = _parts ?? context.VariableDispatcher.GetParts(dot > 0 ? part.Substring(0, dot) : _group);
+		return parts?[part.Substring(dot + 1)] ?? string.Empty;
 	}
 
 	public bool Emit(FormatterContext context, string parameters)
