@@ -10,6 +10,8 @@ using Xunit;
 
 namespace GedcomPublisher.Tests;
 
+// books are made one at a time: the database and the item factories are shared
+[Collection("Book")]
 public class BookTests
 {
 	// a GEDCOM file loaded and made into an ePub book, as FormMain's open and "make book" commands do
@@ -22,7 +24,19 @@ public class BookTests
 		File.WriteAllText(ged, "0 HEAD\n1 CHAR UTF-8\n0 @I1@ INDI\n1 NAME John /Smith/\n1 SEX M\n1 BIRT\n2 DATE 1 JAN 1900\n1 FAMS @F1@\n0 @I2@ INDI\n1 NAME Mary /Jones/\n1 SEX F\n1 FAMS @F1@\n0 @I3@ INDI\n1 NAME Ann /Smith/\n1 SEX F\n1 FAMC @F1@\n0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n1 CHIL @I3@\n0 TRLR\n");
 		var project = Path.Combine(folder, "family.gpfile");
 		File.Copy(Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Templates", "new.gpfile"), project);
+		MakeBook(project, ged);
 
+		using var book = ZipFile.OpenRead(Path.Combine(folder, "family.epub"));
+		string Read(string name) => new StreamReader(book.GetEntry(name)!.Open()).ReadToEnd();
+		Assert.Contains("href=\"up/ch1.xhtml\"", Read("OPS/content.opf"));
+		var chapter = Read("OPS/up/ch1.xhtml");
+		Assert.Contains(">Ann Smith</h2>", chapter);
+		Assert.Contains("\">Children of John Smith and <a href=\"../up/ch1.xhtml#i2\">Mary Jones</a>: (1900–)</h3>", chapter);
+	}
+
+	// the project opened and its data file loaded as FormMain does, then File › Make Book; prepare sees the project before the book is made
+	internal static void MakeBook(string project, string ged, Action<PropertiesContext>? prepare = null)
+	{
 		// the window is made bare (its own constructor builds the whole UI); its start-up steps are called as it calls them
 		var form = (FormMain)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(FormMain));
 		typeof(FormMain).BaseType!.GetConstructor(Type.EmptyTypes)!.Invoke(form, null);
@@ -36,19 +50,14 @@ public class BookTests
 		new PropertyStrings().ApplyStrings(pc, "en-us");
 		pc.File.SetPropertyValue("database.database", ged);
 
+		prepare?.Invoke(pc);
+
 		Database.Clear();
 		var loader = new GedcomLoaderAsync(form, ged, form.InitializeRootElement(ged, ApplicationInformation.RtPath, ""), pc);
 		Run(loader.Run, h => loader.WorkCompleted += h);
 		OutputFolderManager.MakeOutputFolders(pc);
 		var maker = new BookMakerAsync(form, pc);
 		Run(maker.Run, h => maker.WorkCompleted += h);
-
-		using var book = ZipFile.OpenRead(Path.Combine(folder, "family.epub"));
-		string Read(string name) => new StreamReader(book.GetEntry(name)!.Open()).ReadToEnd();
-		Assert.Contains("href=\"up/ch1.xhtml\"", Read("OPS/content.opf"));
-		var chapter = Read("OPS/up/ch1.xhtml");
-		Assert.Contains(">Ann Smith</h2>", chapter);
-		Assert.Contains("\">Children of John Smith and <a href=\"../up/ch1.xhtml#i2\">Mary Jones</a>: (1900–)</h3>", chapter);
 	}
 
 	private static void Run(Action run, Action<RunWorkerCompletedEventHandler> subscribe)
