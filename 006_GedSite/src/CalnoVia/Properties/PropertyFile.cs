@@ -92,9 +92,9 @@ namespace CalnoVia.Properties
 
         public bool GetValueBoolean(XmlElement parent, string key) => IsTrue(GetValueString(parent, key));
 
-        /// <summary>The item's own value; <paramref name="defaultValue"/> when the item lacks the key.</summary>
+        /// <summary>The item's own value, else its definition's default; <paramref name="defaultValue"/> when nothing defines the key.</summary>
         public bool GetValueBoolean(XmlElement parent, string key, bool defaultValue) =>
-            GetValueElement(parent, key) == null ? defaultValue : IsTrue(GetValueString(parent, key));
+            GetValueElement(parent, key) == null && _definitions.GetProperty(key) == null ? defaultValue : IsTrue(GetValueString(parent, key));
 
         public int GetValueInt(string key) => ToInt(GetValueString(key));
 

@@ -73,14 +73,6 @@ namespace CalnoVia.Properties
             {
                 edited = propertiesContext.ParentElement.OwnerDocument.CreateElement("p");
                 edited.SetAttribute("k", groupKey);
-                // A new item holds its group's defaults: the item's code reads its values from the item.
-                foreach (var member in propertiesContext.Definitions.GetGroup(groupKey)?.Properties.Values ?? Enumerable.Empty<PropertyDefinition>())
-                {
-                    if (member is not PropertyDefinitionGroup && member is not PropertyDefinitionButton && member.Type != "list" && member.DefaultValue.Length > 0)
-                    {
-                        file.SetPropertyValue(edited, member.Key, member.DefaultValue);
-                    }
-                }
             }
             else
             {
