@@ -18,5 +18,6 @@ class Content : IScriptText
 		Html.Append(Page.Content.ToString());
 		Html.Append(Page.ExtraContent);
 		Html.Append(Page.ExtraFooter);
+		Html.Append(Page.ExtraJavaScript);
 	}
 }

@@ -9,5 +9,7 @@ class Head : IScriptText
 		Html.Append("<title>" + Site.HtmlEncode(Page.Title) + "</title>");
 		Html.Append("<link rel=\"stylesheet\" type=\"text/css\" href=\"../st/gs-site.css\"/>");
 		Html.Append(Page.ExtraHead);
+		Html.Append(Page.ExtraCss);
+		Html.Append(Page.ExtraHeadJavascript);
 	}
 }
