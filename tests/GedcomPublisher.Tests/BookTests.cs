@@ -13,7 +13,8 @@ using Xunit;
 
 namespace GedcomPublisher.Tests;
 
-[Collection("Database")]
+// books are made one at a time: the database and the item factories are shared
+[Collection("Book")]
 public class BookTests
 {
 	// a GEDCOM file loaded and made into an ePub book, as FormMain's open and "make book" commands do
@@ -21,7 +22,23 @@ public class BookTests
 	public void GedcomFileBecomesAnEPubBook()
 	{
 		var (folder, ged, project) = MakeProject();
+		// the UUID that File › New stores is the book's identifier
+		string uuid = Guid.NewGuid().ToString();
+		MakeBook(project, ged, pc => pc.File.SetPropertyValue("metadata.epub-identifier-uuid", uuid));
 
+		using var book = ZipFile.OpenRead(Path.Combine(folder, "family.epub"));
+		string Read(string name) => new StreamReader(book.GetEntry(name)!.Open()).ReadToEnd();
+		var opf = Read("OPS/content.opf");
+		Assert.Contains("href=\"up/ch1.xhtml\"", opf);
+		Assert.Contains($">urn:uuid:{uuid}</dc:identifier>", opf);
+		var chapter = Read("OPS/up/ch1.xhtml");
+		Assert.Contains(">Ann Smith</h2>", chapter);
+		Assert.Contains("\">Children of John Smith and <a href=\"../up/ch1.xhtml#i2\">Mary Jones</a>: (1900–)</h3>", chapter);
+	}
+
+	// the project opened and its data file loaded as FormMain does, then File › Make Book; prepare sees the project before the book is made
+	internal static void MakeBook(string project, string ged, Action<PropertiesContext>? prepare = null)
+	{
 		// the window is made bare (its own constructor builds the whole UI); its start-up steps are called as it calls them
 		var form = (FormMain)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(FormMain));
 		typeof(FormMain).BaseType!.GetConstructor(Type.EmptyTypes)!.Invoke(form, null);
@@ -34,9 +51,8 @@ public class BookTests
 		pc.Localizer.LocalizeFileValues("en-us", pc.Definitions);
 		new PropertyStrings().ApplyStrings(pc, "en-us");
 		pc.File.SetPropertyValue("database.database", ged);
-		// the UUID that File › New stores is the book's identifier
-		string uuid = Guid.NewGuid().ToString();
-		pc.File.SetPropertyValue("metadata.epub-identifier-uuid", uuid);
+
+		prepare?.Invoke(pc);
 
 		Database.Clear();
 		var loader = new GedcomLoaderAsync(form, ged, form.InitializeRootElement(ged, ApplicationInformation.RtPath, ""), pc);
@@ -44,15 +60,6 @@ public class BookTests
 		OutputFolderManager.MakeOutputFolders(pc);
 		var maker = new BookMakerAsync(form, pc);
 		Run(maker.Run, h => maker.WorkCompleted += h);
-
-		using var book = ZipFile.OpenRead(Path.Combine(folder, "family.epub"));
-		string Read(string name) => new StreamReader(book.GetEntry(name)!.Open()).ReadToEnd();
-		var opf = Read("OPS/content.opf");
-		Assert.Contains("href=\"up/ch1.xhtml\"", opf);
-		Assert.Contains($">urn:uuid:{uuid}</dc:identifier>", opf);
-		var chapter = Read("OPS/up/ch1.xhtml");
-		Assert.Contains(">Ann Smith</h2>", chapter);
-		Assert.Contains("\">Children of John Smith and <a href=\"../up/ch1.xhtml#i2\">Mary Jones</a>: (1900–)</h3>", chapter);
 	}
 
 	// "./run -mx family.gpfile": the project opened at the start is made into a book once its data file is loaded, and the program ends

@@ -15,7 +15,7 @@ using Xunit;
 namespace GedcomPublisher.Tests;
 
 // Help › Check for a New Version and the Exhibits group's download button, against stubs/server.py started on a free port
-[Collection("Database")]
+[Collection("Book")]
 public sealed class OnlineServicesTests : IDisposable
 {
 	private readonly string _served = TempFolder();
