@@ -10,7 +10,7 @@ namespace CalnoVia.Genealogy.Tests;
 /// <summary>Writes the FoxPro tables of a small TMG project (character columns) and converts them.</summary>
 public class TmgTests
 {
-	private static void WriteDbf(string path, string columns, params string[] rows)
+	public static void WriteDbf(string path, string columns, params string[] rows)
 	{
 		string[] names = columns.Split(',');
 		string[][] values = rows.Select(r => r.Split('~')).ToArray();

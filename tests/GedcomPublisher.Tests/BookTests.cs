@@ -3,6 +3,9 @@ using System.IO.Compression;
 using System.Reflection;
 using System.Windows.Forms;
 using CalnoVia.Genealogy;
+using CalnoVia.Genealogy.Tests;
+using CalnoVia.TMG;
+using CalnoVia.VariableFormatter;
 using CalnoVia.Properties;
 using CalnoVia.Utility;
 using GedSite;
@@ -16,10 +19,92 @@ public class BookTests
 	[Fact]
 	public void GedcomFileBecomesAnEPubBook()
 	{
+		var chapter = MakeGedcomBook("0 HEAD\n1 CHAR UTF-8\n0 @I1@ INDI\n1 NAME John /Smith/\n1 SEX M\n1 BIRT\n2 DATE 1 JAN 1900\n1 FAMS @F1@\n0 @I2@ INDI\n1 NAME Mary /Jones/\n1 SEX F\n1 FAMS @F1@\n0 @I3@ INDI\n1 NAME Ann /Smith/\n1 SEX F\n1 FAMC @F1@\n0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n1 CHIL @I3@\n0 TRLR\n", null, out var opf);
+		Assert.Contains("href=\"up/ch1.xhtml\"", opf);
+		Assert.Contains(">Ann Smith</h2>", chapter);
+		// the family heading names each of the couple with the lifespan
+		Assert.Contains("\">Children of: John Smith (1900–) and <a href=\"../up/ch1.xhtml#i2\">Mary Jones</a></h3>", chapter);
+	}
+
+	// the new project's person entry (with a parent section added) writes each event as a sentence of its tag type, in date order, with the note and the citation
+	[Fact]
+	public void PersonEntryShowsEventSentencesNotesAndCitations()
+	{
+		var chapter = MakeGedcomBook("0 HEAD\n1 CHAR UTF-8\n0 @I1@ INDI\n1 NAME John /Smith/\n1 SEX M\n1 BIRT\n2 DATE 1 JAN 1850\n2 PLAC Leeds, Yorkshire\n2 SOUR @S1@\n3 PAGE p. 12\n1 DEAT\n2 DATE 1920\n2 PLAC York\n1 OCCU Carpenter\n2 DATE 1880\n1 NOTE He kept bees.\n1 FAMS @F1@\n0 @I2@ INDI\n1 NAME Mary /Jones/\n1 SEX F\n1 FAMS @F1@\n0 @I3@ INDI\n1 NAME Ann /Smith/\n1 SEX F\n1 FAMC @F1@\n0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n1 CHIL @I3@\n1 MARR\n2 DATE 3 MAR 1875\n2 PLAC Leeds, Yorkshire\n0 @S1@ SOUR\n1 TITL Parish register\n0 TRLR\n",
+			pc => pc.File.GetValueElement("person-entry.pe-items").InnerXml += "<p k=\"pe-item-parent-section\"><p k=\"item.show-title\" v=\"1\" /></p>", out _);
+
+		string[] sentences =
+		[
+			"He kept bees.",
+			"John Smith was born on 1 Jan 1850 in Leeds, Yorkshire.&lt;1&gt;",
+			" married <a href=\"../up/ch1.xhtml#i2\">Mary Jones</a> on 3 Mar 1875 in Leeds, Yorkshire.",
+			" worked as a carpenter in 1880.",
+			" died in 1920 in York.",
+			"<li class=\"gs-cite-item\" id=\"i1.1\">[S1] Parish register, p. 12</li>",
+		];
+		int at = 0;
+		foreach (string sentence in sentences)
+		{
+			at = chapter.IndexOf(sentence, at, StringComparison.Ordinal);
+			Assert.True(at >= 0, sentence);
+		}
+		Assert.Contains("<h3 class=\"gs-pe-heading\">Parents</h3>", chapter);
+	}
+
+	// a TMG project's event is told with the sentence of its own tag type
+	[Fact]
+	public void TmgProjectEventIsToldWithItsOwnSentence()
+	{
+		var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		string b = Path.Combine(folder, "fam__");
+		TmgTests.WriteDbf(b + "$.dbf", "PER_NO,SEX,LIVING,DSID", "1~M~N~1");
+		TmgTests.WriteDbf(b + "_N.dbf", "RECNO,NPER,ALTYPE,PRIMARY,NDATE,SRNAMEDISP", "1~1~1~T~~Smith, John");
+		TmgTests.WriteDbf(b + "_G.dbf", "RECNO,ETYPE,PER1,PER2,EDATE,PLACENUM,EFOOT", "1~2~1~0~119000112000~1~");
+		TmgTests.WriteDbf(b + "_P.dbf", "RECNO,DETAIL,CITY,COUNTY,STATE,COUNTRY", "1~~Leeds~~~England");
+		TmgTests.WriteDbf(b + "_T.dbf", "ETYPENUM,ETYPENAME,GEDCOM_TAG,ETGROUP,TSENTENCE", "1~Name~NAME~6~", "2~Birth~BIRT~1~[P] came into the world <[D]> <[L]>");
+		foreach (string table in new[] { "_C", "_E", "_F", "_M", "_S", "_R", "_W" })
+		{
+			TmgTests.WriteDbf(b + table + ".dbf", "DSID");
+		}
+
+		var chapter = MakeBook(folder, b + ".PJC", null, (form, pc) =>
+		{
+			var loader = new TmgLoaderAsync(form, b + ".PJC", 1, pc) { PrinterCodes = new PrinterCodes(PunctuationHandlerFactory.GetHandler("en-us")) };
+			Run(loader.Run, h => loader.WorkCompleted += h);
+			// as FormMain.TmgProjectLoaderCompleted takes the project
+			Database.SourceApplication = "TMG Project";
+			Database.People = loader.TmgProject.PersonConverter.People;
+			Database.Sources = loader.TmgProject.SourceConverter.Sources;
+			Database.TagTypes = loader.TmgProject.TagTypes;
+			TagTypeLoader.LoadTagTypeProperties(pc);
+			form.TmgSourceTextHandler = loader.TmgProject.TextHandlerForSources;
+			loader.TmgProject.Loaded(false);
+		}, out _);
+
+		Assert.Contains("John Smith came into the world on 12 Jan 1900 in Leeds, England.", chapter);
+	}
+
+	private static string MakeGedcomBook(string gedcom, Action<PropertiesContext>? setup, out string opf)
+	{
 		var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(folder);
 		var ged = Path.Combine(folder, "family.ged");
-		File.WriteAllText(ged, "0 HEAD\n1 CHAR UTF-8\n0 @I1@ INDI\n1 NAME John /Smith/\n1 SEX M\n1 BIRT\n2 DATE 1 JAN 1900\n1 FAMS @F1@\n0 @I2@ INDI\n1 NAME Mary /Jones/\n1 SEX F\n1 FAMS @F1@\n0 @I3@ INDI\n1 NAME Ann /Smith/\n1 SEX F\n1 FAMC @F1@\n0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n1 CHIL @I3@\n0 TRLR\n");
+		File.WriteAllText(ged, gedcom);
+		return MakeBook(folder, ged, setup, (form, pc) =>
+		{
+			var loader = new GedcomLoaderAsync(form, ged, form.InitializeRootElement(ged, ApplicationInformation.RtPath, ""), pc);
+			Run(loader.Run, h => loader.WorkCompleted += h);
+			TagTypeLoader.LoadTagTypeProperties(pc); // as FormMain.GedcomLoaderCompleted
+		}, out opf);
+	}
+
+	/// <summary>
+	/// Makes a new project on the data file in the folder, changed by <paramref name="setup"/>, loads the data with
+	/// <paramref name="load"/> and makes the book as FormMain does; returns the people chapter.
+	/// </summary>
+	private static string MakeBook(string folder, string dataFile, Action<PropertiesContext>? setup, Action<FormMain, PropertiesContext> load, out string opf)
+	{
 		var project = Path.Combine(folder, "family.gpfile");
 		File.Copy(Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Templates", "new.gpfile"), project);
 
@@ -34,21 +119,19 @@ public class BookTests
 		Directory.CreateDirectory(pc.Paths.InputFolder());
 		pc.Localizer.LocalizeFileValues("en-us", pc.Definitions);
 		new PropertyStrings().ApplyStrings(pc, "en-us");
-		pc.File.SetPropertyValue("database.database", ged);
+		pc.File.SetPropertyValue("database.database", dataFile);
+		setup?.Invoke(pc);
 
 		Database.Clear();
-		var loader = new GedcomLoaderAsync(form, ged, form.InitializeRootElement(ged, ApplicationInformation.RtPath, ""), pc);
-		Run(loader.Run, h => loader.WorkCompleted += h);
+		load(form, pc);
 		OutputFolderManager.MakeOutputFolders(pc);
 		var maker = new BookMakerAsync(form, pc);
 		Run(maker.Run, h => maker.WorkCompleted += h);
 
 		using var book = ZipFile.OpenRead(Path.Combine(folder, "family.epub"));
 		string Read(string name) => new StreamReader(book.GetEntry(name)!.Open()).ReadToEnd();
-		Assert.Contains("href=\"up/ch1.xhtml\"", Read("OPS/content.opf"));
-		var chapter = Read("OPS/up/ch1.xhtml");
-		Assert.Contains(">Ann Smith</h2>", chapter);
-		Assert.Contains("\">Children of John Smith and <a href=\"../up/ch1.xhtml#i2\">Mary Jones</a>: (1900–)</h3>", chapter);
+		opf = Read("OPS/content.opf");
+		return Read("OPS/up/ch1.xhtml");
 	}
 
 	private static void Run(Action run, Action<RunWorkerCompletedEventHandler> subscribe)

@@ -81,14 +81,17 @@ namespace GedSite
             // is a display name plus enum key.
             const string varname = @"<p k=""pe-item-tag-set-columns"" v="""">
    <p k=""pe-item-tag-set-column"">
+     <p k=""item.enabled"" v=""1"" />
      <p k=""{0}"" v=""{2}"" />
      <p k=""{1}"" v=""{3}"" />
    </p>
    <p k=""pe-item-tag-set-column"">
+     <p k=""item.enabled"" v=""1"" />
      <p k=""{0}"" v=""{4}"" />
      <p k=""{1}"" v=""{5}"" />
    </p>
    <p k=""pe-item-tag-set-column"">
+     <p k=""item.enabled"" v=""1"" />
      <p k=""{0}"" v=""{6}"" />
      <p k=""{1}"" v=""{7}"" />
    </p>

@@ -1246,6 +1246,10 @@ namespace GedcomPublisher
 
                   UpdateRichTextClasses(worker.RtClasses);
                 }
+                if (e.Error == null)
+                {
+                    TagTypeLoader.LoadTagTypeProperties(_pc);
+                }
                 if (e.Error != null)
                 {
                     log.Error("Error \"{0}\" loading '{1}'{2}{3}", e.Error.Message, filePath, Environment.NewLine, e.Error.ToString());

@@ -32,7 +32,7 @@ public class Role
 
 	public RoleTemplate? FemaleTemplate { get; set; }
 
-	/// <summary>Whether the sentences come from the GEDCOM file (parsed with the file's own sentence parser).</summary>
+	/// <summary>Whether the sentences come from the data file, a GEDCOM file or a TMG project (parsed with its own sentence parser).</summary>
 	public bool IsFromGedcom { get; set; }
 
 	public void SetName(string name) => Name = name ?? string.Empty;

@@ -1,3 +1,5 @@
+using System.Text;
+
 namespace CalnoVia.VariableFormatter;
 
 /// <summary>
@@ -29,8 +31,23 @@ public class EmitVariable : Emitter
 			return false;
 		}
 
+		// After a word the value takes its prefix ("on 1 Jan 1900", "in Leeds") with the space
+		// before it, which replaces the spaces written before the variable.
+		StringBuilder sb = context.StringBuilder;
+		int mark = sb.Length;
 		IVariableHandler handler = context.VariableDispatcher.GetItemHandler(context, VariableText);
-		return handler.Emit(context, VariableText);
+		handler.IncludePrefix = mark > context.StartLength && char.IsWhiteSpace(sb[mark - 1]);
+		bool hasValue = handler.Emit(context, VariableText);
+		if (handler.IncludePrefix && sb.Length > mark && sb[mark] == ' ')
+		{
+			int start = mark;
+			while (start > context.StartLength && char.IsWhiteSpace(sb[start - 1]))
+			{
+				start--;
+			}
+			sb.Remove(start, mark - start);
+		}
+		return hasValue;
 	}
 
 	public override string ToString() => "[" + VariableText + "]";

@@ -21,6 +21,14 @@ public static class TagSort
 		return result != 0 ? result : CompareSortDate(a, b);
 	}
 
+	/// <summary>Puts a person's tags in date order (the order the tag sets take them in); tags of the same date keep their order.</summary>
+	public static void SortByDate(List<Tag> tags)
+	{
+		var sorted = tags.OrderBy(t => t, Comparer<Tag>.Create(CompareSortDateAndGroup)).ToList();
+		tags.Clear();
+		tags.AddRange(sorted);
+	}
+
 	private static int CompareSortDate(Tag a, Tag b) =>
 		(a.SortDate ?? GenDate.genDefaultDate).CompareTo(b.SortDate ?? GenDate.genDefaultDate);
 

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Reflection;
 using CalnoVia.Genealogy;
+using CalnoVia.Genealogy.Criteria;
 using CalnoVia.Properties;
 using CalnoVia.Utility;
 
@@ -15,7 +16,7 @@ namespace CalnoVia.GEDCOM;
 /// A record's ID is the number in its cross-reference id ("I12" gives 12); records without one, or
 /// whose number is taken, get the next free ID. Tags are the INDI/FAM lines whose tag the loader rules
 /// name (<see cref="GedDocument.TagRules"/>), EVEN/FACT lines (typed by their TYPE), and custom "_" lines
-/// that have a DATE or PLAC. A tag's value goes in Memo["Text"], its notes in Memo["NOTE"]; _SHAR lines add
+/// that have a DATE or PLAC. A tag's value (a person's or family's NOTE: its text) goes in Memo["Text"], its notes in Memo["NOTE"]; _SHAR lines add
 /// the people they point at as witnesses (role from ROLE). Families are made from FAM records.
 /// </remarks>
 public class ConvertFromGedcom
@@ -98,6 +99,10 @@ public class ConvertFromGedcom
 			}
 		}
 
+		foreach (Person person in people)
+		{
+			TagSort.SortByDate(person.Tags);
+		}
 		Database.TagTypes = _tagTypes;
 		Database.Families = families;
 		Database.Sources = sources;
@@ -340,7 +345,7 @@ public class ConvertFromGedcom
 		TagEvent tag = new TagEvent(tagType) { ID = ++_tagID, Date = ParseDate(line.ChildValue("DATE")) };
 		if (line.Value.Length > 0 && line.Value != "Y")
 		{
-			tag.Memo["Text"] = line.Value;
+			tag.Memo["Text"] = line.Tag == "NOTE" ? NoteText(line) : line.Value;
 		}
 		if (line.Find("PLAC") is GedElement plac && plac.Value.Length > 0)
 		{

@@ -1,4 +1,5 @@
 using CalnoVia.Genealogy;
+using CalnoVia.Genealogy.Criteria;
 
 namespace CalnoVia.TMG;
 
@@ -70,6 +71,10 @@ public class PersonConverter
 			ConvertEvent(row, witnesses[row.Number], citations[("E", row.Number)], sources);
 		}
 		ConvertRelationships(tables);
+		foreach (Person person in People)
+		{
+			TagSort.SortByDate(person.Tags);
+		}
 	}
 
 	private void ConvertTagTypes(TmgTables tables)
@@ -82,7 +87,7 @@ public class PersonConverter
 			};
 			if (row.Sentence.Length > 0)
 			{
-				tagType.AddRole(new Role("Principal", "Principal") { AllTemplate = new RoleTemplate(row.Sentence) });
+				tagType.AddRole(new Role("Principal", "Principal") { AllTemplate = new RoleTemplate(row.Sentence), IsFromGedcom = true });
 			}
 			_tagTypesByNumber[row.Number] = tagType;
 			TagTypes.AddTagType(tagType);
@@ -126,7 +131,7 @@ public class PersonConverter
 		{
 			if (number > 0 && People.TryGetItem(number, out Person person))
 			{
-				tag.Participants.Add(new Participant(person, ParticipantCode.Primary, true, principals.Count == 0 ? "Principal1" : "Principal2"));
+				tag.Participants.Add(new Participant(person, ParticipantCode.Primary, true, "Principal"));
 				person.Tags.Add(tag);
 				principals.Add(person);
 			}

@@ -10,7 +10,7 @@ namespace CalnoVia.Properties
 {
     /// <summary>
     /// The window that edits one item of a list: a properties panel of the item's group over a
-    /// copy of the item, with a menu bar (that a dialog handler may add to) and OK/Cancel. The
+    /// copy of the item, with a menu bar (shown when a dialog handler adds to it) and OK/Cancel. The
     /// group's dialog handler (an <see cref="IGroupDialogHandler"/> made with the item's context, the
     /// group key and whether the item is new) follows the editing and may refuse the saving.
     /// </summary>
@@ -73,6 +73,7 @@ namespace CalnoVia.Properties
             {
                 edited = propertiesContext.ParentElement.OwnerDocument.CreateElement("p");
                 edited.SetAttribute("k", groupKey);
+                file.SetPropertyValue(edited, "item.enabled", "1");
             }
             else
             {
@@ -91,6 +92,12 @@ namespace CalnoVia.Properties
             using (var form = new FormPropertyEditor(itemContext, handler))
             {
                 handler?.DialogOpen();
+                // the menus that the handler added are shown
+                foreach (ToolStripItem menu in form.MainMenuStrip.Items)
+                {
+                    form.MenuManager.EnableItem((string)menu.Tag);
+                }
+                form.MenuManager.EnableMenubar(form.MainMenuStrip.Items.Count > 0);
                 result = form.ShowDialog(owner);
                 propertiesContext.EditorWindowSplitterDistance = form._propertiesControl.SplitterDistance;
             }

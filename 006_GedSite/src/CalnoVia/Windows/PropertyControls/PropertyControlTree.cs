@@ -12,7 +12,7 @@ namespace CalnoVia.PropertyControls
     /// <summary>
     /// A list property: its items (the &lt;p k="item-group"&gt; children of the list's element) as a
     /// tree, an item's own lists as its branches. The check box is the item's item.enabled, the text
-    /// its item.title (else the name of its group). Items are added, edited (in a
+    /// its item.title (else its name, the group's "name" key, else the name of its group). Items are added, edited (in a
     /// <see cref="FormPropertyEditor"/>), removed and moved with the buttons; the item groups that
     /// the list may hold are the definition's items attribute, else the kinds it already holds.
     /// </summary>
@@ -175,7 +175,11 @@ namespace CalnoVia.PropertyControls
             foreach (XmlElement item in list.SelectNodes("p"))
             {
                 string title = PropertiesContext.File.GetValueString(item, kTitle);
-                var node = new TreeNode(title.Length > 0 && title != "0" ? title : PropertiesContext.GetName(item.GetAttribute("k")))
+                if (title.Length == 0 || title == "0")
+                {
+                    title = PropertiesContext.File.GetValueString(item, item.GetAttribute("k") + ".name");
+                }
+                var node = new TreeNode(title.Length > 0 ? title : PropertiesContext.GetName(item.GetAttribute("k")))
                 {
                     Tag = item,
                     Checked = PropertiesContext.File.GetEnabled(item),
