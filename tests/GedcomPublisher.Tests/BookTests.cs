@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.IO.Compression;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml;
 using CalnoVia.Genealogy;
 using CalnoVia.Genealogy.Tests;
 using CalnoVia.TMG;
@@ -15,11 +16,13 @@ namespace GedcomPublisher.Tests;
 
 public class BookTests
 {
+	private const string SmithFamily = "0 HEAD\n1 CHAR UTF-8\n0 @I1@ INDI\n1 NAME John /Smith/\n1 SEX M\n1 BIRT\n2 DATE 1 JAN 1900\n1 FAMS @F1@\n0 @I2@ INDI\n1 NAME Mary /Jones/\n1 SEX F\n1 FAMS @F1@\n0 @I3@ INDI\n1 NAME Ann /Smith/\n1 SEX F\n1 FAMC @F1@\n0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n1 CHIL @I3@\n0 TRLR\n";
+
 	// a GEDCOM file loaded and made into an ePub book, as FormMain's open and "make book" commands do
 	[Fact]
 	public void GedcomFileBecomesAnEPubBook()
 	{
-		var chapter = MakeGedcomBook("0 HEAD\n1 CHAR UTF-8\n0 @I1@ INDI\n1 NAME John /Smith/\n1 SEX M\n1 BIRT\n2 DATE 1 JAN 1900\n1 FAMS @F1@\n0 @I2@ INDI\n1 NAME Mary /Jones/\n1 SEX F\n1 FAMS @F1@\n0 @I3@ INDI\n1 NAME Ann /Smith/\n1 SEX F\n1 FAMC @F1@\n0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n1 CHIL @I3@\n0 TRLR\n", null, out var opf);
+		var chapter = MakeGedcomBook(SmithFamily, null, out var opf);
 		Assert.Contains("href=\"up/ch1.xhtml\"", opf);
 		Assert.Contains(">Ann Smith</h2>", chapter);
 		// the family heading names each of the couple with the lifespan
@@ -85,6 +88,49 @@ public class BookTests
 		Assert.Contains("John Smith came into the world on 12 Jan 1900 in Leeds, England.", chapter);
 	}
 
+	// a sentence changed in the local tag-types file (beside the data file), saved as the tag-types editor saves it, tells the event
+	[Fact]
+	public void LocalTagTypesFileChangesTheEventSentence()
+	{
+		string saved = string.Empty;
+		var chapter = MakeGedcomBook(SmithFamily, pc =>
+		{
+			var preparer = new TagFilePreparer(pc, "en-us", Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Languages"),
+				Path.GetDirectoryName(pc.File.GetValueString("database.database")));
+			var file = new ExternalXmlFile(preparer.GetFile(ExternalPropertyFileScope.Local)) { BaseFiles = preparer.GetBaseFiles(ExternalPropertyFileScope.Local) };
+			var data = file.Load();
+			((XmlElement)data.SelectSingleNode("//p[@k='tag-type'][p[@k='tag-type.name']/@v='Birth']//p[@k='role.a']")!).SetAttribute("v", "[P] first saw the light <[D]>[stop]");
+			file.Save(data);
+			saved = File.ReadAllText(preparer.OriginalFilePath);
+		}, out _);
+
+		Assert.Contains("John Smith first saw the light on 1 Jan 1900.", chapter);
+		Assert.DoesNotContain("Death", saved);
+	}
+
+	// a string changed for all projects and another for the project's folder, as Edit Strings saves them, both reach the book
+	[Fact]
+	public void GlobalAndLocalStringsBothShow()
+	{
+		var chapter = MakeGedcomBook(SmithFamily, pc =>
+		{
+			void Change(ExternalPropertyFileScope scope, string key, string value)
+			{
+				var preparer = new StringsFilePreparer(pc, "en-us", Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Languages"));
+				var file = new ExternalXmlFile(preparer.GetFile(scope)) { BaseFiles = preparer.GetBaseFiles(scope) };
+				var data = file.Load();
+				((XmlElement)data.SelectSingleNode($"p[@k='{key}']")!).SetAttribute("v", value);
+				file.Save(data);
+			}
+			Change(ExternalPropertyFileScope.Global, "strings-family-heading-sentences.children-of-label", "Offspring of");
+			Change(ExternalPropertyFileScope.Local, "strings-dates-prepositions.before-day", "upon");
+			new PropertyStrings().ApplyStrings(pc, "en-us"); // as FormMain does after the edit
+		}, out _);
+
+		Assert.Contains("John Smith was born upon 1 Jan 1900.", chapter);
+		Assert.Contains(">Offspring of: John Smith", chapter);
+	}
+
 	private static string MakeGedcomBook(string gedcom, Action<PropertiesContext>? setup, out string opf)
 	{
 		var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
@@ -105,33 +151,43 @@ public class BookTests
 	/// </summary>
 	private static string MakeBook(string folder, string dataFile, Action<PropertiesContext>? setup, Action<FormMain, PropertiesContext> load, out string opf)
 	{
-		var project = Path.Combine(folder, "family.gpfile");
-		File.Copy(Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Templates", "new.gpfile"), project);
+		// the user's files for all projects (global strings and tag types) are the test's own
+		string? config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(folder, "config"));
+		try
+		{
+			var project = Path.Combine(folder, "family.gpfile");
+			File.Copy(Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Templates", "new.gpfile"), project);
 
-		// the window is made bare (its own constructor builds the whole UI); its start-up steps are called as it calls them
-		var form = (FormMain)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(FormMain));
-		typeof(FormMain).BaseType!.GetConstructor(Type.EmptyTypes)!.Invoke(form, null);
-		var pc = (PropertiesContext)typeof(FormMain).GetMethod("InitializePropertiesContext", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, null)!;
-		typeof(FormMain).BaseType!.GetMethod("SetPropertiesContext", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(form, [pc]);
-		typeof(FormMain).GetMethod("SetScriptAssemblies", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, null);
-		new ApplicationFile(form, pc, "Gedcom Publisher", ".gpfile").Open(project);
-		pc.Paths.BasePath = project;
-		Directory.CreateDirectory(pc.Paths.InputFolder());
-		pc.Localizer.LocalizeFileValues("en-us", pc.Definitions);
-		new PropertyStrings().ApplyStrings(pc, "en-us");
-		pc.File.SetPropertyValue("database.database", dataFile);
-		setup?.Invoke(pc);
+			// the window is made bare (its own constructor builds the whole UI); its start-up steps are called as it calls them
+			var form = (FormMain)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(FormMain));
+			typeof(FormMain).BaseType!.GetConstructor(Type.EmptyTypes)!.Invoke(form, null);
+			var pc = (PropertiesContext)typeof(FormMain).GetMethod("InitializePropertiesContext", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, null)!;
+			typeof(FormMain).BaseType!.GetMethod("SetPropertiesContext", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(form, [pc]);
+			typeof(FormMain).GetMethod("SetScriptAssemblies", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, null);
+			new ApplicationFile(form, pc, "Gedcom Publisher", ".gpfile").Open(project);
+			pc.Paths.BasePath = project;
+			Directory.CreateDirectory(pc.Paths.InputFolder());
+			pc.Localizer.LocalizeFileValues("en-us", pc.Definitions);
+			new PropertyStrings().ApplyStrings(pc, "en-us");
+			pc.File.SetPropertyValue("database.database", dataFile);
+			setup?.Invoke(pc);
 
-		Database.Clear();
-		load(form, pc);
-		OutputFolderManager.MakeOutputFolders(pc);
-		var maker = new BookMakerAsync(form, pc);
-		Run(maker.Run, h => maker.WorkCompleted += h);
+			Database.Clear();
+			load(form, pc);
+			OutputFolderManager.MakeOutputFolders(pc);
+			var maker = new BookMakerAsync(form, pc);
+			Run(maker.Run, h => maker.WorkCompleted += h);
 
-		using var book = ZipFile.OpenRead(Path.Combine(folder, "family.epub"));
-		string Read(string name) => new StreamReader(book.GetEntry(name)!.Open()).ReadToEnd();
-		opf = Read("OPS/content.opf");
-		return Read("OPS/up/ch1.xhtml");
+			using var book = ZipFile.OpenRead(Path.Combine(folder, "family.epub"));
+			string Read(string name) => new StreamReader(book.GetEntry(name)!.Open()).ReadToEnd();
+			opf = Read("OPS/content.opf");
+			return Read("OPS/up/ch1.xhtml");
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+		}
 	}
 
 	private static void Run(Action run, Action<RunWorkerCompletedEventHandler> subscribe)

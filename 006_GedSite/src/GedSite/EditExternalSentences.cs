@@ -24,7 +24,7 @@ internal sealed class EditExternalSentences
         var dbFolder = Path.GetDirectoryName(_pc.File.GetValueString("database.database"));
         var prep = new TagFilePreparer(_pc, language, languageXmlFolder, dbFolder);
         var path = prep.GetFile(scope);
-        var document = new ExternalXmlFile(path);
+        var document = new ExternalXmlFile(path) { BaseFiles = prep.GetBaseFiles(scope) };
 
         var editor = new ExternalPropertyFileEditor(_pc, document)
         {

@@ -25,7 +25,8 @@ namespace GedSite
             var prep = new StringsFilePreparer(_pc, language, folder);
             var document = new ExternalXmlFile(prep.GetFile(scope))
             {
-                Converter = Converter
+                Converter = Converter,
+                BaseFiles = prep.GetBaseFiles(scope)
             };
 
             var editor = new ExternalPropertyFileEditor(_pc, document)

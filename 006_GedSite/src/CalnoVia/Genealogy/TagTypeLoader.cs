@@ -76,7 +76,10 @@ public static class TagTypeLoader
 			{
 				if (Database.TagTypes.TryGetTagTypeByKey(Value(element, "tag-type.name"), out GenTagType tagType))
 				{
-					tagType.Label = Value(element, "tag-type.label") ?? tagType.Label;
+					if (Value(element, "tag-type.label") is string label && label.Length > 0)
+					{
+						tagType.Label = label;
+					}
 					foreach (XmlElement roleElement in element.SelectNodes("p[@k='tag-type.roles']/p[@k='role']")!)
 					{
 						ApplyRole(tagType, roleElement, keepOwnSentences);
@@ -95,7 +98,8 @@ public static class TagTypeLoader
 		{
 			return;
 		}
-		bool perGender = (Value(element, "role.mode") ?? "one-for-all") == "per-gender";
+		string? mode = Value(element, "role.mode");
+		bool perGender = mode == "per-gender" || (mode == null && (old?.MaleTemplate != null || old?.FemaleTemplate != null));
 		tagType.AddRole(new Role(name, Value(element, "role.label") ?? old?.Label ?? name)
 		{
 			AllTemplate = Template(element, "role.a") ?? old?.AllTemplate,

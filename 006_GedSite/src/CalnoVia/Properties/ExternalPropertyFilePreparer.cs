@@ -47,8 +47,8 @@ namespace CalnoVia.Properties
         }
 
         /// <summary>
-        /// Returns the file of the scope to edit; a missing one is made as a copy of the system file
-        /// (else as an empty element of properties).
+        /// Returns the file of the scope to edit; a missing one is made empty (the root element of the
+        /// system file without its values), so that it holds only what the user changes.
         /// </summary>
         public virtual string GetFile(ExternalPropertyFileScope scope)
         {
@@ -63,7 +63,10 @@ namespace CalnoVia.Properties
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
                 if (File.Exists(SystemFilePath))
                 {
-                    File.Copy(SystemFilePath, path);
+                    var document = new XmlDocument();
+                    document.Load(SystemFilePath);
+                    document.DocumentElement.IsEmpty = true;
+                    document.Save(path);
                 }
                 else
                 {
@@ -84,6 +87,18 @@ namespace CalnoVia.Properties
                 File.Delete(OriginalFilePath);
             }
             _created = false;
+        }
+
+        /// <summary>The files under the scope's file that exist (system, then global for the local file), in the order they apply.</summary>
+        public List<string> GetBaseFiles(ExternalPropertyFileScope scope)
+        {
+            var files = GetPropertyFiles();
+            files.Remove(LocalFilePath);
+            if (scope != ExternalPropertyFileScope.Local)
+            {
+                files.Remove(GlobalFilePath);
+            }
+            return files;
         }
 
         /// <summary>The files that exist, to be applied in this order: system, global, local.</summary>
