@@ -2,7 +2,11 @@ using System.ComponentModel;
 using System.IO.Compression;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml;
 using CalnoVia.Genealogy;
+using CalnoVia.Genealogy.Tests;
+using CalnoVia.TMG;
+using CalnoVia.VariableFormatter;
 using CalnoVia.Properties;
 using CalnoVia.Utility;
 using GedSite;
@@ -17,56 +21,129 @@ namespace GedcomPublisher.Tests;
 [Collection("Book")]
 public class BookTests
 {
+	private const string SmithFamily = "0 HEAD\n1 CHAR UTF-8\n0 @I1@ INDI\n1 NAME John /Smith/\n1 SEX M\n1 BIRT\n2 DATE 1 JAN 1900\n1 FAMS @F1@\n0 @I2@ INDI\n1 NAME Mary /Jones/\n1 SEX F\n1 FAMS @F1@\n0 @I3@ INDI\n1 NAME Ann /Smith/\n1 SEX F\n1 FAMC @F1@\n0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n1 CHIL @I3@\n0 TRLR\n";
+
 	// a GEDCOM file loaded and made into an ePub book, as FormMain's open and "make book" commands do
 	[Fact]
 	public void GedcomFileBecomesAnEPubBook()
 	{
-		var (folder, ged, project) = MakeProject();
 		// the UUID that File › New stores is the book's identifier
 		string uuid = Guid.NewGuid().ToString();
-		MakeBook(project, ged, pc => pc.File.SetPropertyValue("metadata.epub-identifier-uuid", uuid));
-
-		using var book = ZipFile.OpenRead(Path.Combine(folder, "family.epub"));
-		string Read(string name) => new StreamReader(book.GetEntry(name)!.Open()).ReadToEnd();
-		var opf = Read("OPS/content.opf");
+		var chapter = MakeGedcomBook(SmithFamily, pc => pc.File.SetPropertyValue("metadata.epub-identifier-uuid", uuid), out var opf);
 		Assert.Contains("href=\"up/ch1.xhtml\"", opf);
 		Assert.Contains($">urn:uuid:{uuid}</dc:identifier>", opf);
-		var chapter = Read("OPS/up/ch1.xhtml");
 		Assert.Contains(">Ann Smith</h2>", chapter);
-		Assert.Contains("\">Children of John Smith and <a href=\"../up/ch1.xhtml#i2\">Mary Jones</a>: (1900–)</h3>", chapter);
+		// the family heading names each of the couple with the lifespan
+		Assert.Contains("\">Children of: John Smith (1900–) and <a href=\"../up/ch1.xhtml#i2\">Mary Jones</a></h3>", chapter);
 	}
 
-	// the project opened and its data file loaded as FormMain does, then File › Make Book; prepare sees the project before the book is made
-	internal static void MakeBook(string project, string ged, Action<PropertiesContext>? prepare = null)
+	// the new project's person entry (with a parent section added) writes each event as a sentence of its tag type, in date order, with the note and the citation
+	[Fact]
+	public void PersonEntryShowsEventSentencesNotesAndCitations()
 	{
-		// the window is made bare (its own constructor builds the whole UI); its start-up steps are called as it calls them
-		var form = (FormMain)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(FormMain));
-		typeof(FormMain).BaseType!.GetConstructor(Type.EmptyTypes)!.Invoke(form, null);
-		var pc = (PropertiesContext)typeof(FormMain).GetMethod("InitializePropertiesContext", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, null)!;
-		typeof(FormMain).BaseType!.GetMethod("SetPropertiesContext", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(form, [pc]);
-		typeof(FormMain).GetMethod("SetScriptAssemblies", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, null);
-		new ApplicationFile(form, pc, "Gedcom Publisher", ".gpfile").Open(project);
-		pc.Paths.BasePath = project;
-		Directory.CreateDirectory(pc.Paths.InputFolder());
-		pc.Localizer.LocalizeFileValues("en-us", pc.Definitions);
-		new PropertyStrings().ApplyStrings(pc, "en-us");
-		pc.File.SetPropertyValue("database.database", ged);
+		var chapter = MakeGedcomBook("0 HEAD\n1 CHAR UTF-8\n0 @I1@ INDI\n1 NAME John /Smith/\n1 SEX M\n1 BIRT\n2 DATE 1 JAN 1850\n2 PLAC Leeds, Yorkshire\n2 SOUR @S1@\n3 PAGE p. 12\n1 DEAT\n2 DATE 1920\n2 PLAC York\n1 OCCU Carpenter\n2 DATE 1880\n1 NOTE He kept bees.\n1 FAMS @F1@\n0 @I2@ INDI\n1 NAME Mary /Jones/\n1 SEX F\n1 FAMS @F1@\n0 @I3@ INDI\n1 NAME Ann /Smith/\n1 SEX F\n1 FAMC @F1@\n0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n1 CHIL @I3@\n1 MARR\n2 DATE 3 MAR 1875\n2 PLAC Leeds, Yorkshire\n0 @S1@ SOUR\n1 TITL Parish register\n0 TRLR\n",
+			pc => pc.File.GetValueElement("person-entry.pe-items").InnerXml += "<p k=\"pe-item-parent-section\"><p k=\"item.show-title\" v=\"1\" /></p>", out _);
 
-		prepare?.Invoke(pc);
+		string[] sentences =
+		[
+			"He kept bees.",
+			"John Smith was born on 1 Jan 1850 in Leeds, Yorkshire.&lt;1&gt;",
+			" married <a href=\"../up/ch1.xhtml#i2\">Mary Jones</a> on 3 Mar 1875 in Leeds, Yorkshire.",
+			" worked as a carpenter in 1880.",
+			" died in 1920 in York.",
+			"<li class=\"gs-cite-item\" id=\"i1.1\">[S1] Parish register, p. 12</li>",
+		];
+		int at = 0;
+		foreach (string sentence in sentences)
+		{
+			at = chapter.IndexOf(sentence, at, StringComparison.Ordinal);
+			Assert.True(at >= 0, sentence);
+		}
+		Assert.Contains("<h3 class=\"gs-pe-heading\">Parents</h3>", chapter);
+	}
 
-		Database.Clear();
-		var loader = new GedcomLoaderAsync(form, ged, form.InitializeRootElement(ged, ApplicationInformation.RtPath, ""), pc);
-		Run(loader.Run, h => loader.WorkCompleted += h);
-		OutputFolderManager.MakeOutputFolders(pc);
-		var maker = new BookMakerAsync(form, pc);
-		Run(maker.Run, h => maker.WorkCompleted += h);
+	// a TMG project's event is told with the sentence of its own tag type
+	[Fact]
+	public void TmgProjectEventIsToldWithItsOwnSentence()
+	{
+		var (folder, _, project) = MakeProject(string.Empty);
+		// as TMG names its files: the project "fam__.pjc", each table "fam_" and its letter
+		string b = Path.Combine(folder, "fam_"), pjc = b + "_.pjc";
+		TmgTests.WriteDbf(b + "$.dbf", "PER_NO,SEX,LIVING,DSID", "1~M~N~1");
+		TmgTests.WriteDbf(b + "n.dbf", "RECNO,NPER,ALTYPE,PRIMARY,NDATE,SRNAMEDISP", "1~1~1~T~~Smith, John");
+		TmgTests.WriteDbf(b + "g.dbf", "RECNO,ETYPE,PER1,PER2,EDATE,PLACENUM,EFOOT", "1~2~1~0~119000112000~1~");
+		TmgTests.WriteDbf(b + "p.dbf", "RECNO,DETAIL,CITY,COUNTY,STATE,COUNTRY", "1~~Leeds~~~England");
+		TmgTests.WriteDbf(b + "t.dbf", "ETYPENUM,ETYPENAME,GEDCOM_TAG,ETGROUP,TSENTENCE", "1~Name~NAME~6~", "2~Birth~BIRT~1~[P] came into the world <[D]> <[L]>");
+		foreach (string table in new[] { "c", "e", "f", "m", "s", "r", "w" })
+		{
+			TmgTests.WriteDbf(b + table + ".dbf", "DSID");
+		}
+
+		MakeBook(project, pjc, null, (form, pc) =>
+		{
+			var loader = new TmgLoaderAsync(form, pjc, 1, pc) { PrinterCodes = new PrinterCodes(PunctuationHandlerFactory.GetHandler("en-us")) };
+			Run(loader.Run, h => loader.WorkCompleted += h);
+			// as FormMain.TmgProjectLoaderCompleted takes the project
+			Database.SourceApplication = "TMG Project";
+			Database.People = loader.TmgProject.PersonConverter.People;
+			Database.Sources = loader.TmgProject.SourceConverter.Sources;
+			Database.TagTypes = loader.TmgProject.TagTypes;
+			TagTypeLoader.LoadTagTypeProperties(pc);
+			form.TmgSourceTextHandler = loader.TmgProject.TextHandlerForSources;
+			loader.TmgProject.Loaded(false);
+		});
+
+		Assert.Contains("John Smith came into the world on 12 Jan 1900 in Leeds, England.", ReadBook(folder, out _));
+	}
+
+	// a sentence changed in the local tag-types file (beside the data file), saved as the tag-types editor saves it, tells the event
+	[Fact]
+	public void LocalTagTypesFileChangesTheEventSentence()
+	{
+		string saved = string.Empty;
+		var chapter = MakeGedcomBook(SmithFamily, pc =>
+		{
+			var preparer = new TagFilePreparer(pc, "en-us", Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Languages"),
+				Path.GetDirectoryName(pc.File.GetValueString("database.database")));
+			var file = new ExternalXmlFile(preparer.GetFile(ExternalPropertyFileScope.Local)) { BaseFiles = preparer.GetBaseFiles(ExternalPropertyFileScope.Local) };
+			var data = file.Load();
+			((XmlElement)data.SelectSingleNode("//p[@k='tag-type'][p[@k='tag-type.name']/@v='Birth']//p[@k='role.a']")!).SetAttribute("v", "[P] first saw the light <[D]>[stop]");
+			file.Save(data);
+			saved = File.ReadAllText(preparer.OriginalFilePath);
+		}, out _);
+
+		Assert.Contains("John Smith first saw the light on 1 Jan 1900.", chapter);
+		Assert.DoesNotContain("Death", saved);
+	}
+
+	// a string changed for all projects and another for the project's folder, as Edit Strings saves them, both reach the book
+	[Fact]
+	public void GlobalAndLocalStringsBothShow()
+	{
+		var chapter = MakeGedcomBook(SmithFamily, pc =>
+		{
+			void Change(ExternalPropertyFileScope scope, string key, string value)
+			{
+				var preparer = new StringsFilePreparer(pc, "en-us", Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Languages"));
+				var file = new ExternalXmlFile(preparer.GetFile(scope)) { BaseFiles = preparer.GetBaseFiles(scope) };
+				var data = file.Load();
+				((XmlElement)data.SelectSingleNode($"p[@k='{key}']")!).SetAttribute("v", value);
+				file.Save(data);
+			}
+			Change(ExternalPropertyFileScope.Global, "strings-family-heading-sentences.children-of-label", "Offspring of");
+			Change(ExternalPropertyFileScope.Local, "strings-dates-prepositions.before-day", "upon");
+			new PropertyStrings().ApplyStrings(pc, "en-us"); // as FormMain does after the edit
+		}, out _);
+
+		Assert.Contains("John Smith was born upon 1 Jan 1900.", chapter);
+		Assert.Contains(">Offspring of: John Smith", chapter);
 	}
 
 	// "./run -mx family.gpfile": the project opened at the start is made into a book once its data file is loaded, and the program ends
 	[Fact]
 	public void ProjectGivenWithMakeAndExitSwitchIsMadeAndTheProgramEnds()
 	{
-		var (folder, ged, project) = MakeProject();
+		var (folder, ged, project) = MakeProject(SmithFamily);
 		var file = new PropertyFile(new PropertyDefinitions());
 		file.Load(project);
 		file.SetPropertyValue("database.database", ged);
@@ -89,15 +166,76 @@ public class BookTests
 		Assert.True(File.Exists(Path.Combine(folder, "family-mobi.epub")));
 	}
 
-	private static (string Folder, string Ged, string Project) MakeProject()
+	/// <summary>A new project (the template's) in a folder of its own, beside a GEDCOM file of <paramref name="gedcom"/>.</summary>
+	private static (string Folder, string Ged, string Project) MakeProject(string gedcom)
 	{
 		var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(folder);
 		var ged = Path.Combine(folder, "family.ged");
-		File.WriteAllText(ged, "0 HEAD\n1 CHAR UTF-8\n0 @I1@ INDI\n1 NAME John /Smith/\n1 SEX M\n1 BIRT\n2 DATE 1 JAN 1900\n1 FAMS @F1@\n0 @I2@ INDI\n1 NAME Mary /Jones/\n1 SEX F\n1 FAMS @F1@\n0 @I3@ INDI\n1 NAME Ann /Smith/\n1 SEX F\n1 FAMC @F1@\n0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n1 CHIL @I3@\n0 TRLR\n");
+		File.WriteAllText(ged, gedcom);
 		var project = Path.Combine(folder, "family.gpfile");
 		File.Copy(Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Templates", "new.gpfile"), project);
 		return (folder, ged, project);
+	}
+
+	private static string MakeGedcomBook(string gedcom, Action<PropertiesContext>? setup, out string opf)
+	{
+		var (folder, ged, project) = MakeProject(gedcom);
+		MakeBook(project, ged, setup);
+		return ReadBook(folder, out opf);
+	}
+
+	/// <summary>The people chapter of the folder's book, and its package file.</summary>
+	private static string ReadBook(string folder, out string opf)
+	{
+		using var book = ZipFile.OpenRead(Path.Combine(folder, "family.epub"));
+		string Read(string name) => new StreamReader(book.GetEntry(name)!.Open()).ReadToEnd();
+		opf = Read("OPS/content.opf");
+		return Read("OPS/up/ch1.xhtml");
+	}
+
+	/// <summary>
+	/// Opens the project on the data file, changed by <paramref name="setup"/>, loads the data with <paramref name="load"/>
+	/// (a GEDCOM file's loader when none) and makes the book, as FormMain's open and "make book" commands do.
+	/// </summary>
+	internal static void MakeBook(string project, string dataFile, Action<PropertiesContext>? setup, Action<FormMain, PropertiesContext>? load = null)
+	{
+		// the user's files for all projects (global strings and tag types) are the test's own
+		string? config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetDirectoryName(project)!, "config"));
+		try
+		{
+			// the window is made bare (its own constructor builds the whole UI); its start-up steps are called as it calls them
+			var form = (FormMain)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(FormMain));
+			typeof(FormMain).BaseType!.GetConstructor(Type.EmptyTypes)!.Invoke(form, null);
+			var pc = (PropertiesContext)typeof(FormMain).GetMethod("InitializePropertiesContext", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, null)!;
+			typeof(FormMain).BaseType!.GetMethod("SetPropertiesContext", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(form, [pc]);
+			typeof(FormMain).GetMethod("SetScriptAssemblies", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, null);
+			new ApplicationFile(form, pc, "Gedcom Publisher", ".gpfile").Open(project);
+			pc.Paths.BasePath = project;
+			Directory.CreateDirectory(pc.Paths.InputFolder());
+			pc.Localizer.LocalizeFileValues("en-us", pc.Definitions);
+			new PropertyStrings().ApplyStrings(pc, "en-us");
+			pc.File.SetPropertyValue("database.database", dataFile);
+			setup?.Invoke(pc);
+
+			Database.Clear();
+			(load ?? LoadGedcom)(form, pc);
+			OutputFolderManager.MakeOutputFolders(pc);
+			var maker = new BookMakerAsync(form, pc);
+			Run(maker.Run, h => maker.WorkCompleted += h);
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+		}
+
+		void LoadGedcom(FormMain form, PropertiesContext pc)
+		{
+			var loader = new GedcomLoaderAsync(form, dataFile, form.InitializeRootElement(dataFile, ApplicationInformation.RtPath, ""), pc);
+			Run(loader.Run, h => loader.WorkCompleted += h);
+			TagTypeLoader.LoadTagTypeProperties(pc); // as FormMain.GedcomLoaderCompleted
+		}
 	}
 
 	private static void Run(Action run, Action<RunWorkerCompletedEventHandler> subscribe)
