@@ -1,11 +1,16 @@
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using CalnoVia.Genealogy.Forms;
 using CalnoVia.Menus;
+using CalnoVia.Properties;
 using CalnoVia.Utility;
 using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace CalnoVia.Windows.Tests
 {
@@ -24,6 +29,24 @@ namespace CalnoVia.Windows.Tests
                 MenuManager.EnableItem(MenuKey.Edit);
                 MenuManager.ShowItems(new[] { MenuKey.EditCopy, MenuKey.EditSelectAll });
             }
+
+            public ToolStripMenuItem Item(string key) => MenuManager.GetMenuItem(key);
+        }
+
+        private sealed class PanelForm : FormBase
+        {
+            public PanelForm(PropertiesContext pc)
+            {
+                SetPropertiesContext(pc);
+                InitializeMenuManager();
+                InitializeEditMenuManager();
+                MenuManager.EnableMenubar(true);
+                MenuManager.EnableItem(MenuKey.Edit);
+                MenuManager.ShowItems(new[] { MenuKey.EditOpenEditor, MenuKey.EditOpenEditorAlt });
+                _psc = PropertiesControl.AddPropertiesControl(this, pc);
+            }
+
+            public PropertiesControl Panel => _psc;
 
             public ToolStripMenuItem Item(string key) => MenuManager.GetMenuItem(key);
         }
@@ -67,6 +90,49 @@ namespace CalnoVia.Windows.Tests
             edit.HideDropDown();
 
             Assert.Equal(form.TextBox.Text.Length, form.TextBox.SelectionLength);
+        }
+
+        [Fact]
+        public void OpenEditorOnAPanelTextBoxGivesTheEditedTextToTheProperty()
+        {
+            string rt = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "rt");
+            var pc = new PropertiesContext(new FolderSet(rt), "properties.xml", new PropertyDefinitions(), "en", "en-us") { DefinitionsGroupKey = "root-groups" };
+            var file = new PropertyFile(pc.Definitions);
+            file.Load(Path.Combine(rt, "Templates", "new.gpfile"));
+            pc.File = file;
+            pc.File.SetPropertyValue("main.site-title", "Old Title");
+            using var form = new PanelForm(pc);
+            form.Show();
+            form.Panel.AddGroups();
+            var title = form.Panel.GetControlByKey("main.site-title");
+            TextBox box = title.Controls.Cast<Control>().SelectMany(row => row.Controls.Cast<Control>()).SelectMany(flat => flat.Controls.OfType<TextBox>()).Single();
+            for (var clock = Stopwatch.StartNew(); !box.Focused && clock.ElapsedMilliseconds < 5000;)
+            {
+                box.Focus();
+                Application.DoEvents();
+            }
+
+            string shown = null;
+            EventHandler edit = null;
+            edit = (sender, e) =>
+            {
+                if (Application.OpenForms.OfType<FormTextEditor>().FirstOrDefault() is FormTextEditor editor)
+                {
+                    Application.Idle -= edit;
+                    shown = editor.EditedText;
+                    editor.Controls.OfType<TextBox>().Single().Text = "New Title";
+                    editor.DialogResult = DialogResult.OK;
+                }
+            };
+            Application.Idle += edit;
+            form.Item(MenuKey.Edit).ShowDropDown();
+            Assert.True(form.Item(MenuKey.EditOpenEditor).Enabled);
+            form.Item(MenuKey.EditOpenEditor).PerformClick();
+            form.Item(MenuKey.Edit).HideDropDown();
+
+            Assert.Equal("Old Title", shown);
+            Assert.Equal("New Title", pc.File.GetValueString("main.site-title"));
+            Assert.Equal("New Title", title.PropertyValue);
         }
 
         [Fact]

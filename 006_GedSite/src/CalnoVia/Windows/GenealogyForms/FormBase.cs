@@ -5,6 +5,7 @@ using CalnoVia.Menus;
 using CalnoVia.Properties;
 using CalnoVia.PropertyControls;
 using CalnoVia.Utility;
+using CalnoVia.Windows;
 
 namespace CalnoVia.Genealogy.Forms
 {
@@ -89,7 +90,7 @@ namespace CalnoVia.Genealogy.Forms
         protected void InitializeEditMenuManager()
         {
             EditMenuManager = new EditMenuManager(new WFEditMenu(MenuManager.GetMenuItem(MenuKey.Edit)));
-            EditMenuManager.AddControlHandler(typeof(TextBoxBase), new TextBoxBaseHandler());
+            EditMenuManager.AddControlHandler(typeof(TextBoxBase), new TextBoxBaseHandler(new TextEditor(_pc)));
             EditMenuManager.AddControlHandler(typeof(ComboBox), new ComboBoxHandler());
             MenuManager.AddEditCommands(EditMenuManager);
         }

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Xml;
 using CalnoVia.Menus;
 using CalnoVia.Utility;
+using CalnoVia.Windows;
 using FlatCake.Controls;
 
 namespace CalnoVia.Properties
@@ -32,7 +33,16 @@ namespace CalnoVia.Properties
             Size = new Size(900, 620);
 
             var menuStrip = new MenuStrip();
+            var edit = new ToolStripMenuItem("&Edit") { Tag = MenuKey.Edit };
+            edit.DropDownItems.Add(new ToolStripMenuItem("Open &Editor...") { Tag = MenuKey.EditOpenEditor, ShortcutKeys = Keys.Control | Keys.E });
+            edit.DropDownItems.Add(new ToolStripMenuItem("Open Alternate Edi&tor...") { Tag = MenuKey.EditOpenEditorAlt, ShortcutKeys = Keys.Control | Keys.Shift | Keys.E });
+            menuStrip.Items.Add(edit);
             MenuManager = new MenuManager(menuStrip);
+            MenuManager.EnableMenubar(true);
+            MenuManager.ShowItems(new[] { MenuKey.Edit, MenuKey.EditOpenEditor, MenuKey.EditOpenEditorAlt });
+            var editMenuManager = new EditMenuManager(new WFEditMenu(edit));
+            editMenuManager.AddControlHandler(typeof(TextBoxBase), new TextBoxBaseHandler(new TextEditor(itemContext)));
+            MenuManager.AddEditCommands(editMenuManager);
 
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(6) };
             var cancel = new FlatButton { Text = itemContext.GetName("ui.button-cancel"), DialogResult = DialogResult.Cancel, Width = 90 };
@@ -45,6 +55,7 @@ namespace CalnoVia.Properties
 
             _propertiesControl = new PropertiesControl(itemContext);
             _propertiesControl.PropertyValueChanged += (sender, e) => _handler?.PropertyValueChanged(sender, e);
+            _propertiesControl.EditStateChanged += (sender, e) => editMenuManager.UpdateState();
             Controls.Add(_propertiesControl);
             Controls.Add(buttons);
             Controls.Add(menuStrip);

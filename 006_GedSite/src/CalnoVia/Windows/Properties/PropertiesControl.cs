@@ -193,7 +193,8 @@ namespace CalnoVia.Properties
                     control.PropertyValue = _pc.File.GetValueString(_pc.ParentElement, definition.Key);
                     control.Enabled = !_pc.IsResourceInUse(definition.Key);
                     control.PropertyValueChanged += StoreValue;
-                    control.Enter += (sender, e) => EditStateChanged?.Invoke(this, EventArgs.Empty);
+                    // Raised once the focus has reached the editor's own box, which the Edit menu acts on.
+                    control.Enter += (sender, e) => BeginInvoke(new Action(() => EditStateChanged?.Invoke(this, EventArgs.Empty)));
                     _controls[definition.Key] = control;
                 }
                 // Docked to the top, the last added stands highest.

@@ -52,7 +52,7 @@ namespace CalnoVia.PropertyControls
         }
 
         /// <summary>Gives the value (as if typed) and reports it.</summary>
-        protected void SetValueFromUser(string value)
+        protected internal void SetValueFromUser(string value)
         {
             TextBox.Text = value;
             Commit();
