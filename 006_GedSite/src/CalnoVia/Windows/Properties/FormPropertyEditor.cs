@@ -130,6 +130,14 @@ namespace CalnoVia.Properties
             return edited;
         }
 
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            // Centred on a smaller window near the screen's edge, the window would stand partly off the screen.
+            Rectangle area = Screen.GetWorkingArea(this);
+            Location = new Point(Math.Max(area.Left, Math.Min(Left, area.Right - Width)), Math.Max(area.Top, Math.Min(Top, area.Bottom - Height)));
+        }
+
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             if (DialogResult != DialogResult.OK)

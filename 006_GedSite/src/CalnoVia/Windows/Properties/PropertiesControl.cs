@@ -36,6 +36,14 @@ namespace CalnoVia.Properties
             Panel1.Controls.Add(_tree);
             _editors = new Panel { Dock = DockStyle.Fill, AutoScroll = true };
             Panel2.Controls.Add(_editors);
+            // Mono gives the wheel to the focused control: turned over the editors, it scrolls them.
+            _tree.MouseWheel += (sender, e) =>
+            {
+                if (_editors.ClientRectangle.Contains(_editors.PointToClient(MousePosition)))
+                {
+                    _editors.AutoScrollPosition = new System.Drawing.Point(0, -_editors.AutoScrollPosition.Y - e.Delta);
+                }
+            };
         }
 
         /// <summary>A value was given in an editor; the file gets it (as the handlers leave it) after the event.</summary>
@@ -204,6 +212,8 @@ namespace CalnoVia.Properties
                 }
             }
             _editors.ResumeLayout();
+            // Mono works out the scroll range only in a layout of its own.
+            _editors.PerformLayout();
             EditStateChanged?.Invoke(this, EventArgs.Empty);
         }
 

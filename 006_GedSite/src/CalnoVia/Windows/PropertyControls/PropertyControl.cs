@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using CalnoVia.Properties;
 using PropertyValueChangedEventArgs = CalnoVia.Properties.PropertyValueChangedEventArgs;
 using FlatCake;
+using FlatCake.Controls;
 
 namespace CalnoVia.PropertyControls
 {
@@ -21,12 +22,13 @@ namespace CalnoVia.PropertyControls
             Definition = definition;
             Dock = DockStyle.Top;
             Padding = new Padding(6, 4, 12, 4);
-            Label = new Label { Dock = DockStyle.Top, Height = 20, AutoEllipsis = true };
+            Label = new FlatLabel { Dock = DockStyle.Top, Height = LabelHeight, AutoEllipsis = true };
             Editor = new Panel { Dock = DockStyle.Top, Height = editorHeight };
             Controls.Add(Editor);
             Controls.Add(Label);
             Height = Label.Height + editorHeight + Padding.Vertical;
             RefreshName();
+            FlatOptions.Options.Changed += FlatOptions_Changed;
         }
 
         public event EventHandler<PropertyValueChangedEventArgs> PropertyValueChanged;
@@ -46,6 +48,9 @@ namespace CalnoVia.PropertyControls
 
         /// <summary>The row that holds the editing controls.</summary>
         protected Panel Editor { get; }
+
+        /// <summary>The height of the name's row, which follows the label font.</summary>
+        private static int LabelHeight => Math.Max(20, FlatOptions.Options.LabelFont.Height + 4);
 
         /// <summary>The editor that holds the focus (or held it last), else null.</summary>
         public static PropertyControl GetPropertyControl() => _focused != null && !_focused.IsDisposed ? _focused : null;
@@ -102,6 +107,21 @@ namespace CalnoVia.PropertyControls
             }
         }
 
+        /// <summary>Gives a row (the name's, the editing controls') a new height, and the editor with it.</summary>
+        protected void SetRowHeight(Control row, int height)
+        {
+            Height += height - row.Height;
+            row.Height = height;
+        }
+
+        private void FlatOptions_Changed(object sender, EventArgs e)
+        {
+            if (Label.Visible)
+            {
+                SetRowHeight(Label, LabelHeight);
+            }
+        }
+
         protected override void OnEnter(EventArgs e)
         {
             _focused = this;
@@ -114,6 +134,7 @@ namespace CalnoVia.PropertyControls
             {
                 _focused = null;
             }
+            FlatOptions.Options.Changed -= FlatOptions_Changed;
             base.Dispose(disposing);
         }
     }

@@ -21,9 +21,12 @@ namespace CalnoVia.PropertyControls
         public PropertyControlText(PropertiesContext propertiesContext, PropertyDefinition definition)
             : base(propertiesContext, definition, 26)
         {
-            TextBox = new FlatTextBox { Dock = DockStyle.Fill };
+            // The row takes the height that the text box takes from the text font.
+            TextBox = new FlatTextBox { Dock = DockStyle.Top };
             TextBox.Leave += (sender, e) => Commit();
+            TextBox.SizeChanged += (sender, e) => SetRowHeight(Editor, TextBox.Height);
             Editor.Controls.Add(TextBox);
+            SetRowHeight(Editor, TextBox.Height);
             if (definition.Handler.Length > 0)
             {
                 _validator = propertiesContext.Definitions.CreateHandler(definition.Handler) as IPropertyValidator;
@@ -82,7 +85,7 @@ namespace CalnoVia.PropertyControls
                 return;
             }
 
-            _value = text;
+            PropertyValue = text;
             OnPropertyValueChanged();
         }
     }
