@@ -442,7 +442,7 @@ namespace XBaseReader
                 return;
             }
 
-            var fieldValue = byteReader.ReadString(Length);
+            var fieldValue = byteReader.ReadStringTrimEnd(Length);
             if (string.IsNullOrEmpty(fieldValue))
             {
                 Value = string.Empty;

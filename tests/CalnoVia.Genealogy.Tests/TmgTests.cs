@@ -7,20 +7,45 @@ using Xunit;
 
 namespace CalnoVia.Genealogy.Tests;
 
-/// <summary>Writes the FoxPro tables of a small TMG project (character columns), named as TMG names them, and converts them.</summary>
+/// <summary>Writes the FoxPro tables of a small TMG project (character columns; a column "NAME:M" is a memo, its
+/// text in the .fpt file beside, a row without one a blank pointer as FoxPro 2 writes it), named as TMG names them, and converts them.</summary>
 public class TmgTests
 {
 	public static void WriteDbf(string path, string columns, params string[] rows)
 	{
 		string[] names = columns.Split(',');
+		bool[] memos = names.Select(n => n.EndsWith(":M")).ToArray();
 		string[][] values = rows.Select(r => r.Split('~')).ToArray();
-		int[] lengths = names.Select((_, i) => Math.Max(1, values.Select(v => v[i].Length).DefaultIfEmpty(1).Max())).ToArray();
+		if (memos.Contains(true))
+		{
+			// FoxPro memo file: header with the block size (64), then each text as type 1, length and text, in its own blocks
+			var fpt = new MemoryStream();
+			fpt.Write(new byte[] { 0, 0, 0, 0, 0, 0, 0, 64 }, 0, 8);
+			fpt.SetLength(512); fpt.Position = 512;
+			foreach (string[] row in values)
+			{
+				for (int i = 0; i < row.Length; i++)
+				{
+					if (!memos[i] || row[i].Length == 0)
+					{
+						continue;
+					}
+					byte[] text = Encoding.GetEncoding(1252).GetBytes(row[i]);
+					int block = (int)(fpt.Position / 64);
+					fpt.Write(new byte[] { 0, 0, 0, 1 }, 0, 4); fpt.Write(BitConverter.GetBytes(text.Length).Reverse().ToArray(), 0, 4); fpt.Write(text, 0, text.Length);
+					fpt.SetLength((fpt.Position + 63) / 64 * 64); fpt.Position = fpt.Length;
+					row[i] = block.ToString().PadLeft(10);
+				}
+			}
+			File.WriteAllBytes(Path.ChangeExtension(path, ".fpt"), fpt.ToArray());
+		}
+		int[] lengths = names.Select((_, i) => memos[i] ? 10 : Math.Max(1, values.Select(v => v[i].Length).DefaultIfEmpty(1).Max())).ToArray();
 		using var w = new BinaryWriter(File.Create(path));
-		w.Write((byte)3); w.Write(new byte[] { 126, 1, 1 }); w.Write(values.Length);
+		w.Write((byte)(memos.Contains(true) ? 0xF5 : 3)); w.Write(new byte[] { 126, 1, 1 }); w.Write(values.Length);
 		w.Write((short)(33 + 32 * names.Length)); w.Write((short)(1 + lengths.Sum())); w.Write(new byte[20]);
 		for (int i = 0; i < names.Length; i++)
 		{
-			w.Write(Encoding.ASCII.GetBytes(names[i].PadRight(11, '\0'))); w.Write((byte)'C'); w.Write(0);
+			w.Write(Encoding.ASCII.GetBytes(names[i].Split(':')[0].PadRight(11, '\0'))); w.Write((byte)(memos[i] ? 'M' : 'C')); w.Write(0);
 			w.Write((byte)lengths[i]); w.Write(new byte[15]);
 		}
 		w.Write((byte)0x0D);

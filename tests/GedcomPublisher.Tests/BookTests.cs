@@ -62,7 +62,7 @@ public class BookTests
 		Assert.Contains("<h3 class=\"gs-pe-heading\">Parents</h3>", chapter);
 	}
 
-	// a TMG project's event is told with the sentence of its own tag type
+	// a TMG project (files in lower case as TMG names them, FoxPro 2 tables with memos) tells its events with the sentences of its own tag types
 	[Fact]
 	public void TmgProjectEventIsToldWithItsOwnSentence()
 	{
@@ -71,9 +71,9 @@ public class BookTests
 		string b = Path.Combine(folder, "fam_"), pjc = b + "_.pjc";
 		TmgTests.WriteDbf(b + "$.dbf", "PER_NO,SEX,LIVING,DSID", "1~M~N~1");
 		TmgTests.WriteDbf(b + "n.dbf", "RECNO,NPER,ALTYPE,PRIMARY,NDATE,SRNAMEDISP", "1~1~1~T~~Smith, John");
-		TmgTests.WriteDbf(b + "g.dbf", "RECNO,ETYPE,PER1,PER2,EDATE,PLACENUM,EFOOT", "1~2~1~0~119000112000~1~");
+		TmgTests.WriteDbf(b + "g.dbf", "RECNO,ETYPE,PER1,PER2,EDATE,PLACENUM,EFOOT:M", "1~2~1~0~119000112000~1~", "2~3~1~0~119200000000~1~as a weaver");
 		TmgTests.WriteDbf(b + "p.dbf", "RECNO,DETAIL,CITY,COUNTY,STATE,COUNTRY", "1~~Leeds~~~England");
-		TmgTests.WriteDbf(b + "t.dbf", "ETYPENUM,ETYPENAME,GEDCOM_TAG,ETGROUP,TSENTENCE", "1~Name~NAME~6~", "2~Birth~BIRT~1~[P] came into the world <[D]> <[L]>");
+		TmgTests.WriteDbf(b + "t.dbf", "ETYPENUM,ETYPENAME,GEDCOM_TAG,ETGROUP,TSENTENCE:M", "1~Name~NAME~6~", "2~Birth~BIRT~1~[P] came into the world <[D]> <[L]>", "3~Occupation~OCCU~9~[P] worked <[M]> <[D]>");
 		foreach (string table in new[] { "c", "e", "f", "m", "s", "r", "w" })
 		{
 			TmgTests.WriteDbf(b + table + ".dbf", "DSID");
@@ -93,7 +93,9 @@ public class BookTests
 			loader.TmgProject.Loaded(false);
 		});
 
-		Assert.Contains("John Smith came into the world on 12 Jan 1900 in Leeds, England.", ReadBook(folder, out _));
+		string book = ReadBook(folder, out _);
+		Assert.Contains("John Smith came into the world on 12 Jan 1900 in Leeds, England.", book);
+		Assert.Contains("He worked as a weaver in 1920.", book);
 	}
 
 	// a sentence changed in the local tag-types file (beside the data file), saved as the tag-types editor saves it, tells the event

@@ -16,7 +16,7 @@ public class TmgTables
 		BasePath = Path.Combine(Path.GetDirectoryName(projectPath) ?? string.Empty, Path.GetFileNameWithoutExtension(projectPath));
 	}
 
-	/// <summary>The project's path without its extension; each table's path is this less its last "_", with the table's letter added.</summary>
+	/// <summary>The project's path without its extension; each table's path is this less its last "_", with the table's letter added in lower case, as TMG names them.</summary>
 	public string BasePath { get; }
 
 	public List<TmgFlagRow> Flags { get; private set; } = new List<TmgFlagRow>();
@@ -32,7 +32,7 @@ public class TmgTables
 	public List<TmgRepositoryRow> Repositories { get; private set; } = new List<TmgRepositoryRow>();
 	public List<TmgRepositoryLinkRow> RepositoryLinks { get; private set; } = new List<TmgRepositoryLinkRow>();
 
-	public string TablePath(string letter) => BasePath[..^1] + letter.TrimStart('_') + ".dbf";
+	public string TablePath(string letter) => BasePath[..^1] + letter.TrimStart('_').ToLowerInvariant() + ".dbf";
 
 	/// <summary>Reads the tables; the people are those of the data set (all when <paramref name="dsid"/> is 0).</summary>
 	/// <param name="progress">Called with the percentage done after each table.</param>
