@@ -139,6 +139,38 @@ public class BookTests
 		Assert.Contains(">Offspring of: John Smith", chapter);
 	}
 
+	// a name icon made as the panel makes a new one (the group's defaults, and the name index place set), whose condition picks the women, shows beside their names only
+	[Fact]
+	public void NameIconShowsBesideThePeopleItsConditionPicks()
+	{
+		var (folder, ged, project) = MakeProject(SmithFamily);
+		MakeBook(project, ged, pc =>
+		{
+			pc.File.GetValueElement("chapters.chapters").InnerXml += "<p k=\"item-chapter-name-index\" /><p k=\"item-chapter-surname-index\" />";
+			pc.File.DocumentElement.InnerXml += "<p k=\"name-icons.name-icons\"><p k=\"item-name-icon\"><p k=\"item.enabled\" v=\"1\" /></p></p>";
+			var icon = (XmlElement)pc.File.GetValueElement("name-icons.name-icons").FirstChild;
+			// as the item's dialog gives the image: its handler copies it into the input folder
+			var image = new CalnoVia.Properties.PropertyValueChangedEventArgs(new PropertyValue("item-name-icon.image", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "photo.jpg")));
+			new UserIconDialogHandler(pc, "item-name-icon", true).PropertyValueChanged(null!, image);
+			pc.File.SetPropertyValue(icon, image.PropertyValue.Key, image.PropertyValue.Value);
+			pc.File.SetPropertyValue(icon, "item-name-icon.loc-index-name", "1");
+			icon.InnerXml += "<p k=\"criteria-tree\"><p k=\"criteria-person-gender\"><p k=\"item.enabled\" v=\"1\" /></p></p>";
+		});
+
+		const string img = "<img class=\"gs-name-icon-after\" alt=\"\" src=\"../ui/photo.jpg\" />";
+		string chapter = ReadBook(folder, out _);
+		using var book = ZipFile.OpenRead(Path.Combine(folder, "family.epub"));
+		string index = new StreamReader(book.GetEntry("OPS/up/ni1.xhtml")!.Open()).ReadToEnd();
+		Assert.Contains(">Mary Jones" + img + "</h2>", chapter);
+		Assert.Contains(">Ann Smith" + img + "</h2>", chapter);
+		Assert.Contains(">John Smith</h2>", chapter);
+		// only beside the subject names: the child's place is off
+		Assert.Equal(3, chapter.Split([img], StringSplitOptions.None).Length);
+		Assert.Contains(">Jones, Mary</a>" + img, index);
+		Assert.Contains(">Smith, Ann</a>" + img, index);
+		Assert.Contains(">Smith, John</a> (1900–)", index);
+	}
+
 	// "./run -mx family.gpfile": the project opened at the start is made into a book once its data file is loaded, and the program ends
 	[Fact]
 	public void ProjectGivenWithMakeAndExitSwitchIsMadeAndTheProgramEnds()
