@@ -1,4 +1,9 @@
+using System.Reflection;
+using System.Windows.Forms;
+using CalnoVia.Genealogy.Forms;
+using CalnoVia.Menus;
 using CalnoVia.Properties;
+using CalnoVia.Utility;
 using GedSite;
 using Xunit;
 
@@ -31,5 +36,39 @@ public class ProjectFileTests
 		var tagSet = file.GetValueElement("pe-item-tag-set-list");
 		Assert.Null(tagSet.SelectSingleNode("p[@k='item.tag-filter-type']"));
 		Assert.Equal(5, tagSet.SelectNodes("p[@k='criteria-tree-events']/p[@k='criteria-and-or']/p[@k='criteria-event-group']").Count);
+	}
+
+	// a title typed in the panel and saved at once with File › Save: the box keeps the focus, the project file gets the title
+	[Fact]
+	public void ValueTypedInThePanelIsSavedWhileTheBoxKeepsTheFocus()
+	{
+		var project = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".gpfile");
+		File.Copy(Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Templates", "new.gpfile"), project);
+		using var form = new FormMain();
+		typeof(FormMain).GetField("_startup", BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(form, new Startup(["GedcomPublisher.exe", project]));
+		// the licence form that the window shows first: Continue Unregistered
+		EventHandler unregistered = (s, e) => Application.OpenForms.OfType<FormLicense>().FirstOrDefault()?.CancelButton.PerformClick();
+		Application.Idle += unregistered;
+		form.Show();
+		Application.Idle -= unregistered;
+		var panel = (PropertiesControl)typeof(FormBase).GetField("_psc", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(form)!;
+		TextBox box = panel.GetControlByKey("main.site-title").Controls.Cast<Control>().SelectMany(row => row.Controls.Cast<Control>()).SelectMany(flat => flat.Controls.OfType<TextBox>()).Single();
+		for (var clock = System.Diagnostics.Stopwatch.StartNew(); !box.Focused && clock.ElapsedMilliseconds < 5000;)
+		{
+			box.Focus();
+			Application.DoEvents();
+		}
+		box.Text = "Typed Title";
+
+		var menus = (MenuManager)typeof(FormBase).GetProperty("MenuManager", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(form)!;
+		menus.GetMenuItem(MenuKey.File).ShowDropDown();
+		Assert.True(menus.GetMenuItem(MenuKey.FileSave).Enabled);
+		menus.GetMenuItem(MenuKey.FileSave).PerformClick();
+		menus.GetMenuItem(MenuKey.File).HideDropDown();
+
+		Assert.True(box.Focused);
+		var saved = new PropertyFile(new PropertyDefinitions());
+		saved.Load(project);
+		Assert.Equal("Typed Title", saved.GetValueString("main.site-title"));
 	}
 }

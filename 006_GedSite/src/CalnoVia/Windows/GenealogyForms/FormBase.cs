@@ -66,6 +66,10 @@ namespace CalnoVia.Genealogy.Forms
             });
             MainMenuStrip = _menuStrip;
             Controls.Add(_menuStrip);
+            foreach (ToolStripMenuItem menu in _menuStrip.Items)
+            {
+                menu.DropDownOpening += (sender, e) => CommitTypedValue();
+            }
         }
 
         /// <summary>Runs the menu bar; set by <see cref="InitializeMenuManager"/>.</summary>
@@ -134,6 +138,29 @@ namespace CalnoVia.Genealogy.Forms
         {
             PropertyControl control = PropertyControl.GetPropertyControl();
             MenuManager.EnableItem(MenuKey.EditRestoreDefault, control != null && control.CanRestoreDefault);
+        }
+
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (IsShortcut(_menuStrip.Items, keyData))
+            {
+                CommitTypedValue();
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        /// <summary>
+        /// A command comes (a menu opens, a shortcut is pressed) while the focus stays in the box: the valid
+        /// value being typed is given first, so that File, Save finds the project changed and saves it.
+        /// </summary>
+        private static void CommitTypedValue()
+        {
+            (PropertyControl.GetPropertyControl() as PropertyControlText)?.CommitValidValue();
+        }
+
+        private static bool IsShortcut(ToolStripItemCollection items, Keys keyData)
+        {
+            return items.OfType<ToolStripMenuItem>().Any(item => item.ShortcutKeys == keyData || IsShortcut(item.DropDownItems, keyData));
         }
 
         private void MenuHelpAbout_Click(object sender, EventArgs e)

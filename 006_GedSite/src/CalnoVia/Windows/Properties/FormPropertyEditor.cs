@@ -160,7 +160,10 @@ namespace CalnoVia.Properties
             ActiveControl = null;
             if (_handler != null && !_handler.CanSave())
             {
-                System.Media.SystemSounds.Beep.Play();
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                {
+                    System.Media.SystemSounds.Beep.Play();
+                }
                 return;
             }
 

@@ -9,9 +9,9 @@ namespace CalnoVia.PropertyControls
 {
     /// <summary>
     /// A value typed in a text box (text and int properties, and the base of the path and colour
-    /// editors). The value is given when the box loses the focus; an int that doesn't parse, or a
-    /// value that the definition's validator (its handler, an <see cref="IPropertyValidator"/>)
-    /// refuses, is put back.
+    /// editors). The value is given when the box loses the focus, or a valid one when a command comes
+    /// (<see cref="CommitValidValue"/>); an int that doesn't parse, or a value that the definition's
+    /// validator (its handler, an <see cref="IPropertyValidator"/>) refuses, is put back.
     /// </summary>
     public class PropertyControlText : PropertyControl
     {
@@ -61,6 +61,15 @@ namespace CalnoVia.PropertyControls
             Commit();
         }
 
+        /// <summary>Gives the value being typed if it is valid (a refused one is put back when the box is left).</summary>
+        public void CommitValidValue()
+        {
+            if (IsValid(TextBox.Text))
+            {
+                Commit();
+            }
+        }
+
         protected virtual bool IsValid(string value)
         {
             if (Definition.Type == "int" && !int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out _))
@@ -80,7 +89,11 @@ namespace CalnoVia.PropertyControls
 
             if (!IsValid(text))
             {
-                SystemSounds.Beep.Play();
+                // Off Windows the runtime's player spins a thread for good where there is no sound device.
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                {
+                    SystemSounds.Beep.Play();
+                }
                 TextBox.Text = _value;
                 return;
             }
