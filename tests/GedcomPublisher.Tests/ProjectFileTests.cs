@@ -46,6 +46,8 @@ public class ProjectFileTests
 		File.Copy(Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Templates", "new.gpfile"), project);
 		using var form = new FormMain();
 		typeof(FormMain).GetField("_startup", BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(form, new Startup(["GedcomPublisher.exe", project]));
+		// the one-time question on update checks answered at an earlier start
+		GedcomPublisher.Properties.Settings.Default.upgrade_query_set = true;
 		// the licence form that the window shows first: Continue Unregistered
 		EventHandler unregistered = (s, e) => Application.OpenForms.OfType<FormLicense>().FirstOrDefault()?.CancelButton.PerformClick();
 		Application.Idle += unregistered;
