@@ -139,6 +139,18 @@ public class BookTests
 		Assert.Contains(">Offspring of: John Smith", chapter);
 	}
 
+	// a family's image (the Exhibits group's family image option is "link") is copied into the book and linked from the family section; its page is read out of the spine's order
+	[Fact]
+	public void FamilyImageIsLinkedFromTheFamilySection()
+	{
+		string photo = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "photo.jpg");
+		var chapter = MakeGedcomBook(SmithFamily.Replace("1 CHIL @I3@\n", $"1 CHIL @I3@\n1 OBJE\n2 FILE {photo}\n3 TITL The wedding\n"), null, out var opf);
+
+		Assert.Contains("href=\"ex/photo.jpg\"", opf);
+		Assert.Contains("<itemref idref=\"ep-e1.xhtml\" linear=\"no\" />", opf);
+		Assert.Contains("<a href=\"../up/ch1.xhtml#i3\">Ann Smith</a></span></li></ul><div class=\"gs-exh-icons\"><a href=\"../ep/e1.xhtml\"><img alt=\"\" src=\"../st/picicon.png\" title=\"The wedding\" /></a></div></div>", chapter);
+	}
+
 	// "./run -mx family.gpfile": the project opened at the start is made into a book once its data file is loaded, and the program ends
 	[Fact]
 	public void ProjectGivenWithMakeAndExitSwitchIsMadeAndTheProgramEnds()

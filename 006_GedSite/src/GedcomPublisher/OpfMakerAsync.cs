@@ -341,6 +341,9 @@ namespace GedcomPublisher
 						break;
 				}
 			}
+			// Without an exhibits chapter, the exhibit pages that other pages link to are read out of the reading order.
+			if (outputContext.Chapters.GetChapter("item-chapter-exhibits") == null)
+				AddPagesFromFolderToSpine(spineElement, GedSitePaths.ExhibitPagesFolderName, @"*.*", false);
 		}
 		private void AddNameIndexToSpine(XmlElement spine, string pagePrefix, int lastPage)
 			{
@@ -355,7 +358,7 @@ namespace GedcomPublisher
 				AddItemRefToSpine(spine, href);
 				}
 			}
-		private void AddPagesFromFolderToSpine(XmlElement spine, string folderName, string pattern)
+		private void AddPagesFromFolderToSpine(XmlElement spine, string folderName, string pattern, bool linear = true)
 			{
 			string pagesFolderPath = gedPubPaths.OutputFolder(folderName);
 			if (!Directory.Exists(pagesFolderPath))
@@ -364,7 +367,9 @@ namespace GedcomPublisher
 			foreach (string pageFilePath in Directory.EnumerateFiles(pagesFolderPath, pattern))
 				{
 				string href = GetOpfHRef(pageFilePath);
-				AddItemRefToSpine(spine, href);
+				XmlElement itemRef = AddItemRefToSpine(spine, href);
+				if (!linear)
+					itemRef.SetAttribute(@"linear", @"no");
 				}
 			}
 		private void AddContentChapterToSpine(XmlElement spine, Chapter chapter)
@@ -382,11 +387,12 @@ namespace GedcomPublisher
 			string href = GetOpfHRef(chapterFilePath);
 			AddItemRefToSpine(spine, href);
 			}
-		private static void AddItemRefToSpine(XmlElement spine, string href)
+		private static XmlElement AddItemRefToSpine(XmlElement spine, string href)
 			{
 			XmlElement itemRef = (XmlElement) spine.AppendChild(spine.OwnerDocument.CreateElement(@"itemref", kDefaultNamespace))!;
 			string id = GetOpfId(href);
 			itemRef.SetAttribute(@"idref", id);
+			return itemRef;
 			}
 
 		private void MakeGuide(XmlDocument doc, XmlNamespaceManager nsm)

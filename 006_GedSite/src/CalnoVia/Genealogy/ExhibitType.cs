@@ -11,8 +11,4 @@ public enum ExhibitType
 	Document,
 	Audio,
 	Video,
-
-	/// <summary>An image (the names the web output asks for).</summary>
-	Photograph = Image,
-	Web = Image,
 }
