@@ -151,6 +151,19 @@ public class BookTests
 		Assert.Contains("<a href=\"../up/ch1.xhtml#i3\">Ann Smith</a></span></li></ul><div class=\"gs-exh-icons\"><a href=\"../ep/e1.xhtml\"><img alt=\"\" src=\"../st/picicon.png\" title=\"The wedding\" /></a></div></div>", chapter);
 	}
 
+	// an online image (its address ends with a query, no FORM) whose file the download button left in the media folder, under its key and type, is on the person's page
+	[Fact]
+	public void DownloadedImageOfAnOnlineExhibitIsOnThePersonsPage()
+	{
+		string media = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+		File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "photo.jpg"), Path.Combine(media, "img456.jpg"));
+		var chapter = MakeGedcomBook(SmithFamily.Replace("1 FAMS @F1@\n0 @I2@", "1 OBJE\n2 FILE https://media.invalid/tree/img456.jpg?size=full\n3 TITL John at the farm\n1 FAMS @F1@\n0 @I2@"),
+			pc => pc.File.SetPropertyValue("exhibits.media-folder", media), out var opf);
+
+		Assert.Contains("href=\"ex/img456.jpg\"", opf);
+		Assert.Contains("<h2 class=\"gs-sn\">John Smith</h2><div class=\"gs-exh-icons\"><a href=\"../ep/e1.xhtml\"><img alt=\"\" src=\"../st/picicon.png\" title=\"John at the farm\" /></a></div>", chapter);
+	}
+
 	// "./run -mx family.gpfile": the project opened at the start is made into a book once its data file is loaded, and the program ends
 	[Fact]
 	public void ProjectGivenWithMakeAndExitSwitchIsMadeAndTheProgramEnds()

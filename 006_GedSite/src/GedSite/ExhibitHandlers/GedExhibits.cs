@@ -17,6 +17,7 @@ namespace GedSite.ExhibitHandlers
         private readonly ExhibitHandlerDispatcher _dispatcher;
         private readonly Dictionary<string, string> _filesCopied;
         protected readonly bool _alternateOnly;
+        private readonly string _mediaFolder;
 
         ///////////////////////////////////////////////////////////////////////////
 
@@ -28,6 +29,7 @@ namespace GedSite.ExhibitHandlers
             _dispatcher = new ExhibitHandlerDispatcher(outputContext);
             _filesCopied = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             _alternateOnly = _oc.PropertiesContext.File.GetValueBoolean("exhibits.alternate-folder-only");
+            _mediaFolder = _oc.PropertiesContext.File.GetValueString("exhibits.media-folder");
         }
 
         ////////////////////////////////////////////////////////////////////////
@@ -334,6 +336,10 @@ namespace GedSite.ExhibitHandlers
             foreach (Exhibit exhibit in exhibits)
             {
                 bool isAlternate = false;
+                // An online exhibit's file is the one that the download button saved in the media folder, under the name it gives.
+                string downloaded = Path.Combine(_mediaFolder, Path.GetFileName(exhibit.GetAttribute("RemoteId") + "." + exhibit.GetAttribute("RemoteType")));
+                if (!exhibit.IsExternal && exhibit.GetAttribute("RemoteId").Length > 0 && File.Exists(downloaded))
+                    exhibit.RawFilePath = downloaded;
                 if (exhibit.IsExternal)
                     (exhibit.FilePath, isAlternate) = _oc.AlternateFolder.GetFilePathAndSource(exhibit.RawFilePath);
                 if (IncludeExhibit(exhibit, isAlternate))

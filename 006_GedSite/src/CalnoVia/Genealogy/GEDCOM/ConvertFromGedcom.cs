@@ -466,16 +466,18 @@ public class ConvertFromGedcom
 		string path = file == obje ? string.Empty : file.Value;
 		string form = (file.ChildValue("FORM").Length > 0 ? file.ChildValue("FORM") : obje.ChildValue("FORM")).ToLowerInvariant();
 		string title = file.ChildValue("TITL").Length > 0 ? file.ChildValue("TITL") : obje.ChildValue("TITL");
-		ExhibitType type = GetExhibitType(form.Length > 0 ? form : Path.GetExtension(path).TrimStart('.').ToLowerInvariant());
+		bool online = path.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || path.StartsWith("https://", StringComparison.OrdinalIgnoreCase);
+		// An address's file name is the part before its query.
+		string fileName = online ? Path.GetFileName(path.Split('?', '#')[0]) : path;
+		ExhibitType type = GetExhibitType(form.Length > 0 ? form : Path.GetExtension(fileName).TrimStart('.').ToLowerInvariant());
 		Exhibit exhibit = type == ExhibitType.Image ? new ImageExhibit(id) : new Exhibit(id, type);
 		exhibit.Title = title;
-		if (path.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || path.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+		if (online)
 		{
 			exhibit.Url = path;
 			// An online media item: the key its address ends with, and its type, name the file the download button saves.
-			string remoteName = Path.GetFileName(path.Split('?', '#')[0]);
-			exhibit.Attributes["RemoteId"] = Path.GetFileNameWithoutExtension(remoteName);
-			exhibit.Attributes["RemoteType"] = form.Length > 0 ? form : Path.GetExtension(remoteName).TrimStart('.').ToLowerInvariant();
+			exhibit.Attributes["RemoteId"] = Path.GetFileNameWithoutExtension(fileName);
+			exhibit.Attributes["RemoteType"] = form.Length > 0 ? form : Path.GetExtension(fileName).TrimStart('.').ToLowerInvariant();
 		}
 		else
 		{
