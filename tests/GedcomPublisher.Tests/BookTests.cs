@@ -173,6 +173,31 @@ public class BookTests
 		Assert.Contains(">Smith, John</a> (1900–)", index);
 	}
 
+	// a family's image (the Exhibits group's family image option is "link") is copied into the book and linked from the family section; its page is read out of the spine's order
+	[Fact]
+	public void FamilyImageIsLinkedFromTheFamilySection()
+	{
+		string photo = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "photo.jpg");
+		var chapter = MakeGedcomBook(SmithFamily.Replace("1 CHIL @I3@\n", $"1 CHIL @I3@\n1 OBJE\n2 FILE {photo}\n3 TITL The wedding\n"), null, out var opf);
+
+		Assert.Contains("href=\"ex/photo.jpg\"", opf);
+		Assert.Contains("<itemref idref=\"ep-e1.xhtml\" linear=\"no\" />", opf);
+		Assert.Contains("<a href=\"../up/ch1.xhtml#i3\">Ann Smith</a></span></li></ul><div class=\"gs-exh-icons\"><a href=\"../ep/e1.xhtml\"><img alt=\"\" src=\"../st/picicon.png\" title=\"The wedding\" /></a></div></div>", chapter);
+	}
+
+	// an online image (its address ends with a query, no FORM) whose file the download button left in the media folder, under its key and type, is on the person's page
+	[Fact]
+	public void DownloadedImageOfAnOnlineExhibitIsOnThePersonsPage()
+	{
+		string media = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+		File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "photo.jpg"), Path.Combine(media, "img456.jpg"));
+		var chapter = MakeGedcomBook(SmithFamily.Replace("1 FAMS @F1@\n0 @I2@", "1 OBJE\n2 FILE https://media.invalid/tree/img456.jpg?size=full\n3 TITL John at the farm\n1 FAMS @F1@\n0 @I2@"),
+			pc => pc.File.SetPropertyValue("exhibits.media-folder", media), out var opf);
+
+		Assert.Contains("href=\"ex/img456.jpg\"", opf);
+		Assert.Contains("<h2 class=\"gs-sn\">John Smith</h2><div class=\"gs-exh-icons\"><a href=\"../ep/e1.xhtml\"><img alt=\"\" src=\"../st/picicon.png\" title=\"John at the farm\" /></a></div>", chapter);
+	}
+
 	// "./run -mx family.gpfile": the project opened at the start is made into a book once its data file is loaded, and the program ends
 	[Fact]
 	public void ProjectGivenWithMakeAndExitSwitchIsMadeAndTheProgramEnds()
