@@ -337,9 +337,12 @@ namespace GedSite.ExhibitHandlers
             {
                 bool isAlternate = false;
                 // An online exhibit's file is the one that the download button saved in the media folder, under the name it gives.
-                string downloaded = Path.Combine(_mediaFolder, Path.GetFileName(exhibit.GetAttribute("RemoteId") + "." + exhibit.GetAttribute("RemoteType")));
-                if (!exhibit.IsExternal && exhibit.GetAttribute("RemoteId").Length > 0 && File.Exists(downloaded))
-                    exhibit.RawFilePath = downloaded;
+                if (!exhibit.IsExternal && exhibit.GetAttribute("RemoteId").Length > 0)
+                {
+                    string downloaded = Path.Combine(_mediaFolder, Path.GetFileName(exhibit.GetAttribute("RemoteId") + "." + exhibit.GetAttribute("RemoteType")));
+                    if (File.Exists(downloaded))
+                        exhibit.RawFilePath = downloaded;
+                }
                 if (exhibit.IsExternal)
                     (exhibit.FilePath, isAlternate) = _oc.AlternateFolder.GetFilePathAndSource(exhibit.RawFilePath);
                 if (IncludeExhibit(exhibit, isAlternate))
