@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Reflection;
 using System.Windows.Forms;
 using CalnoVia.Genealogy.Forms;
@@ -38,9 +39,10 @@ public class ProjectFileTests
 		Assert.Equal(5, tagSet.SelectNodes("p[@k='criteria-tree-events']/p[@k='criteria-and-or']/p[@k='criteria-event-group']").Count);
 	}
 
-	// a title typed in the panel and saved at once with File › Save: the box keeps the focus, the project file gets the title
+	// another change pending, a title typed in the panel and Ctrl+S pressed at once (a key of the X server): the project file gets both;
+	// then Tab goes down to the next row
 	[Fact]
-	public void ValueTypedInThePanelIsSavedWhileTheBoxKeepsTheFocus()
+	public void ValueTypedInThePanelIsSavedByTheShortcutAndTabGoesToTheRowBelow()
 	{
 		var project = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".gpfile");
 		File.Copy(Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Templates", "new.gpfile"), project);
@@ -60,17 +62,27 @@ public class ProjectFileTests
 			box.Focus();
 			Application.DoEvents();
 		}
+		panel.SetPropertyValue("main.site-subtitle", "Committed Subtitle");
 		box.Text = "Typed Title";
 
-		var menus = (MenuManager)typeof(FormBase).GetProperty("MenuManager", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(form)!;
-		menus.GetMenuItem(MenuKey.File).ShowDropDown();
-		Assert.True(menus.GetMenuItem(MenuKey.FileSave).Enabled);
-		menus.GetMenuItem(MenuKey.FileSave).PerformClick();
-		menus.GetMenuItem(MenuKey.File).HideDropDown();
+		// the keys run through the program's message loop, as at a user's keyboard
+		using var keys = Process.Start(new ProcessStartInfo("xdotool", $"windowfocus --sync {form.Handle} key ctrl+s Tab") { UseShellExecute = false });
+		var loop = new ApplicationContext();
+		using var timer = new System.Windows.Forms.Timer { Interval = 50, Enabled = true };
+		timer.Tick += (s, e) =>
+		{
+			if (keys.HasExited)
+			{
+				timer.Stop();
+				loop.ExitThread();
+			}
+		};
+		Application.Run(loop);
 
-		Assert.True(box.Focused);
 		var saved = new PropertyFile(new PropertyDefinitions());
 		saved.Load(project);
 		Assert.Equal("Typed Title", saved.GetValueString("main.site-title"));
+		Assert.Equal("Committed Subtitle", saved.GetValueString("main.site-subtitle"));
+		Assert.True(panel.GetControlByKey("main.site-subtitle").ContainsFocus);
 	}
 }

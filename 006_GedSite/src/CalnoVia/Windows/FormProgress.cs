@@ -132,6 +132,13 @@ namespace CalnoVia.Windows
                 // Disposed rather than closed: under Mono, Close does nothing while a message
                 // box that the caller shows after the task is open.
                 Dispose();
+                // Mono (with no window manager) leaves the keyboard with no window once this one goes: the owner's control gets it back.
+                Control focused = _owner?.FindForm();
+                while (focused is ContainerControl container && container.ActiveControl != null)
+                {
+                    focused = container.ActiveControl;
+                }
+                focused?.Focus();
             };
             timer.Start();
         }

@@ -15,7 +15,7 @@ namespace CalnoVia.Genealogy.Forms
     /// found by the keys in their <see cref="ToolStripItem.Tag"/>) and an
     /// <see cref="Menus.EditMenuManager"/> that sends the Edit commands to the focused control.
     /// </summary>
-    public class FormBase : Form
+    public class FormBase : Form, IMessageFilter
     {
         protected static readonly ILogger log = LogManager.GetLogger(MethodBase.GetCurrentMethod());
 
@@ -140,13 +140,35 @@ namespace CalnoVia.Genealogy.Forms
             MenuManager.EnableItem(MenuKey.EditRestoreDefault, control != null && control.CanRestoreDefault);
         }
 
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        protected override void OnHandleCreated(EventArgs e)
         {
-            if (IsShortcut(_menuStrip.Items, keyData))
+            base.OnHandleCreated(e);
+            Application.AddMessageFilter(this);
+        }
+
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            Application.RemoveMessageFilter(this);
+            base.OnHandleDestroyed(e);
+        }
+
+        /// <summary>
+        /// A menu shortcut pressed with the focus anywhere in the window gives the typed value and then runs the
+        /// enabled item, before any control sees the key: under Mono a box's own key handling would run the item
+        /// before the window sees the key, and a combo box keeps the key.
+        /// </summary>
+        public bool PreFilterMessage(ref Message m)
+        {
+            const int WM_KEYDOWN = 0x100, WM_SYSKEYDOWN = 0x104;
+            Keys keyData = (Keys)(int)m.WParam | ModifierKeys;
+            if ((m.Msg != WM_KEYDOWN && m.Msg != WM_SYSKEYDOWN) || FromChildHandle(m.HWnd)?.FindForm() != this || !IsShortcut(_menuStrip.Items, keyData))
             {
-                CommitTypedValue();
+                return false;
             }
-            return base.ProcessCmdKey(ref msg, keyData);
+            CommitTypedValue();
+            ToolStripMenuItem item = FindShortcut(_menuStrip.Items, keyData);
+            item?.PerformClick();
+            return item != null;
         }
 
         /// <summary>
@@ -161,6 +183,12 @@ namespace CalnoVia.Genealogy.Forms
         private static bool IsShortcut(ToolStripItemCollection items, Keys keyData)
         {
             return items.OfType<ToolStripMenuItem>().Any(item => item.ShortcutKeys == keyData || IsShortcut(item.DropDownItems, keyData));
+        }
+
+        private static ToolStripMenuItem FindShortcut(ToolStripItemCollection items, Keys keyData)
+        {
+            return items.OfType<ToolStripMenuItem>().Where(item => item.Enabled && item.Available)
+                .Select(item => item.ShortcutKeys == keyData ? item : FindShortcut(item.DropDownItems, keyData)).FirstOrDefault(item => item != null);
         }
 
         private void MenuHelpAbout_Click(object sender, EventArgs e)

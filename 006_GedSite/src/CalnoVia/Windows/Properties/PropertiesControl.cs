@@ -203,6 +203,8 @@ namespace CalnoVia.Properties
                     control.PropertyValueChanged += StoreValue;
                     // Raised once the focus has reached the editor's own box, which the Edit menu acts on.
                     control.Enter += (sender, e) => BeginInvoke(new Action(() => EditStateChanged?.Invoke(this, EventArgs.Empty)));
+                    // Added in reverse below: the tab runs down the rows in the group's order.
+                    control.TabIndex = _controls.Count;
                     _controls[definition.Key] = control;
                 }
                 // Docked to the top, the last added stands highest.
