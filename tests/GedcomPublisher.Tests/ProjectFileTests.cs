@@ -57,7 +57,7 @@ public class ProjectFileTests
 		Application.Idle -= unregistered;
 		var panel = (PropertiesControl)typeof(FormBase).GetField("_psc", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(form)!;
 		TextBox box = panel.GetControlByKey("main.site-title").Controls.Cast<Control>().SelectMany(row => row.Controls.Cast<Control>()).SelectMany(flat => flat.Controls.OfType<TextBox>()).Single();
-		for (var clock = System.Diagnostics.Stopwatch.StartNew(); !box.Focused && clock.ElapsedMilliseconds < 5000;)
+		for (var clock = Stopwatch.StartNew(); !box.Focused && clock.ElapsedMilliseconds < 5000;)
 		{
 			box.Focus();
 			Application.DoEvents();
@@ -68,10 +68,12 @@ public class ProjectFileTests
 		// the keys run through the program's message loop, as at a user's keyboard
 		using var keys = Process.Start(new ProcessStartInfo("xdotool", $"windowfocus --sync {form.Handle} key ctrl+s Tab") { UseShellExecute = false });
 		var loop = new ApplicationContext();
+		var waited = Stopwatch.StartNew();
 		using var timer = new System.Windows.Forms.Timer { Interval = 50, Enabled = true };
 		timer.Tick += (s, e) =>
 		{
-			if (keys.HasExited)
+			// the last key, Tab, has reached the program (or it never will)
+			if (keys.HasExited && (panel.GetControlByKey("main.site-subtitle").ContainsFocus || waited.ElapsedMilliseconds > 10000))
 			{
 				timer.Stop();
 				loop.ExitThread();
