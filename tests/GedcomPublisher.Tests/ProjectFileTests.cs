@@ -2,7 +2,6 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Windows.Forms;
 using CalnoVia.Genealogy.Forms;
-using CalnoVia.Menus;
 using CalnoVia.Properties;
 using CalnoVia.Utility;
 using GedSite;

@@ -160,8 +160,12 @@ namespace CalnoVia.Genealogy.Forms
         public bool PreFilterMessage(ref Message m)
         {
             const int WM_KEYDOWN = 0x100, WM_SYSKEYDOWN = 0x104;
+            if (m.Msg != WM_KEYDOWN && m.Msg != WM_SYSKEYDOWN)
+            {
+                return false;
+            }
             Keys keyData = (Keys)(int)m.WParam | ModifierKeys;
-            if ((m.Msg != WM_KEYDOWN && m.Msg != WM_SYSKEYDOWN) || FromChildHandle(m.HWnd)?.FindForm() != this || !IsShortcut(_menuStrip.Items, keyData))
+            if (!IsShortcut(_menuStrip.Items, keyData) || FromChildHandle(m.HWnd)?.FindForm() != this)
             {
                 return false;
             }
