@@ -32,7 +32,7 @@ namespace CalnoVia.Menus
                 }
                 if (comboBox.DropDownStyle == ComboBoxStyle.Simple)
                 {
-                    return dropDownListHandler;
+                    return dropDownHandler;
                 }
             }
             return doNothingHandler;
