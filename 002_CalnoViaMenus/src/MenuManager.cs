@@ -158,8 +158,8 @@ namespace CalnoVia.Menus
             if (addSeparator)
             {
                 var items = menu.DropDownItems;
-                ToolStripItem? lastItem = items[items.Count - 1];
-                if (lastItem is not ToolStripSeparator)
+                ToolStripItem? lastItem = items.Count > 0 ? items[items.Count - 1] : null;
+                if (lastItem is not null and not ToolStripSeparator)
                 {
                     menu.DropDownItems.Add(new ToolStripSeparator());
                 }
@@ -276,8 +276,8 @@ namespace CalnoVia.Menus
             int index = _menuStrip.Items.IndexOf(priorMenu);
             if (index < 0)
                 throw new ArgumentException("Prior menu priorMenu not found");
-            _menuStrip.Items.Insert(index, newMenu);
             _items.Add(key, newMenu);
+            _menuStrip.Items.Insert(index, newMenu);
         }
 
         /// <summary>
