@@ -182,13 +182,13 @@ namespace XBaseReader
         public override void Read(IByteReader byteReader)
         {
             var bytes = byteReader.ReadBytes(Length);
-            if (bytes[0] == 0)
+            if (bytes.ToArray().All(b => b == 0))
             {
                 Value = null;
                 return;
             }
 
-            var currencyValue = BitConverter.ToUInt64(bytes.ToArray(), 0);
+            var currencyValue = BitConverter.ToInt64(bytes.ToArray(), 0);
             Value = ((float)currencyValue) / 10000;
         }
 
