@@ -31,6 +31,7 @@ public sealed class ColorBlendAnimation : AnimationBase
             duration = 1;
         }
 
+        this.percent = 1;
         this.Start(control, this.transitionType, 2 * duration, () =>
         {
             var currentColor = GetPropertyValue(property, control);
