@@ -8,7 +8,7 @@ internal static class FlatToggleColor
     {
         _colors ??= InitializeColors();
 
-        if (state == PaintState.Focused)
+        if (state != PaintState.Disabled)
             state = PaintState.Normal;
 
         var key = ColorExtensions.GetKey(FlatOptions.Options.Mode, FlatOptions.Options.Color, state);
