@@ -91,5 +91,19 @@ namespace FlatCake.Components
 			// 100 by 20 becomes 124 by 29.
 			e.ToolTipSize = new Size(e.ToolTipSize.Width + 24, e.ToolTipSize.Height + 9);
 		}
+
+		/// <summary>
+		/// Releases the resources used by the tool tip
+		/// </summary>
+		/// <param name="disposing">True to release managed resources</param>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				_toolTipFont.Dispose();
+			}
+
+			base.Dispose(disposing);
+		}
 	}
 }
