@@ -19,7 +19,7 @@ namespace FlatCake.Controls
 	public class ColorGridSlider : UserControl
 	{
 		// Appearance.
-		private ColorAxis axis;
+		private ColorAxis axis = ColorAxis.H;
 
 		private IContainer? components = null;
 
@@ -228,7 +228,7 @@ namespace FlatCake.Controls
 			slider.TabIndex = 1;
 
 			// Setup ColorGrid2D control.
-			colorGrid.Axis = ColorAxis.R;
+			colorGrid.Axis = ColorAxis.H;
 			colorGrid.Location = new Point(0, 3);
 			colorGrid.Margin = new Padding(0, 0, 0, 0);
 			colorGrid.MaximumSize = new Size(258, 258);
