@@ -214,7 +214,7 @@ public partial class ColorSlider1D : UserControl
     {
         base.OnKeyDown(e);
 
-        int delta = e.Control ? 8 : 1;
+        int delta = e.Shift ? 8 : 1;
 
         switch (e.KeyCode)
         {
