@@ -113,6 +113,8 @@ private int _dropDownHeight = 200;
             {
                 FlatOptions.Options.Changed -= FlatCake_Changed;
                 _listBox?.Dispose();
+                _controlHost?.Dispose();
+                _popupControl?.Dispose();
             }
 
             base.Dispose(disposing);
@@ -809,7 +811,7 @@ private int _dropDownHeight = 200;
         {
             for (int i = 0; i < _listBox.Items.Count; i++)
             {
-                if (_listBox.Items[i].ToString() == text)
+                if (_listBox.GetItemText(_listBox.Items[i]) == text)
                 {
                     return i;
                 }
@@ -846,9 +848,10 @@ private int _dropDownHeight = 200;
         Point CalculateDropPosition()
         {
             var pt = new Point(0, Height);
-            if (Screen.PrimaryScreen != null)
+            Screen screen = Screen.FromControl(this);
+            if (screen != null)
             {
-                if (PointToScreen(new Point(0, 0)).Y + Height + _controlHost.Height > Screen.PrimaryScreen.WorkingArea.Height)
+                if (PointToScreen(new Point(0, 0)).Y + Height + _controlHost.Height > screen.WorkingArea.Bottom)
                 {
                     pt.Y = -_controlHost.Height - 7;
                 }
