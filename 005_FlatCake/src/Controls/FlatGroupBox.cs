@@ -20,6 +20,7 @@ public class FlatGroupBox : GroupBox
     private int _borderRadius;
     private int _labelIndent;
     private float _staticFontSize;
+    private Font? _staticFont;
 
     public FlatGroupBox()
     {
@@ -41,10 +42,20 @@ public class FlatGroupBox : GroupBox
     {
         // A nonzero StaticFontSize keeps the shared label family but fixes the size; otherwise the
         // shared label font is applied.
+        var oldFont = _staticFont;
         if (StaticFontSize != 0)
-            Font = new Font(FlatOptions.Options.LabelFont.FontFamily, StaticFontSize);
+        {
+            _staticFont = new Font(FlatOptions.Options.LabelFont.FontFamily, StaticFontSize);
+            Font = _staticFont;
+        }
         else
+        {
+            _staticFont = null;
             FlatOptions.Options.SetLabelFont(this);
+        }
+        // On .NET Framework, setting an equal font keeps the old one in Font: it is not disposed.
+        if (oldFont != Font)
+            oldFont?.Dispose();
     }
 
     protected override void Dispose(bool disposing)
