@@ -217,6 +217,7 @@ public class FlatIcon : Control
         set
         {
             _shape = value;
+            SetSize();
             Invalidate();
         }
     }
