@@ -37,6 +37,8 @@ public sealed class FlatLabel : Label
     private Font? _fontCustom;
     /// When not 0. Indicates we should use this size for the font instead of dynamically adjusting
     private float _staticFontSize;
+    /// Font created for StaticFontSize, owned by this label
+    private Font? _staticFont;
     /// How many lines, this label is using
     private int _lines;
     // Textbox for selectable labels to be squre
@@ -78,7 +80,10 @@ public sealed class FlatLabel : Label
     {
         if (StaticFontSize != 0)
         {
-            Font = new Font(FlatOptions.Options.LabelFont.FontFamily, StaticFontSize);
+            var oldStaticFont = _staticFont;
+            _staticFont = new Font(FlatOptions.Options.LabelFont.FontFamily, StaticFontSize);
+            Font = _staticFont;
+            oldStaticFont?.Dispose();
         }
         else if (_fontCustom == null)
         {
@@ -147,6 +152,7 @@ public sealed class FlatLabel : Label
         set
         {
             _fontCustom = value;
+            SetSize();
             Invalidate();
         }
     }
@@ -483,6 +489,7 @@ public sealed class FlatLabel : Label
 
     protected override void OnFontChanged(EventArgs e)
     {
+        base.OnFontChanged(e);
         SetSize();
     }
 
