@@ -40,7 +40,7 @@ public class FlatListBox : UserControl
     /// Index of the item currently drawn with hover colours; set to -1 when the pointer leaves the
     /// list.
     /// </summary>
-    private int _itemUnderMouse;
+    private int _itemUnderMouse = -1;
     private System.ComponentModel.IContainer? components;
     private ListBox listBox = null!;
 
@@ -429,7 +429,7 @@ public class FlatListBox : UserControl
 
     public string GetItemText(int index)
     {
-        return listBox.GetItemText(index);
+        return listBox.GetItemText(listBox.Items[index]);
     }
 
     public string GetItemText(object item)
@@ -456,7 +456,7 @@ public class FlatListBox : UserControl
     {
         if (e.KeyChar == (char)32 && this.CheckBoxes)
         {
-            var boundItem = this.GetBoundItem(this.listBox.SelectedIndex);
+            var boundItem = this.listBox.SelectedItem as IBoundListItem;
             if (boundItem != null)
             {
                 boundItem.Enabled = !boundItem.Enabled;
@@ -571,7 +571,7 @@ public class FlatListBox : UserControl
         {
             if (listBox.Items.Count > 0)
             {
-                if (_itemUnderMouse != -1)
+                if (_itemUnderMouse != -1 && _itemUnderMouse < listBox.Items.Count)
                 {
                     listBox.Invalidate(listBox.GetItemRectangle(_itemUnderMouse));
                 }
