@@ -56,6 +56,7 @@ public sealed class FlatProgressBar : Control
     if (disposing)
     {
       FlatOptions.Options.Changed -= FlatCake_Changed;
+      _stringFormat.Dispose();
     }
     base.Dispose(disposing);
   }
@@ -175,7 +176,11 @@ public sealed class FlatProgressBar : Control
   public bool ShowProgressText
   {
     get => _showProgressText;
-    set => _showProgressText = value;
+    set
+    {
+      _showProgressText = value;
+      Invalidate();
+    }
   }
 
   /// <summary>
@@ -195,7 +200,9 @@ public sealed class FlatProgressBar : Control
         value = _minimum;
       }
       _maximum = value;
-      Value = Math.Clamp(Value, Minimum, Maximum);
+      _value = Math.Clamp(_value, Minimum, Maximum);
+      UpdateRectangles();
+      Invalidate();
     }
   }
 
@@ -216,7 +223,9 @@ public sealed class FlatProgressBar : Control
         value = _maximum;
       }
       _minimum = value;
-      Value = Math.Clamp(Value, Minimum, Maximum);
+      _value = Math.Clamp(_value, Minimum, Maximum);
+      UpdateRectangles();
+      Invalidate();
     }
   }
 
@@ -225,14 +234,14 @@ public sealed class FlatProgressBar : Control
   /// </summary>
   /// <value>A double representing the current and maximum value in percent.</value>
   [Browsable(false)]
-  public double ProgressTotalPercent => (1.0 - ((double)(Maximum - Value) / Maximum)) * 100;
+  public double ProgressTotalPercent => ProgressTotalValue * 100;
 
   /// <summary>
   /// Gets the progress total value.
   /// </summary>
   /// <value>A double representing the current and maximum value as a fraction.</value>
   [Browsable(false)]
-  public double ProgressTotalValue => 1.0 - ((double)(Maximum - Value) / Maximum);
+  public double ProgressTotalValue => Maximum == Minimum ? 0.0 : (double)(Value - Minimum) / (Maximum - Minimum);
 
   /// <summary>
   /// Gets the progress percent text.
@@ -284,8 +293,9 @@ public sealed class FlatProgressBar : Control
             var rect = Rectangle.Intersect(_textRect, _thumbRect);
             if (!rect.IsEmpty)
             {
-              var oldclip = e.Graphics.Clip;
-              e.Graphics.Clip = new Region(rect);
+              using var oldclip = e.Graphics.Clip;
+              using var newclip = new Region(rect);
+              e.Graphics.Clip = newclip;
               using (var thumbTextBrush = new SolidBrush(colors.ThumbTextColor))
               {
                 e.Graphics.DrawString(percent, Font, thumbTextBrush, _textRect, _stringFormat);
@@ -305,8 +315,9 @@ public sealed class FlatProgressBar : Control
             var rect = Rectangle.Intersect(_textRect, _fillRect);
             if (!rect.IsEmpty)
             {
-              var oldclip = e.Graphics.Clip;
-              e.Graphics.Clip = new Region(rect);
+              using var oldclip = e.Graphics.Clip;
+              using var newclip = new Region(rect);
+              e.Graphics.Clip = newclip;
               using (var fillTextBrush = new SolidBrush(colors.FillTextColor))
               {
                 e.Graphics.DrawString(percent, Font, fillTextBrush, _textRect, _stringFormat);
