@@ -91,7 +91,7 @@ public sealed class FlatProgressSpinner : Control
   /// Gets or sets the customizable range for the ring.
   /// </summary>
   /// <returns>The default is 100.</returns>
-  [DefaultValue(0)]
+  [DefaultValue(100)]
   [Category("Appearance")]
   public int Maximum
   {
@@ -189,11 +189,23 @@ public sealed class FlatProgressSpinner : Control
     Refresh();
   }
 
+  /// <summary>
+  /// Overridden. Releases the animation timer together with the control.
+  /// </summary>
+  protected override void Dispose(bool disposing)
+  {
+    if (disposing)
+    {
+      _timer.Dispose();
+    }
+    base.Dispose(disposing);
+  }
+
   private void Timer_Tick(object sender, EventArgs e)
   {
     if (!DesignMode)
     {
-      _angle += 6.0f * _speed * (_backwards ? -1 : 1);
+      _angle = (_angle + 6.0f * _speed * (_backwards ? -1 : 1)) % 360f;
       Refresh();
     }
   }
