@@ -14,6 +14,7 @@ public sealed class FlatRadioButton : RadioButton
 {
   private bool isHovered, isPressed, isFocused;
   private float _staticFontSize;
+  private Font _staticFont;
 
   /// <summary>
   /// Instantiates a new <see cref="FlatRadioButton"/>.
@@ -38,7 +39,14 @@ public sealed class FlatRadioButton : RadioButton
   {
     if (StaticFontSize != 0.0f)
     {
-      Font = new Font(FlatOptions.Options.LabelFont.FontFamily, StaticFontSize);
+      var previousFont = _staticFont;
+      _staticFont = new Font(FlatOptions.Options.LabelFont.FontFamily, StaticFontSize);
+      Font = _staticFont;
+      // .NET's Font setter keeps the control's own font when the new one is equal to it
+      if (previousFont != Font)
+      {
+        previousFont?.Dispose();
+      }
     }
     else
     {
@@ -70,7 +78,7 @@ public sealed class FlatRadioButton : RadioButton
     set
     {
       _staticFontSize = value;
-      if (_staticFontSize > 0.0f)
+      if (_staticFontSize >= 0.0f)
       {
         UpdateColorsAndFonts();
       }
