@@ -145,6 +145,7 @@ namespace FlatCake.Controls
         {
             var item = new FlatStepListItem(this, title, subTitle);
             Items.Add(item);
+            Invalidate();
             return Items.Count - 1;
         }
 
@@ -346,6 +347,7 @@ namespace FlatCake.Controls
             {
                 ItemClicked?.Invoke(this, index);
             }
+            base.OnMouseClick(e);
         }
 
         private bool IsClickableItem(int index)
