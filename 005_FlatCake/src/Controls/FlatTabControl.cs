@@ -65,7 +65,10 @@ public sealed class FlatTabControl : TabControl
         Color backColor = FlatPaint.FormColor.BackColor(FlatOptions.Options.Mode);
         e.Graphics.Clear(backColor);
 
-        DrawTabBottomBorder(SelectedIndex, e.Graphics);
+        if (TabPages.Count > 0)
+        {
+            DrawTabBottomBorder(SelectedIndex, e.Graphics);
+        }
 
         for (int i = 0; i < TabPages.Count; i++)
         {
