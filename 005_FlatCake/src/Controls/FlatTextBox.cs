@@ -84,7 +84,7 @@ public class FlatTextBox : UserControl
     set => textBox.AcceptsTab = value;
   }
 
-  [DefaultValue(true)]
+  [DefaultValue(false)]
   [Category("Behavior")]
   public override bool AutoSize
   {
@@ -506,7 +506,7 @@ public class FlatTextBox : UserControl
 
   private void TextBox_TextValidating(object sender, TextValidationEventArgs e)
   {
-    TextValidating?.Invoke(sender, e);
+    TextValidating?.Invoke(this, e);
   }
 
   public void AppendText(string text)
