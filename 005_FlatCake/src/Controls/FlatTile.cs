@@ -50,6 +50,7 @@ public sealed class FlatTile : Button, IContainerControl
     if (disposing)
     {
       FlatOptions.Options.Changed -= FlatCake_Changed;
+      _tileCountFont.Dispose();
     }
 
     base.Dispose(disposing);
