@@ -112,9 +112,10 @@ public class FlatTreeView : UserControl
         // attached; when false, they are detached.
         set
         {
+            var changed = _arrange != value;
             _arrange = value;
             flatTreeViewInternal1.AllowDrop = value;
-            AssignArrangeEvents();
+            if (changed) AssignArrangeEvents();
         }
     }
 
@@ -633,7 +634,7 @@ public class FlatTreeView : UserControl
 
         // Refresh repaints synchronously, so it finishes before the fill and does not erase the
         // arrow.
-        Refresh();
+        flatTreeViewInternal1.Refresh();
         g.FillPolygon(brush, arrow);
     }
 
@@ -761,7 +762,7 @@ public class FlatTreeView : UserControl
         _lastSegment          = DropSegment.None;
         _lastNode             = flatTreeViewInternal1.Nodes.LastVisibleNode();
 
-        var bitmap      = GetDragImage(_dragNode);
+        using var bitmap = GetDragImage(_dragNode);
         // The hotspot is the pointer's offset inside the node's bounds, so the image stays where
         // it was grabbed.
         var mousePos    = treeView.PointToClient(MousePosition);
@@ -787,6 +788,7 @@ public class FlatTreeView : UserControl
         // is only the drag payload; the handlers use _dragNode instead.
         treeView.DoDragDrop(bitmap, effect);
         DragHelper.ImageList_EndDrag();
+        _dragNode = null;
     }
 
     private Bitmap GetDragImage(TreeNode dragNode)
@@ -804,7 +806,7 @@ public class FlatTreeView : UserControl
         _imageListDrag.Images.Clear();
         _imageListDrag.ImageSize = new Size(width, dragNode.Bounds.Height);
 
-        var g = Graphics.FromImage(bitmap);
+        using var g = Graphics.FromImage(bitmap);
         g.Clear(treeView.BackColor);
 
         var textStart = 0;
@@ -920,6 +922,7 @@ public class FlatTreeView : UserControl
         if (disposing)
         {
             FlatOptions.Options.Changed -= FlatCake_Changed;
+            _imageListDrag?.Dispose();
         }
 
         base.Dispose(disposing);
