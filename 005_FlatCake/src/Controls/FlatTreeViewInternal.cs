@@ -83,6 +83,8 @@ internal sealed class FlatTreeViewInternal : TreeView
             // constructor, so this removes that subscription.
             FlatOptions.Options.Changed -= new EventHandler(FlatCake_Changed);
 
+            this.StateImageList?.Dispose();
+
             _checkboxImageOff?.Dispose();
             _checkboxImageOff = null;
 
