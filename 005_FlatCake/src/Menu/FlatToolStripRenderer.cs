@@ -140,9 +140,9 @@ public class FlatToolStripRenderer : ToolStripSystemRenderer, IDisposable
                 r.Width -= 3;
             }
 
-            // ToolStripMenuItem derives from ToolStripDropDownItem, so this inset also applies; a
-            // 100-pixel item on a drop-down ends up at X 27 with width 72.
-            if (e.Item is ToolStripDropDownItem)
+            // The image-margin inset applies only on drop-downs; a 100-pixel item on a drop-down
+            // ends up at X 27 with width 72.
+            if (item.IsOnDropDown)
             {
                 r.X += 25;
                 r.Width -= 25;
