@@ -44,7 +44,7 @@ namespace GedSite
                 }
             }
 
-            return _baseUrl + subFolder + "/" + filename;
+            return _baseUrl + (subFolder.IsNullOrEmpty() ? filename : subFolder + "/" + filename);
         }
 
         public string GetLink(string subFolderPrefix, int subFolderNumber, string fileName)
