@@ -58,16 +58,21 @@ namespace GedSite.ExhibitHandlers
 
     public void Insert(int index, ExhibitReference item)
     {
-      references.Insert(index, item);
+      if(referenceDictionary.TryAdd(item.Exhibit.ID, item))
+        references.Insert(index, item);
     }
 
     public bool Remove(ExhibitReference item)
     {
-      return references.Remove(item);
+      if(!references.Remove(item))
+        return false;
+      referenceDictionary.Remove(item.Exhibit.ID);
+      return true;
     }
 
     public void RemoveAt(int index)
     {
+      referenceDictionary.Remove(references[index].Exhibit.ID);
       references.RemoveAt(index);
     }
 
