@@ -173,7 +173,7 @@ namespace GedSite.ExhibitHandlers
                 if (!string.IsNullOrEmpty(href))
                 {
                     sb.Append(prefix).Append(' ');
-                    sb.AppendFormat("<a href=\"{0}\">{1}</a>", href, name);
+                    sb.AppendFormat("<a href=\"{0}\">{1}</a>", href, System.Net.WebUtility.HtmlEncode(name));
                     return ",";
                 }
             }
