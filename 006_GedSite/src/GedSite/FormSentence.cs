@@ -345,6 +345,7 @@ namespace GedSite
             // newly checked node + shift key -> checked node will be the one and only checked node.
             if (e.Node.Checked && Control.ModifierKeys.HasFlag(Keys.Shift))
             {
+                treeViewTags.SelectedNode = e.Node;
                 UncheckNodesExceptCurrent();
                 if (DoGetSentence())
                 {
@@ -401,7 +402,7 @@ namespace GedSite
         {
             if (Database.Picklist != null)
             {
-                FormPicklist form = new FormPicklist();
+                using FormPicklist form = new FormPicklist();
                 form.Initialize(_pc, Database.Picklist);
 
                 form.ShowDialog();
