@@ -438,7 +438,7 @@ public partial class Format
         }
         catch (Exception exception)
         {
-            log.Error(string.Format($"Error '{exception.Message}' emitting FormatRecordType '{item.RecordType.GetName()}'", []));
+            log.Error(string.Format("Error '{0}' emitting FormatRecordType '{1}'", exception.Message, item.RecordType.GetName()));
             throw;
         }
     }
