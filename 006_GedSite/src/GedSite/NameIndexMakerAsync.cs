@@ -148,7 +148,7 @@ namespace GedSite
 				return rvalue;
 			}
 
-			rvalue = a.TagName.Parts["Given"].CompareTo(b.TagName.Parts["Given"]);
+			rvalue = string.Compare(a.TagName.Parts["Given"], b.TagName.Parts["Given"]);
 	
 			if (rvalue != 0)
 			{
