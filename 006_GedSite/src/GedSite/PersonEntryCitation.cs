@@ -58,6 +58,10 @@ namespace GedSite
 				}
 			}
 
+			count = j;
+			if (count == 0)
+				return;
+
 			sb.Append(s_ReferencesOpen);
 			for (j = 0; j < count; j++)
 			{
@@ -90,6 +94,10 @@ namespace GedSite
 					referenceNumbers[j++] = referenceNumber;
 				}
 			}
+
+			count = j;
+			if (count == 0)
+				return;
 
 			sb.Append(s_ReferencesOpen);
 			for (j = 0; j < count; j++)
@@ -126,13 +134,18 @@ namespace GedSite
 				return string.Empty;
 
 			int[] referenceNumbers = new int[count];
+			int filled = 0;
 			for (int j = 0; j < count; j++)
 			{
 				if (Add(outputContext, subject, citations[j]) >= 0)
 				{
-					referenceNumbers[j] = Add(outputContext, subject, citations[j]);
+					referenceNumbers[filled++] = Add(outputContext, subject, citations[j]);
 				}
 			}
+
+			count = filled;
+			if (count == 0)
+				return string.Empty;
 
 			StringBuilder sb = new StringBuilder();
 			sb.Append(open);
