@@ -105,12 +105,13 @@ namespace GedSite
 
       if (citation.Exhibits?.Count > 0)
       {
-        var html1 = new HtmlBuilder();
-        _oc.ExhibitsHandler.AddCitationExhibits(html, person, citation, ExhibitPage.CitationFirst);
+        var html1 = new HtmlBuilder { IsXHtml = _oc.IsXHtml };
+        _oc.ExhibitsHandler.AddCitationExhibits(html1, person, citation, ExhibitPage.CitationFirst);
 
         if (html1.StringBuilder.Length > 0)
         {
           html1.StringBuilder.Replace("\"gs-img ", "\"gs-img gs-img-pre ");
+          html.Append(html1.ToString());
         }
       }
     }
@@ -140,12 +141,13 @@ namespace GedSite
 
       if ((citation.Exhibits?.Count > 0) || (source?.Exhibits?.Count > 0))
       {
-        var html1 = new HtmlBuilder();
-        _oc.ExhibitsHandler.AddCitationAndSourceExhibits(html, person, citation, ExhibitPage.CitationFirst);
+        var html1 = new HtmlBuilder { IsXHtml = _oc.IsXHtml };
+        _oc.ExhibitsHandler.AddCitationAndSourceExhibits(html1, person, citation, ExhibitPage.CitationFirst);
 
         if (html1.StringBuilder.Length > 0)
         {
           html1.StringBuilder.Replace("\"gs-img ", "\"gs-img gs-img-pre ");
+          html.Append(html1.ToString());
         }
       }
     }
