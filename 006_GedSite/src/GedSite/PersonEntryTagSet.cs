@@ -138,7 +138,7 @@ namespace GedSite
 
     protected string GetUserClass(string key)
       {
-      return this._pc.File.GetValueString(this._pc.ParentElement, "panel.class");
+      return this._pc.File.GetValueString(this._pc.ParentElement, key);
       }
 
     private enum TagSortMethod
