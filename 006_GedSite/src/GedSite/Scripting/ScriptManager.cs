@@ -241,7 +241,7 @@ namespace GedSite.Scripting
         /// <returns>The script text reference.</returns>
         private static ScriptTextReference GetScriptTextReference(string script, IScriptPreparer preparer, string name)
         {
-            string key = script.Substring(0, Math.Min(ScriptTextReference.KeyLength, script.Length));
+            string key = preparer?.Prepare(script) ?? script;
             if (!_scripts.TryGetValue(key, out var scriptReference))
             {
                 scriptReference = new ScriptTextReference(script, preparer, name);
