@@ -33,7 +33,7 @@ namespace GedSite
         {
             // Same copy-and-relativize rule as the silhouette handler, but without setting a
             // title.
-            if (e.PropertyValue.Key.Equals("item-name-icon.image"))
+            if (e.PropertyValue.Key.Equals("item-name-icon.image") && !string.IsNullOrEmpty(e.PropertyValue.Value))
             {
                 string safeFileName = WebSafeFileName.SafeName(Path.GetFileName(e.PropertyValue.Value));
                 string subfolder = _properties.Paths.GetSubfolder(e.PropertyValue.Value);
