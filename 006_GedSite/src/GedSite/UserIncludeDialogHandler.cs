@@ -79,9 +79,9 @@ namespace GedSite
             string newPath = Path.Combine(folder, filename);
 
             Directory.CreateDirectory(folder);
-            // Exact (case-sensitive) comparison. A path that differs only in case is still copied
-            // over itself.
-            if (!(newPath.Equals(filePath)))
+            // Case-insensitive comparison. A path that differs only in case is treated as the same
+            // file and is not copied over itself.
+            if (!(newPath.Equals(filePath, StringComparison.OrdinalIgnoreCase)))
             {
                 log.Info($"Copying '{filePath}' to '{newPath}'");
                 DateTime creationTime = File.GetCreationTimeUtc(filePath);
