@@ -35,6 +35,8 @@ internal class MidText : IFunction
         _count ??= InitializeParameters(parameters);
         var text = FamilyHistorianParameters.GetString(context, parameters[0]);
         var start = FamilyHistorianParameters.GetInteger(context, parameters[1]);
+        if (start < 1)
+            start = 1;
         if (start > text.Length)
             return string.Empty;
         var count = FamilyHistorianParameters.GetInteger(context, _count);
