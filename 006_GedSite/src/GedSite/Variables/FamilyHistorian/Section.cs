@@ -43,6 +43,6 @@ internal class Section : IFunction
         if (parameters.Count > 2)
             delimiter = FamilyHistorianParameters.GetString(context, parameters[2]);
         var sections = value.Split(delimiter, StringSplitOptions.None);
-        return index < sections.Length ? sections[index].Trim() : string.Empty;
+        return index >= 0 && index < sections.Length ? sections[index].Trim() : string.Empty;
     }
 }
