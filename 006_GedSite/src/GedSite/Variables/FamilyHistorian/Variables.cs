@@ -154,7 +154,7 @@ namespace GedSite.Variables.FamilyHistorian
         {
             get
             {
-                return ExpressionType.String;
+                return ExpressionType.Integer;
             }
         }
 
@@ -704,8 +704,9 @@ namespace GedSite.Variables.FamilyHistorian
         /// <inheritdoc cref="IFunction.CallOuter"/>
         public bool CallOuter(FormatterContext context, List<IExpression> parameters)
         {
-            string result = GetResult(context, parameters).ToString("D");
-            bool isValid = !result.IsNullOrEmpty();
+            int year = GetResult(context, parameters);
+            string result = year.ToString("D");
+            bool isValid = year != 0;
             if (isValid)
             {
                 context.StringBuilder.Append(result);
