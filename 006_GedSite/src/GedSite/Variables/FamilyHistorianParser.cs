@@ -345,11 +345,11 @@ namespace GedSite.Variables
 			AddVariableMapInfo(map, new VariableMapInfo("CUR~WITN>", "S", true));
 			AddVariableMapInfo(map, new VariableMapInfo("CUR~WITN>NAME", "S:N", false));
 			AddVariableMapInfo(map, new VariableMapInfo("CUR~WITN>NAME[N]", "S:NAMES:%:N", false));
-			AddVariableMapInfo(map, new VariableMapInfo("CUR~WITN>NAME.TYPE", "C:NAMES:1:TL", false));
-			AddVariableMapInfo(map, new VariableMapInfo("CUR~WITN>NAME[N].TYPE", "C:NAMES:%:TL", false));
+			AddVariableMapInfo(map, new VariableMapInfo("CUR~WITN>NAME.TYPE", "S:NAMES:1:TL", false));
+			AddVariableMapInfo(map, new VariableMapInfo("CUR~WITN>NAME[N].TYPE", "S:NAMES:%:TL", false));
 			AddVariableMapInfo(map, new VariableMapInfo("CUR~WITN.NAME", "S:N", false));
-			AddVariableMapInfo(map, new VariableMapInfo("CUR~WITN.NAME.TYPE", "C:NAMES:1:TL", false));
-			AddVariableMapInfo(map, new VariableMapInfo("CUR~WITN.NAME[N].TYPE", "C:NAMES:%:TL", false));
+			AddVariableMapInfo(map, new VariableMapInfo("CUR~WITN.NAME.TYPE", "S:NAMES:1:TL", false));
+			AddVariableMapInfo(map, new VariableMapInfo("CUR~WITN.NAME[N].TYPE", "S:NAMES:%:TL", false));
 			AddVariableMapInfo(map, new VariableMapInfo("CUR~WITN>FAMC>HUSB", "S:FATHER", true));
 			AddVariableMapInfo(map, new VariableMapInfo("CUR~WITN>FAMC>WIFE", "S:MOTHER", true));
 			AddVariableMapInfo(map, new VariableMapInfo("CUR~WITN>SEX", "S:GENDER", false));
