@@ -110,14 +110,14 @@ namespace GedSite.Variables
 					break;
 
 				case kParameterFullNick:
-					_formatter = new FormatNameStandard();
+					_formatter = new FormatNameStandard { UseMiddleInitials = middleinitials };
 					_getName = GetNameFullGivenPart;
 					_partName = "Nickname";
 					names.Clear();
 					break;
 
 				case kParameterFullUsed:
-					_formatter = new FormatNameStandard();
+					_formatter = new FormatNameStandard { UseMiddleInitials = middleinitials };
 					_getName = GetNameFullGivenPart;
 					_partName = "NameUsed";
 					names.Clear();
@@ -249,7 +249,7 @@ namespace GedSite.Variables
 		private string FinishName(FormatterContext context, Participant participant, string name)
 		{
 			var addComma = ( _addComma && name.Length > 0 && name[name.Length - 1] != kComma && ContainsCommaNotQuoted( name ) );
-			name = GetLinkedName( context, participant, name );
+			name = _noLink ? name : GetLinkedName( context, participant, name );
 			if( _addPossessive )
 			{
 				name += kPossessiveSuffix;
