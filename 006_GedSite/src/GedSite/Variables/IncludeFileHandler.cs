@@ -72,6 +72,7 @@ namespace GedSite.Variables
                 }
                 catch (Exception ex)
                 {
+                    _value = string.Empty;
                     log.Error("Error reading include file " + path + ": " + ex.Message);
                 }
             }
