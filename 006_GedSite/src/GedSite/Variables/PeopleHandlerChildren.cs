@@ -71,14 +71,20 @@ namespace GedSite.Variables
 			{
 				List<Participant> theirChildren = GetParticipants(context, participant);
 
+				int mark = context.StringBuilder.Length;
 				if (emitted)
 				{
 					context.StringBuilder.Append(", ");
 				}
+				int start = context.StringBuilder.Length;
 
 				if (Dispatcher(context, theirChildren))
 				{
 					emitted = true;
+				}
+				else if (context.StringBuilder.Length == start)
+				{
+					context.StringBuilder.Length = mark;
 				}
 			}			
 
