@@ -50,7 +50,7 @@ internal sealed class PersonGenderHandler : PersonValueHandler
         var index = "MFU".IndexOf(ch);
         if(index == -1)
         {
-            index = 0;
+            index = 2;
         }
         return (_genders[index]);
     }
