@@ -68,7 +68,7 @@ internal sealed class RootsMagicSwitchGender : ISwitchHandler
 			}
 		}
 		if (males == max)
-			return kAltMultMale;
+			return kAltMultMale - 1;
 		if (females == max)
 		{
 			if (_alternatives >= 5)
