@@ -27,7 +27,7 @@ namespace GedSite.Variables
                ++sv;
                lit[sv - 1] = String.Empty;
                }
-            else if( t.TokenType == TokenType.ParenClose )
+            else if( sv > 0 && t.TokenType == TokenType.ParenClose )
                {
                lit[sv - 1] = String.Empty;
                --sv;
