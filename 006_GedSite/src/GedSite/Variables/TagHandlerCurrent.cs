@@ -13,7 +13,7 @@ namespace GedSite.Variables
          {
          var vc = (VariableContext)context.AppContext!;
          var soc = vc.OutputContext!;
-         participant = vc.Tag.Participants.Get( soc.Subject );
+         participant = vc.Tag?.Participants.Get( soc.Subject );
          tag = vc.Tag;
          return participant != null && tag != null;
          }
