@@ -38,7 +38,7 @@ namespace GedSite.Variables
             }
             if (text.IndexOf('[') == -1)
             {
-                sink.Append(text);
+                sink.Append(FhPrivateNotes.Remove(text.ToString()));
                 return;
             }
             sink.Append(ReplaceVariables(text.ToString()));
