@@ -481,7 +481,7 @@ namespace GedSite.Variables
 			AddVariableMapInfo(map, new VariableMapInfo(":LIND", "/INDENT"));
 			AddVariableMapInfo(map, new VariableMapInfo("SUP:", "SUP"));
 			AddVariableMapInfo(map, new VariableMapInfo(":SUP", "/SUP"));
-			AddVariableMapInfo(map, new VariableMapInfo("SUB", "SUB"));
+			AddVariableMapInfo(map, new VariableMapInfo("SUB:", "SUB"));
 			AddVariableMapInfo(map, new VariableMapInfo(":SUB", "/SUB"));
 			AddVariableMapInfo(map, new VariableMapInfo("UND:", "UND"));
 			AddVariableMapInfo(map, new VariableMapInfo(":UND", "/UND"));
