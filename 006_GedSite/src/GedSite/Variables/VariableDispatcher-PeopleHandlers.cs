@@ -197,6 +197,9 @@ namespace GedSite.Variables {
       var appContext = context.AppContext as VariableContext;
       var outputParticipants = new List<Participant>();
       var tag =appContext.Tag;
+      if (tag == null) {
+        return outputParticipants;
+      }
       foreach (var participant in tag.Participants) {
         var pass = roles.Contains(participant.Role);
         if (!pass) {
