@@ -192,9 +192,12 @@ namespace GedSite
                     {
                         if (family.Marriage == null)
                         {
-                            tags.Add(new TagSetTag(GetEvent(_deathOfPartner, spouse.Person.Death, subject, spouse.Person)));
+                            if (AddPartnerDeath)
+                            {
+                                tags.Add(new TagSetTag(GetEvent(_deathOfPartner, spouse.Person.Death, subject, spouse.Person)));
+                            }
                         }
-                        else
+                        else if (AddSpouseDeath)
                         {
                             TagEvent tagEvent = GetEvent(_deathOfSpouse, spouse.Person.Death, subject, spouse.Person);
                             if (IsFormerSpouse(subject, spouse.Person))
