@@ -495,6 +495,7 @@ namespace GedcomPublisher
         private void MakeSiteCssFile(BackgroundWorker worker, DoWorkEventArgs e)
         {
             this.progressForm.Message = _pc.GetName("ui.making-css");
+            this._styleMaker?.Dispose();
             this._styleMaker = new StyleMakerAsync(this.owner, this._pc, this.siteTheme) { OnlyMakeStyles = true, RichTextClasses  = this.RichTextClasses };
             this._styleMaker.EPubFileMode = this.outputContext.EPubFileMode;
             this._styleMaker.DoWork(worker, e);
@@ -524,6 +525,7 @@ namespace GedcomPublisher
         private void MakeEPubFile(BackgroundWorker worker, DoWorkEventArgs e)
         {
             this.progressForm.Message = this.GetMessageWithFileMode("ui.making-epub-file");
+            this._ePubMaker?.Dispose();
             this._ePubMaker = new EPubFileMakerAsync(owner, this.outputContext.PropertiesContext);
             this._ePubMaker.EPubFileMode = this.outputContext.EPubFileMode;
             this._ePubMaker.DoWork(worker, e);
