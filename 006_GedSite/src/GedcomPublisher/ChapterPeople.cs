@@ -573,10 +573,10 @@ namespace GedcomPublisher {
 
             int generation = personItem.Generation + _generationOffset;
             string word = _oc.PropertiesContext.GetStringsValue(_generationWordStringKey!, generation).Trim();
-            _generationEvent!.Memo["Word"] = word;
             if (string.IsNullOrEmpty(word)) {
                 word = generation.ToString();
             }
+            _generationEvent!.Memo["Word"] = word;
             _generationEvent.Memo["Number"] = word;
 
             bool savedOption = _oc.NoPersonLinks;
