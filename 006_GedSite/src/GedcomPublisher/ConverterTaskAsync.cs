@@ -87,7 +87,7 @@ namespace GedcomPublisher
                 processStartInfo.UseShellExecute = false;
 
                 //setup the process, and point it to out dump handler
-                var p = new Process
+                using var p = new Process
                 {
                     StartInfo = processStartInfo
                 };
@@ -126,7 +126,7 @@ namespace GedcomPublisher
             // A null Data value marks the end of the stream, so it is ignored.
             if (outLine.Data != null)
             {
-                _standardError.Append(outLine.Data);        
+                _standardError.AppendLine(outLine.Data);        
             }
         }
         public void RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
