@@ -805,7 +805,7 @@ namespace GedcomPublisher
             if (_psc != null)
             {
                 _psc.PropertyValueChanged -= this.PropertyValueChanged;
-                _psc.EditStateChanged -= EditMenuManager.UpdateState;
+                _psc.EditStateChanged -= this.EditStateChanged;
                 _psc.SplitterMoved -= PropertiesControl_SplitterMoved;
                 this.Controls.Remove(_psc);
                 _psc.Dispose();
@@ -1441,7 +1441,7 @@ namespace GedcomPublisher
                 }
             }
 
-            FormChooseDataset form = new FormChooseDataset();
+            using FormChooseDataset form = new FormChooseDataset();
             form.InitializeForm(_pc);
             form.SetChoices(datasets);
             form.ShowDialog(this);
@@ -1550,6 +1550,7 @@ namespace GedcomPublisher
                 _messenger.ShowMessage(
                     Messenger.MessageSeverity.Error, message, MessageBoxButtons.OK, "");
                 log.Error(ex.ToString());
+                _pc.RemoveResourceInUse("database.database");
                 _makingOrLoading = false;
             }
             finally
