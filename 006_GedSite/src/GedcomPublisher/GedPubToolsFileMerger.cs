@@ -13,7 +13,7 @@ namespace GedcomPublisher
 		private const string kSelectTransactions = "/p/p/p";
 		private const string kSelectParentElement = "/p/p";
 		private const string kSelectToolName = "p[@k='tool.name']";
-		private const string kSelectExistingToolByName = "p[@k='{0}' and p[@k='tool.name' and @v='{1}']]";
+		private const string kSelectExistingToolByName = "p[@k={0} and p[@k='tool.name' and @v={1}]]";
 		
 		private readonly string _userPath;
 		private readonly string _templatePath;
@@ -46,7 +46,7 @@ namespace GedcomPublisher
 				string templateKey = templateTrans.GetAttribute(kKeyAttribute);
 				string templateName = GetName(templateTrans);
 				
-				string selectExisting = string.Format(kSelectExistingToolByName, templateKey, templateName);
+				string selectExisting = string.Format(kSelectExistingToolByName, ToXPathLiteral(templateKey), ToXPathLiteral(templateName));
 				if (userParent.SelectSingleElement(selectExisting) == null)
 				{
 					adds.Add(templateTrans);
@@ -73,6 +73,19 @@ namespace GedcomPublisher
 
             return nameElement.GetAttribute(kValueAttribute);
         }
+
+		private static string ToXPathLiteral(string value)
+		{
+			if (!value.Contains("'"))
+			{
+				return "'" + value + "'";
+			}
+			if (!value.Contains("\""))
+			{
+				return "\"" + value + "\"";
+			}
+			return "concat('" + value.Replace("'", "', \"'\", '") + "')";
+		}
 
 		private void AddElement(XmlDocument master, XmlElement tranElement)
 		{
