@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using GedSite;
 using CalnoVia.Properties;
@@ -203,7 +204,7 @@ internal sealed class NavMakerAsync
     {
         // Handle the app-specific tag substitutions
         XmlNodeList nl = doc.DocumentElement!.SelectNodes("//xhtml:sub", nsm);
-        foreach (XmlElement subElement in nl)
+        foreach (XmlElement subElement in nl.Cast<XmlElement>().ToList())
         {
             MakeSubstitution(subElement);
         }
