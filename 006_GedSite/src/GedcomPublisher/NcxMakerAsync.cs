@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using GedSite;
 using CalnoVia.Genealogy;
@@ -159,7 +160,7 @@ namespace GedcomPublisher
         {
             // Handle the app-specific tag substitutions
             XmlNodeList nl = doc.DocumentElement!.SelectNodes("//x:sub", nsm);
-            foreach (XmlElement subElement in nl)
+            foreach (XmlElement subElement in nl.Cast<XmlElement>().ToList())
             {
                 MakeSubstitution(subElement);
             }
