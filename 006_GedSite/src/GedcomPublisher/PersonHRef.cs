@@ -43,7 +43,7 @@ namespace GedcomPublisher
 			}
 		public string GetPageHRef(int currentPageNumber, int targetPageNumber)
 			{
-			return GetHRefInt(targetPageNumber, false);
+			return string.Format("../up/{0}", PageIds.GetFileName((ushort)targetPageNumber));
 			}
 		public string GetPagePathByPersonID(int id)
 			{
