@@ -90,6 +90,16 @@ public class XBaseTableTests : IDisposable
 		Assert.Equal(["Ann Smith|42|Born in Leeds.", "Bob Jones|5|Moved to York in 1920."], read.Select(p => $"{p.Name}|{p.Age}|{p.Notes}"));
 	}
 
+	[Fact]
+	public void CurrencyFieldReadsASignedAmountWhoseLowByteIsZero()
+	{
+		var field = new XBaseFieldCurrency("PRICE", 8, 4);
+		var reader = new ByteReaderLE(8, Encoding.ASCII);
+		reader.ReadRecord(new BinaryReader(new MemoryStream(BitConverter.GetBytes(-25600L))));
+		field.Read(reader);
+		Assert.Equal(-2.56f, field.Value);
+	}
+
 	#region Writing tables
 
 	private string WriteTable(string format)
