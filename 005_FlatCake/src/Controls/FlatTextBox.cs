@@ -25,6 +25,7 @@ public class FlatTextBox : UserControl
   private bool _isHovered;
   private bool _autoSize; // Stores the AutoSize value
   private float _staticFontSize;
+  private Font _staticFont;
 
   private IContainer components;
   private ValidatingTextBox textBox;
@@ -55,7 +56,14 @@ public class FlatTextBox : UserControl
     if (StaticFontSize != 0)
     {
       // Use the font family from options, with the static size.
-      Font = new Font(FlatOptions.Options.TextFont.FontFamily, StaticFontSize);
+      var previousFont = _staticFont;
+      _staticFont = new Font(FlatOptions.Options.TextFont.FontFamily, StaticFontSize);
+      Font = _staticFont;
+      // .NET's Font setter keeps the control's own font when the new one is equal to it
+      if (previousFont != Font)
+      {
+        previousFont?.Dispose();
+      }
     }
     else
     {
