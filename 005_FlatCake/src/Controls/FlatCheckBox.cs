@@ -12,6 +12,7 @@ namespace FlatCake.Controls
         bool isPressed;
         bool isFocused;
         float _staticFontSize;
+        Font _staticFont;
         int _boxHalfHeight;
 public FlatCheckBox()
 {
@@ -30,7 +31,13 @@ UpdateColorsAndFonts();
 
 private void UpdateColorsAndFonts() {
 if (StaticFontSize != 0) {
-Font = new(FlatOptions.Options.LabelFont.FontFamily, StaticFontSize);
+var previousFont = _staticFont;
+_staticFont = new(FlatOptions.Options.LabelFont.FontFamily, StaticFontSize);
+Font = _staticFont;
+// .NET's Font setter keeps the control's own font when the new one is equal to it
+if (previousFont != Font) {
+previousFont?.Dispose();
+}
 }
 else {
 FlatOptions.Options.SetLabelFont(this);
