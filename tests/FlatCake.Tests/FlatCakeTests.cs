@@ -49,6 +49,14 @@ public sealed class FlatCakeTests : IDisposable
 	}
 
 	[Fact]
+	public void ATabControlWithoutPagesPaintsItsBackground()
+	{
+		FlatOptions.Options.Mode = FlatMode.Dark;
+		using var tabs = new FlatTabControl { Size = new Size(80, 30) };
+		Assert.Equal(Color.FromArgb(0x33, 0x33, 0x33).ToArgb(), BackgroundOf(tabs).ToArgb());
+	}
+
+	[Fact]
 	public void SetInitialModeGivesWayToAChosenMode()
 	{
 		FlatOptions.Options.Mode = FlatMode.Night;
