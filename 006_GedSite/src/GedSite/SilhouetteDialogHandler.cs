@@ -32,7 +32,7 @@ namespace GedSite
         public void PropertyValueChanged(object sender, PropertyValueChangedEventArgs e)
         {
             // Only the image property is handled. All other changes are just logged.
-            if (e.PropertyValue.Key.Equals("pe-item-silhouette.image"))
+            if (e.PropertyValue.Key.Equals("pe-item-silhouette.image") && !string.IsNullOrEmpty(e.PropertyValue.Value))
             {
                 // The name is made web-safe, so the stored file name can differ from the one
                 // picked.
