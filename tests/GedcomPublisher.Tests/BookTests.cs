@@ -62,6 +62,15 @@ public class BookTests
 		Assert.Contains("<h3 class=\"gs-pe-heading\">Parents</h3>", chapter);
 	}
 
+	// a citation whose template gives no text (its source has no title, it has no page) puts no reference mark after the sentence
+	[Fact]
+	public void CitationWithoutTextGetsNoReferenceMark()
+	{
+		var chapter = MakeGedcomBook(SmithFamily.Replace("2 DATE 1 JAN 1900\n", "2 DATE 1 JAN 1900\n2 SOUR @S1@\n").Replace("0 TRLR", "0 @S1@ SOUR\n0 TRLR"), null, out _);
+		Assert.Contains("John Smith was born on 1 Jan 1900.", chapter);
+		Assert.DoesNotContain("&lt;0&gt;", chapter);
+	}
+
 	// a TMG project (files in lower case as TMG names them, FoxPro 2 tables with memos) tells its events with the sentences of its own tag types
 	[Fact]
 	public void TmgProjectEventIsToldWithItsOwnSentence()
