@@ -71,6 +71,17 @@ public class BookTests
 		Assert.DoesNotContain("&lt;0&gt;", chapter);
 	}
 
+	// the tag set's virtual events with only "spouse death" ticked: a late wife's death is told in the husband's entry, a late partner's (no marriage) is not
+	[Fact]
+	public void VirtualEventsAreOnlyOfTheTickedKinds()
+	{
+		var chapter = MakeGedcomBook("0 HEAD\n1 CHAR UTF-8\n0 @I1@ INDI\n1 NAME John /Smith/\n1 SEX M\n1 FAMS @F1@\n1 FAMS @F2@\n0 @I2@ INDI\n1 NAME Mary /Jones/\n1 SEX F\n1 DEAT\n2 DATE 1930\n1 FAMS @F1@\n0 @I3@ INDI\n1 NAME Ann /Green/\n1 SEX F\n1 DEAT\n2 DATE 1960\n1 FAMS @F2@\n0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n0 @F2@ FAM\n1 HUSB @I1@\n1 WIFE @I3@\n1 MARR\n2 DATE 1935\n0 TRLR\n",
+			pc => pc.File.GetValueElement("person-entry.pe-items").SelectSingleNode("p[@k='pe-item-tag-set-narrative']")!.InnerXml += "<p k=\"pe-item-tag-set-virtual.enabled\" v=\"1\" /><p k=\"pe-item-tag-set-virtual.spouse-death\" v=\"1\" />", out _);
+
+		Assert.Contains("John Smith's spouse <a href=\"../up/ch1.xhtml#i3\">Ann Green</a> died in 1960", chapter);
+		Assert.DoesNotContain("partner", chapter);
+	}
+
 	// a TMG project (files in lower case as TMG names them, FoxPro 2 tables with memos) tells its events with the sentences of its own tag types
 	[Fact]
 	public void TmgProjectEventIsToldWithItsOwnSentence()
