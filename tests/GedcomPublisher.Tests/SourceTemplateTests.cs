@@ -31,4 +31,14 @@ public class SourceTemplateTests
 
 		Assert.Equal(expected, sb.ToString());
 	}
+
+	// a source's text without codes, as SourceTemplates.FormatSource hands it to a Family Historian file's text handler, loses the private notes
+	[Fact]
+	public void FamilyHistorianPrivateNoteIsLeftOutOfTheSourceText()
+	{
+		var sb = new StringBuilder();
+		new TextHandlerFH().Format(null!, sb, new StringBuilder("Parish register{{ ask Ann }}"));
+
+		Assert.Equal("Parish register", sb.ToString());
+	}
 }
