@@ -102,7 +102,7 @@ namespace GedcomPublisher
 
 		private void MakeSubstitutions(XmlDocument doc, XmlNamespaceManager nsm)
 			{
-			foreach (XmlElement element in doc.DocumentElement!.SelectNodes(@"//opf:sub", nsm)!)
+			foreach (XmlElement element in doc.DocumentElement!.SelectNodes(@"//opf:sub", nsm)!.Cast<XmlElement>().ToList())
 				{
 				MakeSubstitution(element);
 				}
