@@ -31,7 +31,7 @@ public partial class ScriptFileReference(string filePath, IScriptPreparer prepar
 
     public string GetScript()
     {
-        string wekaScript;
+        string result;
 
         try
         {
@@ -43,12 +43,12 @@ public partial class ScriptFileReference(string filePath, IScriptPreparer prepar
                 {
                     script = ReplaceClassName(script);
 
-                    wekaScript = Preparer.Prepare(script);
+                    result = Preparer.Prepare(script);
 
-                    LineOffset = wekaScript.LineThatStartsWith(script.GetFirstLine());
+                    LineOffset = result.LineThatStartsWith(script.GetFirstLine());
                 }
                 else
-                    wekaScript = script;
+                    result = script;
             }
         }
         catch (Exception ex)
@@ -56,7 +56,7 @@ public partial class ScriptFileReference(string filePath, IScriptPreparer prepar
             throw new Exception(string.Format("Error reading script from '{0}'", FilePath), ex);
         }
 
-        return wekaScript;
+        return result;
     }
 
     private static readonly Regex _reClassNameReplace = _reClassName();
