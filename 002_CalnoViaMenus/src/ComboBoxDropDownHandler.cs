@@ -14,14 +14,14 @@ namespace CalnoVia.Menus
             {
                 bool isEnabled = comboBox.Enabled;
                 bool hasText = comboBox.Text.Length > 0;
-                bool selectionLength = comboBox.SelectionLength > 0;
+                bool hasSelection = comboBox.SelectionLength > 0;
                 if (WinApi.CanUndo(WinApi.GetFocus()))
                 {
                     result |= EditMenuCommandState.UndoEnabled;
                 }
                 if (isEnabled)
                 {
-                    if (selectionLength)
+                    if (hasSelection)
                     {
                         result |= EditMenuCommandState.CutEnabled;
                         result |= EditMenuCommandState.DeleteEnabled;
@@ -35,7 +35,7 @@ namespace CalnoVia.Menus
                         }
                     }
                 }
-                if (selectionLength)
+                if (hasSelection)
                 {
                     result |= EditMenuCommandState.CopyEnabled;
                 }
