@@ -90,7 +90,7 @@ public class XBaseRecord : IXBaseRecord
             // The first byte of each record is its deletion flag.
             var isDeleted = byteReader.ReadByte();
 
-            if (isDeleted == 26)
+            if (isDeleted == XBaseConstants.kEndOfFileFlag)
             {
                 // end of file
                 return false;
@@ -98,9 +98,9 @@ public class XBaseRecord : IXBaseRecord
 
             switch (isDeleted)
             {
-                case 32: // space % When a record is active (not deleted)
-                case 42: // * % When a record is deleted
-                    IsDeleted = isDeleted != 32;
+                case XBaseConstants.kActiveRecordFlag: // space % When a record is active (not deleted)
+                case XBaseConstants.kDeletedRecordFlag: // * % When a record is deleted
+                    IsDeleted = isDeleted != XBaseConstants.kActiveRecordFlag;
 
                     if (IsDeleted && SkipDeleted)
                     {

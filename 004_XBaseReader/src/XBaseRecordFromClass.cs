@@ -98,7 +98,7 @@ public sealed class XBaseRecordFromClass<T> : IXBaseRecord
 
                 var isDeleted = byteReader.ReadByte();
 
-                if (isDeleted == 26)
+                if (isDeleted == XBaseConstants.kEndOfFileFlag)
                 {
                     // end of file
                     return false;
@@ -106,10 +106,10 @@ public sealed class XBaseRecordFromClass<T> : IXBaseRecord
 
                 switch (isDeleted)
                 {
-                    case 32: // space % When a record is active (not deleted)
-                    case 42: // * % When a record is deleted
+                    case XBaseConstants.kActiveRecordFlag: // space % When a record is active (not deleted)
+                    case XBaseConstants.kDeletedRecordFlag: // * % When a record is deleted
                         {
-                            IsDeleted = isDeleted != 32;
+                            IsDeleted = isDeleted != XBaseConstants.kActiveRecordFlag;
 
                             if (IsDeleted && SkipDeleted)
                             {
