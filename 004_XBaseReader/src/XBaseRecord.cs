@@ -88,19 +88,19 @@ public class XBaseRecord : IXBaseRecord
             byteReader.ReadRecord(binaryReader);
 
             // The first byte of each record is its deletion flag.
-            var isDeleted = byteReader.ReadByte();
+            var deletionFlag = byteReader.ReadByte();
 
-            if (isDeleted == XBaseConstants.kEndOfFileFlag)
+            if (deletionFlag == XBaseConstants.kEndOfFileFlag)
             {
                 // end of file
                 return false;
             }
 
-            switch (isDeleted)
+            switch (deletionFlag)
             {
                 case XBaseConstants.kActiveRecordFlag: // space % When a record is active (not deleted)
                 case XBaseConstants.kDeletedRecordFlag: // * % When a record is deleted
-                    IsDeleted = isDeleted != XBaseConstants.kActiveRecordFlag;
+                    IsDeleted = deletionFlag != XBaseConstants.kActiveRecordFlag;
 
                     if (IsDeleted && SkipDeleted)
                     {
@@ -119,7 +119,7 @@ public class XBaseRecord : IXBaseRecord
 
                     break;
                 default:
-                    throw new XBaseFileFormatException(string.Format("Invalid record active/deleted flag '{0}'", isDeleted.ToString()));
+                    throw new XBaseFileFormatException(string.Format("Invalid record active/deleted flag '{0}'", deletionFlag.ToString()));
             }
 
         }

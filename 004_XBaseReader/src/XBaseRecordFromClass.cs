@@ -96,20 +96,20 @@ public sealed class XBaseRecordFromClass<T> : IXBaseRecord
 
                 byteReader.ReadRecord(binaryReader);
 
-                var isDeleted = byteReader.ReadByte();
+                var deletionFlag = byteReader.ReadByte();
 
-                if (isDeleted == XBaseConstants.kEndOfFileFlag)
+                if (deletionFlag == XBaseConstants.kEndOfFileFlag)
                 {
                     // end of file
                     return false;
                 }
 
-                switch (isDeleted)
+                switch (deletionFlag)
                 {
                     case XBaseConstants.kActiveRecordFlag: // space % When a record is active (not deleted)
                     case XBaseConstants.kDeletedRecordFlag: // * % When a record is deleted
                         {
-                            IsDeleted = isDeleted != XBaseConstants.kActiveRecordFlag;
+                            IsDeleted = deletionFlag != XBaseConstants.kActiveRecordFlag;
 
                             if (IsDeleted && SkipDeleted)
                             {
@@ -135,7 +135,7 @@ public sealed class XBaseRecordFromClass<T> : IXBaseRecord
                             break;
                         }
                     default:
-                        throw new XBaseFileFormatException(string.Format("Invalid record active/deleted flag '{0}'", isDeleted.ToString()));
+                        throw new XBaseFileFormatException(string.Format("Invalid record active/deleted flag '{0}'", deletionFlag.ToString()));
                 }
 
             }
