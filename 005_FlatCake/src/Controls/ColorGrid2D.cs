@@ -227,7 +227,7 @@ namespace FlatCake.Controls
 					MarkerMoved(0, 0);
 					break;
 				case Keys.End:
-					MarkerMoved(255, 255);
+					MarkerMoved(kByteColorMax, kByteColorMax);
 					break;
 			}
 		}
@@ -287,8 +287,8 @@ namespace FlatCake.Controls
 		{
 			// Points outside the plane, such as a drag past the edge, are brought into 0..255 so
 			// the marker stops at the edge.
-			x = x.LimitToRange(0, 255);
-			y = y.LimitToRange(0, 255);
+			x = x.LimitToRange(0, kByteColorMax);
+			y = y.LimitToRange(0, kByteColorMax);
 
 			// An unchanged position raises no event, so repeated keys at an edge are ignored.
 			if (x != markerX || y != markerY)
@@ -606,7 +606,7 @@ namespace FlatCake.Controls
 		{
 			// y is flipped so the top row has the largest value: y = 0 gives 255 and y = 255 gives
 			// 0.
-			return (byte)(255 - y);
+			return (byte)(kByteColorMax - y);
 		}
 
 		[MethodImpl(MethodImplOptions.AggressiveInlining)]
@@ -618,7 +618,7 @@ namespace FlatCake.Controls
 		[MethodImpl(MethodImplOptions.AggressiveInlining)]
 		private byte GetByteByGreenR(int x, int y)
 		{
-			return (byte)(255 - y);
+			return (byte)(kByteColorMax - y);
 		}
 
 		[MethodImpl(MethodImplOptions.AggressiveInlining)]
@@ -642,7 +642,7 @@ namespace FlatCake.Controls
 		[MethodImpl(MethodImplOptions.AggressiveInlining)]
 		private byte GetByteByBlueG(int x, int y)
 		{
-			return (byte)(255 - y);
+			return (byte)(kByteColorMax - y);
 		}
 
 		[MethodImpl(MethodImplOptions.AggressiveInlining)]
@@ -688,17 +688,17 @@ namespace FlatCake.Controls
 					// Example with axis R and pure red (255, 0, 0): x = blue 0 and y = 255 - green
 					// = 255, the bottom left corner.
 					markerX = rgb.B;
-					markerY = 255 - rgb.G;
+					markerY = kByteColorMax - rgb.G;
 					break;
 
 				case ColorAxis.G:
 					markerX = rgb.B;
-					markerY = 255 - rgb.R;
+					markerY = kByteColorMax - rgb.R;
 					break;
 
 				case ColorAxis.B3:
 					markerX = rgb.R;
-					markerY = 255 - rgb.G;
+					markerY = kByteColorMax - rgb.G;
 					break;
 
 				default:
@@ -712,8 +712,8 @@ namespace FlatCake.Controls
 			// repaints the box at the current position.
 			ClearMarker();
 
-			markerX = x.LimitToRange(0, 255);
-			markerY = y.LimitToRange(0, 255);
+			markerX = x.LimitToRange(0, kByteColorMax);
+			markerY = y.LimitToRange(0, kByteColorMax);
 
 			switch (Axis)
 			{
@@ -740,17 +740,17 @@ namespace FlatCake.Controls
 				case ColorAxis.R:
 					// Example: marker (64, 55) with red 200 gives colour (200, 200, 64), and hsb
 					// is then rebuilt from rgb.
-					rgb = Color.FromArgb(rgb.R, 255 - markerY, markerX);
+					rgb = Color.FromArgb(rgb.R, kByteColorMax - markerY, markerX);
 					hsb = rgb;
 					break;
 
 				case ColorAxis.G:
-					rgb = Color.FromArgb(255 - markerY, rgb.G, markerX);
+					rgb = Color.FromArgb(kByteColorMax - markerY, rgb.G, markerX);
 					hsb = rgb;
 					break;
 
 				case ColorAxis.B3:
-					rgb = Color.FromArgb(markerX, 255 - markerY, rgb.B);
+					rgb = Color.FromArgb(markerX, kByteColorMax - markerY, rgb.B);
 					hsb = rgb;
 					break;
 
