@@ -105,7 +105,7 @@ namespace XBaseReader
             if (this.record[startPosition] == NulByte)
                 return string.Empty;
 
-            while ((count > 0) && ((this.record[startPosition + count - 1] == ' ') || (this.record[startPosition + count - 1] == 0)))
+            while ((count > 0) && ((this.record[startPosition + count - 1] == ' ') || (this.record[startPosition + count - 1] == NulByte)))
                 count--;
 
             if (count == 0)
@@ -135,7 +135,7 @@ namespace XBaseReader
             if (this.record[startPosition] == NulByte)
                 return null;
 
-            while ((count > 0) && ((this.record[startPosition + count - 1] == ' ') || (this.record[startPosition + count - 1] == 0)))
+            while ((count > 0) && ((this.record[startPosition + count - 1] == ' ') || (this.record[startPosition + count - 1] == NulByte)))
                 count--;
 
             if (count == 0)

@@ -24,12 +24,12 @@ namespace XBaseReader
         public static string ReadCString(this BinaryReader binaryReader, int fieldLength)
         {
             var bytes = binaryReader.ReadChars(fieldLength);
-            if (bytes[0] == 0)
+            if (bytes[0] == kNullChar)
                 return string.Empty;
 
             for (var i = 0; i < fieldLength; ++i)
             {
-                if (bytes[i] == 0)
+                if (bytes[i] == kNullChar)
                     return new string(bytes, 0, i);
             }
 
@@ -39,7 +39,7 @@ namespace XBaseReader
         public static string ReadString(this BinaryReader binaryReader, int fieldLength)
         {
             var bytes = binaryReader.ReadChars(fieldLength);
-            if (bytes[0] == 0)
+            if (bytes[0] == kNullChar)
                 return string.Empty;
 
             return new string(bytes, 0, fieldLength);
@@ -48,10 +48,10 @@ namespace XBaseReader
         public static string ReadStringTrimEnd(this BinaryReader binaryReader, int fieldLength)
         {
             var bytes = binaryReader.ReadChars(fieldLength);
-            if (bytes[0] == 0)
+            if (bytes[0] == kNullChar)
                 return string.Empty;
 
-            while ((fieldLength > 0) && (bytes[fieldLength - 1] == ' ' || bytes[fieldLength - 1] == 0))
+            while ((fieldLength > 0) && (bytes[fieldLength - 1] == ' ' || bytes[fieldLength - 1] == kNullChar))
             {
                 fieldLength--;
             }
@@ -65,7 +65,7 @@ namespace XBaseReader
         public static string? ReadStringOrNull(this BinaryReader binaryReader, int fieldLength)
         {
             var bytes = binaryReader.ReadChars(fieldLength);
-            if (bytes[0] == 0)
+            if (bytes[0] == kNullChar)
                 return null;
 
             return new string(bytes, 0, fieldLength);
@@ -74,10 +74,10 @@ namespace XBaseReader
         public static string? ReadStringOrNullTrimEnd(this BinaryReader binaryReader, int fieldLength)
         {
             var bytes = binaryReader.ReadChars(fieldLength);
-            if (bytes[0] == 0)
+            if (bytes[0] == kNullChar)
                 return null;
 
-            while ((fieldLength > 0) && (bytes[fieldLength - 1] == ' ' || bytes[fieldLength - 1] == 0))
+            while ((fieldLength > 0) && (bytes[fieldLength - 1] == ' ' || bytes[fieldLength - 1] == kNullChar))
             {
                 fieldLength--;
             }
