@@ -46,10 +46,10 @@ namespace XBaseReader
             binaryReader.Skip(4);
 
             // Field length
-            Length = (int)binaryReader.ReadByte();
+            Length = binaryReader.ReadByte();
 
             // Decimal count
-            DecimalCount = (int)binaryReader.ReadByte();
+            DecimalCount = binaryReader.ReadByte();
 
             // Reserved, skip next 14 bytes
             binaryReader.Skip(14);

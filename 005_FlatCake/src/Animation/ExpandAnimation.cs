@@ -9,12 +9,12 @@ public sealed class ExpandAnimation : AnimationBase
     public void Start(Control control, Size targetSize, TransitionType transitionType,
         int duration)
     {
-        this.Start(control, transitionType, duration, (AnimationAction)(() =>
+        this.Start(control, transitionType, duration, () =>
         {
             int width = this.DoExpandAnimation(control.Width, targetSize.Width);
             int height = this.DoExpandAnimation(control.Height, targetSize.Height);
             control.Size = new Size(width, height);
-        }), () =>
+        }, () =>
         {
             return control.Size.Equals(targetSize);
         });

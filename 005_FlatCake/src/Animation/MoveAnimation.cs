@@ -9,12 +9,12 @@ public sealed class MoveAnimation : AnimationBase
     public void Start(Control control, Point targetPoint, TransitionType transitionType,
         int duration)
     {
-        this.Start(control, transitionType, duration, (AnimationAction)(() =>
+        this.Start(control, transitionType, duration, () =>
         {
             int x = this.DoMoveAnimation(control.Location.X, targetPoint.X);
             int y = this.DoMoveAnimation(control.Location.Y, targetPoint.Y);
             control.Location = new Point(x, y);
-        }), () =>
+        }, () =>
         {
             return control.Location.Equals(targetPoint);
         });
