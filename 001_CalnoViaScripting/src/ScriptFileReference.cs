@@ -68,9 +68,7 @@ public partial class ScriptFileReference(string filePath, IScriptPreparer prepar
             return script;
         }
 
-        string result = _reClassNameReplace.Replace(script, "class %ClassName%", 1);
-
-        return result;
+        return _reClassNameReplace.Replace(script, "class %ClassName%", 1);
     }
 
     private bool IsCompiledAndNotChanged()

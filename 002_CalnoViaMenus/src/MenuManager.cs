@@ -502,8 +502,7 @@ namespace CalnoVia.Menus
         /// <returns>Initialized but not configured <see cref="ToolStripMenuItem"/>.</returns>
         public static ToolStripMenuItem GetNewMenuItem(string text, string key)
         {
-            ToolStripMenuItem menuItem = new(text) { Tag = key, Enabled = false, Visible = false };
-            return menuItem;
+            return new(text) { Tag = key, Enabled = false, Visible = false };
         }
 
         /// <summary>

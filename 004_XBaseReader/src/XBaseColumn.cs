@@ -39,8 +39,7 @@ namespace XBaseReader
             Name = binaryReader.ReadCString(11);
 
             // Field type
-            var readType = binaryReader.ReadByte();
-            ColumnType = (XBaseColumnType)readType;
+            ColumnType = (XBaseColumnType)binaryReader.ReadByte();
 
             // Skip next 4 bytes
             binaryReader.Skip(4);

@@ -261,8 +261,7 @@ public class FlatTextBox : UserControl
     get => base.Size;
     set
     {
-      var preferred = GetPreferredSize(value);
-      base.Size = preferred;
+      base.Size = GetPreferredSize(value);
     }
   }
 
