@@ -95,17 +95,17 @@ public sealed class FlatRadioButton : RadioButton
     e.Graphics.Clear(backcolor);
     e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
     var halfheight = GetBoxHalfHeight();
-    var np = new Rectangle(0, Height / 2 - halfheight, halfheight * 2, halfheight * 2);
-    using (var borderBrush = new Pen(colors.BorderColor))
+    var circle = new Rectangle(0, Height / 2 - halfheight, halfheight * 2, halfheight * 2);
+    using (var borderPen = new Pen(colors.BorderColor))
     {
-      e.Graphics.DrawEllipse(borderBrush, np);
+      e.Graphics.DrawEllipse(borderPen, circle);
     }
     if ((isPressed && !Checked) || Checked)
     {
       using (var foreBrush = new SolidBrush(colors.ForeColor))
       {
-        np = new Rectangle(np.Left + 3, np.Top + 3, np.Width - 6, np.Height - 6);
-        e.Graphics.FillEllipse(foreBrush, np);
+        circle = new Rectangle(circle.Left + 3, circle.Top + 3, circle.Width - 6, circle.Height - 6);
+        e.Graphics.FillEllipse(foreBrush, circle);
       }
     }
     e.Graphics.SmoothingMode = SmoothingMode.Default;

@@ -84,8 +84,8 @@ public sealed class FlatTabControl : TabControl
 
     private void DrawTabBottomBorder(int index, Graphics graphics)
     {
-        var DarkTabBorderColors = TabControlBorderColor.GetColors(PaintState.Normal);
-        using var brush = new SolidBrush(DarkTabBorderColors.Border);
+        var borderColors = TabControlBorderColor.GetColors(PaintState.Normal);
+        using var brush = new SolidBrush(borderColors.Border);
         var firstTabRect = GetTabRect(0);
         int width = Width - (Width - DisplayRectangle.Width + DisplayRectangle.X) + 4;
         graphics.FillRectangle(brush, firstTabRect.X, GetTabRect(index).Bottom + 2 - TabBottomBorderHeight, width, TabBottomBorderHeight);
@@ -93,8 +93,8 @@ public sealed class FlatTabControl : TabControl
 
     private void DrawTabSelected(int index, Graphics graphics)
     {
-        var lightTabBorderColors = TabControlBorderColor.GetColors(PaintState.Normal);
-        using var selectedTabbrush = new SolidBrush(lightTabBorderColors.Selected);
+        var borderColors = TabControlBorderColor.GetColors(PaintState.Normal);
+        using var selectedTabbrush = new SolidBrush(borderColors.Selected);
         var rect = GetTabRect(index);
         int height = TabBottomBorderHeight;
         var bottomBorderRect = new Rectangle()
