@@ -75,12 +75,12 @@ public sealed class ColorBlendAnimation : AnimationBase
         this.percent += 0.2;
         // Each channel is a linear mix rounded half to even; with R going from 0 toward 200 at
         // ratio 0.05, the new R is 10.
-        int aDiff = (int)Math.Round(startColor.A * (1 - ratio) + targetColor.A * ratio, MidpointRounding.ToEven);
-        int rDiff = (int)Math.Round(startColor.R * (1 - ratio) + targetColor.R * ratio, MidpointRounding.ToEven);
-        int gDiff = (int)Math.Round(startColor.G * (1 - ratio) + targetColor.G * ratio, MidpointRounding.ToEven);
-        int bDiff = (int)Math.Round(startColor.B * (1 - ratio) + targetColor.B * ratio, MidpointRounding.ToEven);
+        int alpha = (int)Math.Round(startColor.A * (1 - ratio) + targetColor.A * ratio, MidpointRounding.ToEven);
+        int red = (int)Math.Round(startColor.R * (1 - ratio) + targetColor.R * ratio, MidpointRounding.ToEven);
+        int green = (int)Math.Round(startColor.G * (1 - ratio) + targetColor.G * ratio, MidpointRounding.ToEven);
+        int blue = (int)Math.Round(startColor.B * (1 - ratio) + targetColor.B * ratio, MidpointRounding.ToEven);
 
-        return Color.FromArgb(aDiff, rDiff, gDiff, bDiff);
+        return Color.FromArgb(alpha, red, green, blue);
     }
 
     private static Color GetPropertyValue(string pName, Control control)
