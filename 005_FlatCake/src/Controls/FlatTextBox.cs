@@ -341,7 +341,7 @@ public class FlatTextBox : UserControl
     // Only draw border if the text box is not borderless.
     if (BorderStyle != FlatLabelBorderStyle.None)
     {
-      using Pen pen = new(paint.BorderColor, 1);
+      using Pen pen = new(paint.BorderColor, kBorderWidth);
 
       if (BorderStyle == FlatLabelBorderStyle.Single)
       {
