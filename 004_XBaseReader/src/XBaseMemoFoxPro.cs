@@ -47,7 +47,7 @@ public sealed class XBaseMemoFoxPro : XBaseMemo
     {
         // The header's block size is the big-endian 16-bit value after the first 6 bytes.
         _binaryReader.BaseStream.Seek(0, SeekOrigin.Begin);
-        _binaryReader.Skip(6);
+        _binaryReader.Skip(NextBlockBytes + ReservedBytes);
         return _binaryReader.ReadUInt16BE();
     }
 
