@@ -62,7 +62,6 @@ namespace GedSite
 
         private PersonFilterGroup GetFilterGroup(PersonFilterGroup group)
         {
-            PersonFilterGroup filter = group;
             if (!limitDetails)
             {
                 if (group == PersonFilterGroup.Blood)
@@ -70,7 +69,7 @@ namespace GedSite
                 if (group == PersonFilterGroup.Ancestry)
                     return PersonFilterGroup.Bio;
             }
-            return filter;
+            return group;
         }
     }
 }

@@ -105,8 +105,7 @@ namespace GedSite
 		/// <summary>Resolve title attribute to a title for display.</summary>
 		public virtual string GetTitle()
 		{
-			string title = _oc.ResolveTextCodes(_pc.File.GetValueString(_valueElement, "item.title"));
-			return title;
+			return _oc.ResolveTextCodes(_pc.File.GetValueString(_valueElement, "item.title"));
 		}
 
 		/// <summary>Emit code for a User-defined menu link.</summary>

@@ -284,12 +284,11 @@ namespace GedcomPublisher
                 FormBase.log.Info("Loading viewer tool {0}, {1}", tool.Name, tool.ToolPath);
                 ToolStripMenuItem item = new ToolStripMenuItem(tool.Name);
                 item.Tag = tool;
-                ToolStripMenuItem menuItem = item;
-                menuItem.Click += ViewerItem_Click;
-                viewerMenu.DropDownItems.Add(menuItem);
+                item.Click += ViewerItem_Click;
+                viewerMenu.DropDownItems.Add(item);
                 if (viewerMenu.DropDownItems.Count == 1) // first one
                 {
-                    menuItem.ShortcutKeys = Keys.Control | Keys.B;
+                    item.ShortcutKeys = Keys.Control | Keys.B;
                 }
             }
 
@@ -301,9 +300,8 @@ namespace GedcomPublisher
                 FormBase.log.Info("Loading converter tool {0}, {1}", tool.Name, tool.ToolPath);
                 ToolStripMenuItem item = new ToolStripMenuItem(tool.Name);
                 item.Tag = tool;
-                ToolStripMenuItem menuItem = item;
-                menuItem.Click += ConverterItem_Click;
-                converterMenu.DropDownItems.Add(menuItem);
+                item.Click += ConverterItem_Click;
+                converterMenu.DropDownItems.Add(item);
             }
         }
 

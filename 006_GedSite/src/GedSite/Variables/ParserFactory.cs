@@ -86,8 +86,7 @@ namespace GedSite.Variables
 
 		private static Parser GetParserForInputText()
 		{
-			Parser parser = new Parser();
-			return parser;
+			return new Parser();
 		}
 
 		private static Parser GetParserForTagText(string sourceApplication)

@@ -96,7 +96,6 @@ internal sealed class PersonImageVariableHandler : IVariableHandler
         {
             caption = !("TtYyCc".IndexOf(strArrays[6][0]) == -1);
         }
-        var imageRenderOption = new ImageRenderOptions(strArrays[3], width, height, fullHRef, strArrays[4], link, caption);
-        return (imageRenderOption);
+        return (new ImageRenderOptions(strArrays[3], width, height, fullHRef, strArrays[4], link, caption));
     }
 }

@@ -72,8 +72,7 @@ internal sealed class PersonLinkHandler : IVariableHandler
                 {
                     if(_noParent && fullHRef.StartsWith("../"))
                     {
-                        var href = fullHRef;
-                        fullHRef = href.Substring(3, href.Length - 3);
+                        fullHRef = fullHRef.Substring(3, fullHRef.Length - 3);
                     }
                     _value = fullHRef;
                     return;
@@ -126,8 +125,7 @@ internal sealed class PersonLinkHandler : IVariableHandler
                 var fullHRef = variableContext.OutputContext.PersonLink.GetFullHRef(subject.ID);
                 if(_noParent && fullHRef.StartsWith("../"))
                 {
-                    var href = fullHRef;
-                    fullHRef = href.Substring(3, href.Length - 3);
+                    fullHRef = fullHRef.Substring(3, fullHRef.Length - 3);
                 }
                 context.StringBuilder.Append(fullHRef);
                 return (!fullHRef.IsNullOrEmpty());

@@ -27,8 +27,7 @@ internal sealed class PersonNameAndRoleLabelHandler : PersonValueHandler
         if(currentCode.Length > 4
         &&currentCode.StartsWith("A>", StringComparison.OrdinalIgnoreCase))
         {
-            var code = currentCode;
-            currentCode = code.Substring(2, code.Length - 2);
+            currentCode = currentCode.Substring(2, currentCode.Length - 2);
         }
         var codeParts = currentCode.Split(':');
         for(var i = 0; i < codeParts.Length; i++)

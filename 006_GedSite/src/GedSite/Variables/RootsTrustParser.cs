@@ -168,15 +168,13 @@ namespace GedSite.Variables
          }
 
       protected override void AdjustTokens()
-         {var vcs = _variableMap;
-          var baseMap = _optionMap;
+         {
          foreach (var t in tokens)
             {
-            var t1 = t;
-            if (t1.TokenType == TokenType.Member)
+            if (t.TokenType == TokenType.Member)
                {
-               t1.Text =
-                  MapVariable( vcs, baseMap, ':', (string)t1.Text );
+               t.Text =
+                  MapVariable( _variableMap, _optionMap, ':', (string)t.Text );
                }
             }
 

@@ -61,8 +61,7 @@ namespace GedSite.Variables.FamilyHistorian
                 throw new ParserException(kMissingOrInvalid);
             }
 
-            string text = FamilyHistorianParameters.GetString(context, parameters[0]);
-            return text;
+            return FamilyHistorianParameters.GetString(context, parameters[0]);
         }
     }
 
@@ -126,8 +125,7 @@ namespace GedSite.Variables.FamilyHistorian
             }
 
             bool result = FamilyHistorianParameters.GetBoolean(context, parameters[0]);
-            string text = result ? FamilyHistorianParameters.GetString(context, parameters[1]) : FamilyHistorianParameters.GetString(context, _textIfNo!);
-            return text;
+            return result ? FamilyHistorianParameters.GetString(context, parameters[1]) : FamilyHistorianParameters.GetString(context, _textIfNo!);
         }
 
         private void InitializeParameters(List<IExpression> parameters)
@@ -636,8 +634,7 @@ namespace GedSite.Variables.FamilyHistorian
             {
                 InitializeParameters(context, parameters);
             }
-            string name = FamilyHistorianParameters.GetString(context, _dataRef!);
-            return name;
+            return FamilyHistorianParameters.GetString(context, _dataRef!);
         }
 
         private void InitializeParameters(FormatterContext context, List<IExpression> parameters)
