@@ -144,7 +144,7 @@ namespace GedSite
         public void PageEnd(IPager<NameIndexEntry> pager, IEnumerable<NameIndexEntry> collection, int pageNumber
             , int firstItem, int lastItem)
         {
-            double percentCompleted = ((double)lastItem * 100 / (double)pager.ItemCount);
+            double percentCompleted = ((double)lastItem * 100 / pager.ItemCount);
             this.worker.ReportProgress((int)Math.Truncate(percentCompleted));
 
             this.html.TagClose().TagClose();

@@ -73,7 +73,7 @@ namespace GedSite
 			}
 
 			double progression = 0;
-			double step = 100.0 / (double)pagedSources.Count;
+			double step = 100.0 / pagedSources.Count;
 			worker.ReportProgress(0);
 
 			foreach (var pageOfSources in pagedSources.Pages)

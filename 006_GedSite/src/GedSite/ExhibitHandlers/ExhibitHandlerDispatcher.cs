@@ -77,12 +77,12 @@ namespace GedSite.ExhibitHandlers
 
         case ExhibitType.Audio:
           return ((exhibitPage & ExhibitPage.IsEmbedded) != 0)
-            ? (ExhibitHandler)_audioEmbed
+            ? _audioEmbed
             : _documentLink;
 
         case ExhibitType.Video:
           return ((exhibitPage & ExhibitPage.IsEmbedded) != 0)
-            ? (ExhibitHandler)_videoEmbed
+            ? _videoEmbed
             : _documentLink;
 
         case ExhibitType.Unknown:

@@ -40,7 +40,7 @@ namespace GedSite.Variables
 
             else if( sv > 0 && t.TokenType == TokenType.Member && lit[sv - 1].IsNullOrEmpty() )
                {
-               lit[sv - 1] = (string)t.Text;
+               lit[sv - 1] = t.Text;
                }
             }
          }
@@ -153,7 +153,7 @@ namespace GedSite.Variables
             }
 
          var token = tokens[index + 1];
-         if( SwitchVariableParser.Parse( tokens, index, (string)token.Text ) )
+         if( SwitchVariableParser.Parse( tokens, index, token.Text ) )
             {
             tokens[index] = new SwitchToken( SwitchVariableParser );
             if( token.TokenType == TokenType.Literal )
@@ -174,7 +174,7 @@ namespace GedSite.Variables
             if (t.TokenType == TokenType.Member)
                {
                t.Text =
-                  MapVariable( _variableMap, _optionMap, ':', (string)t.Text );
+                  MapVariable( _variableMap, _optionMap, ':', t.Text );
                }
             }
 

@@ -22,7 +22,7 @@ namespace GedSite.Variables
 
          SwitchOperator = "RTV";
          SwitchType = SwitchType.RootsTrustVariable;
-         SwitchVariable = (string)token;
+         SwitchVariable = token;
          AlternativeText = string.Empty;
          return true;
          }
