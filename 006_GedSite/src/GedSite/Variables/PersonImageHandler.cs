@@ -85,40 +85,40 @@ internal sealed class PersonImageHandler : PersonValueHandler
         string parameters
     )
     {
-        var strArrays = new string[6] { "100", "125", "left", "", "T", "T" };
-        for(var i = 0; i < strArrays.Length; i++)
+        var parameterParts = new string[6] { "100", "125", "left", "", "T", "T" };
+        for(var i = 0; i < parameterParts.Length; i++)
         {
             var tuple = parameters.SplitAt(':', '\\');
             if(!tuple.Item1.IsNullOrEmpty())
             {
-                strArrays[i] = tuple.Item1;
+                parameterParts[i] = tuple.Item1;
             }
             parameters = tuple.Item2;
         }
-        if(strArrays[0].Length == 1
-        &&"Tt".IndexOf(strArrays[0]) != -1)
+        if(parameterParts[0].Length == 1
+        &&"Tt".IndexOf(parameterParts[0]) != -1)
         {
             _testPrimaryPresent = true;
         }
-        if(!int.TryParse(strArrays[0], out var width))
+        if(!int.TryParse(parameterParts[0], out var width))
         {
             width = 100;
         }
-        if(!int.TryParse(strArrays[1], out var height))
+        if(!int.TryParse(parameterParts[1], out var height))
         {
             height = 125;
         }
-        var cssClass = (strArrays[3] + " " + (width <= 250 ? "" : "gs-img-scaled")).Trim();
+        var cssClass = (parameterParts[3] + " " + (width <= 250 ? "" : "gs-img-scaled")).Trim();
         var link = true;
-        if(!strArrays[4].IsNullOrEmpty())
+        if(!parameterParts[4].IsNullOrEmpty())
         {
-            link = !("TtYyLl".IndexOf(strArrays[4][0]) == -1);
+            link = !("TtYyLl".IndexOf(parameterParts[4][0]) == -1);
         }
         var caption = true;
-        if(!strArrays[5].IsNullOrEmpty())
+        if(!parameterParts[5].IsNullOrEmpty())
         {
-            caption = !("TtYyCc".IndexOf(strArrays[5][0]) == -1);
+            caption = !("TtYyCc".IndexOf(parameterParts[5][0]) == -1);
         }
-        return (new ImageRenderOptions(strArrays[2], width, height, "", cssClass, link, caption));
+        return (new ImageRenderOptions(parameterParts[2], width, height, "", cssClass, link, caption));
     }
 }

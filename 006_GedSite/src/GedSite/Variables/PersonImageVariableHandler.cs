@@ -53,21 +53,21 @@ internal sealed class PersonImageVariableHandler : IVariableHandler
         string parameters
     )
     {
-        var strArrays = new string[7] { "0", "200", "250", "left", "", "T", "T" };
-        for(var i = 0; i < strArrays.Length; i++)
+        var parameterParts = new string[7] { "0", "200", "250", "left", "", "T", "T" };
+        for(var i = 0; i < parameterParts.Length; i++)
         {
             var tuple = parameters.SplitAt(':', '\\');
             if(!string.IsNullOrEmpty(tuple.Item1))
             {
-                strArrays[i] = tuple.Item1;
+                parameterParts[i] = tuple.Item1;
             }
             parameters = tuple.Item2;
         }
-        if(string.IsNullOrEmpty(strArrays[0].Trim()))
+        if(string.IsNullOrEmpty(parameterParts[0].Trim()))
         {
-            strArrays[0] = "0";
+            parameterParts[0] = "0";
         }
-        if(!int.TryParse(strArrays[0], out _personId))
+        if(!int.TryParse(parameterParts[0], out _personId))
         {
             return (null);
         }
@@ -78,24 +78,24 @@ internal sealed class PersonImageVariableHandler : IVariableHandler
             _personId = outputContext.Subject.ID;
         }
         var fullHRef = outputContext.PersonLink.GetFullHRef(_personId);
-        if(!int.TryParse(strArrays[1], out var width))
+        if(!int.TryParse(parameterParts[1], out var width))
         {
             width = 200;
         }
-        if(!int.TryParse(strArrays[2], out var height))
+        if(!int.TryParse(parameterParts[2], out var height))
         {
             height = 250;
         }
         var link = true;
-        if(!string.IsNullOrEmpty(strArrays[5]))
+        if(!string.IsNullOrEmpty(parameterParts[5]))
         {
-            link = !("TtYyLl".IndexOf(strArrays[5][0]) == -1);
+            link = !("TtYyLl".IndexOf(parameterParts[5][0]) == -1);
         }
         var caption = true;
-        if(!string.IsNullOrEmpty(strArrays[6]))
+        if(!string.IsNullOrEmpty(parameterParts[6]))
         {
-            caption = !("TtYyCc".IndexOf(strArrays[6][0]) == -1);
+            caption = !("TtYyCc".IndexOf(parameterParts[6][0]) == -1);
         }
-        return (new ImageRenderOptions(strArrays[3], width, height, fullHRef, strArrays[4], link, caption));
+        return (new ImageRenderOptions(parameterParts[3], width, height, fullHRef, parameterParts[4], link, caption));
     }
 }

@@ -33,8 +33,8 @@ namespace GedSite.Variables
             }
 
          var url = string.Empty;
-         var oc = (VariableContext)context.AppContext!;
-         var soc = oc.OutputContext!;
+         var vc = (VariableContext)context.AppContext!;
+         var soc = vc.OutputContext!;
          if( soc.SourceLink.ShowSources )
             {
             url = soc.SourceLink.GetHRef( id );

@@ -16,9 +16,9 @@ internal sealed class TransformHandler : IVariableHandler
       _value = string.Empty;
       if (context.AppContext is VariableContext varContext)
       {
-         var _ = parameters.SplitAt(';', '\\');
-         var xsltFile = _.Item1;
-         var infile = _.Item2;
+         var split = parameters.SplitAt(';', '\\');
+         var xsltFile = split.Item1;
+         var infile = split.Item2;
 
          if (xsltFile.IsNullOrEmpty() || infile.IsNullOrEmpty())
          {
