@@ -108,7 +108,7 @@ internal sealed class PersonImageHandler : PersonValueHandler
         {
             height = 125;
         }
-        var cssClass = (parameterParts[3] + " " + (width <= 250 ? "" : "gs-img-scaled")).Trim();
+        var cssClass = (parameterParts[3] + " " + (width <= UserItemImagePerson.kMinScaleWidth ? "" : "gs-img-scaled")).Trim();
         var link = true;
         if(!parameterParts[4].IsNullOrEmpty())
         {
