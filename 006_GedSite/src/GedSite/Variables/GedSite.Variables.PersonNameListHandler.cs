@@ -37,8 +37,8 @@ namespace GedSite.Variables
 				break;
 			case kOptionName:
 			default:
-				var person = new PersonNameHandler( context, parameters );
-				_nameHandler = person.Handler as PersonValueHandler;
+				var nameHandler = new PersonNameHandler( context, parameters );
+				_nameHandler = nameHandler.Handler as PersonValueHandler;
 				break;
 			}
 		}

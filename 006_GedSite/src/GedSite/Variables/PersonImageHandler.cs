@@ -46,14 +46,14 @@ internal sealed class PersonImageHandler : PersonValueHandler
         Participant participant
     )
     {
-        var item = People.GetItemOrNull(participant.Person.ID);
-        if(item is null)
+        var person = People.GetItemOrNull(participant.Person.ID);
+        if(person is null)
         {
             log.Error($"Invalid person ID '{participant.Person.ID}' emitting person image");
             return (string.Empty);
         }
         var variableContext = context.AppContext as VariableContext;
-        var imageExhibit = variableContext!.OutputContext.ExhibitsHandler.GetPrimaryImage(item);
+        var imageExhibit = variableContext!.OutputContext.ExhibitsHandler.GetPrimaryImage(person);
         if(imageExhibit is null)
         {
             return (string.Empty);

@@ -60,9 +60,9 @@ internal sealed class PersonLifespanHandler : PersonValueHandler
             {
                 return (_formatter.Format(person.Birth, person.Death));
             }
-            var genDateRange = person.Birth?.Date.ToYearOnly();
-            var dateTimeDepth = person.Death?.Date.ToYearOnly();
-            return (_formatter.Format(genDateRange, dateTimeDepth));
+            var birthYear = person.Birth?.Date.ToYearOnly();
+            var deathYear = person.Death?.Date.ToYearOnly();
+            return (_formatter.Format(birthYear, deathYear));
         }
         return (string.Empty);
     }
