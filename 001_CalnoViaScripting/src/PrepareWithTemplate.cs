@@ -12,10 +12,13 @@ public sealed class PrepareWithTemplate(FolderSet folders, string templatePath) 
 {
     private const string ScriptMarker = "%Script%";
 
+    /// <summary>The template's text, read at the first Prepare (the script cache prepares each script it looks up).</summary>
+    private string? _template;
+
     public string Prepare(string script)
     {
-        string path = folders.GetFilePath(templatePath) ?? throw new FileNotFoundException(string.Format("Script template '{0}' not found", templatePath), templatePath);
+        _template ??= File.ReadAllText(folders.GetFilePath(templatePath) ?? throw new FileNotFoundException(string.Format("Script template '{0}' not found", templatePath), templatePath));
 
-        return File.ReadAllText(path).Replace(ScriptMarker, script);
+        return _template.Replace(ScriptMarker, script);
     }
 }
