@@ -118,18 +118,19 @@ public class BookTests
 		Assert.Contains("He worked as a weaver in 1920.", book);
 	}
 
-	// a sentence changed in the local tag-types file (beside the data file), saved as the tag-types editor saves it, tells the event
+	// a sentence changed in the local tag-types file (beside the data file), saved as the tag-types editor saves it, tells the event;
+	// the map links of the place's first part are none (no map service is set)
 	[Fact]
 	public void LocalTagTypesFileChangesTheEventSentence()
 	{
 		string saved = string.Empty;
-		var chapter = MakeGedcomBook(SmithFamily, pc =>
+		var chapter = MakeGedcomBook(SmithFamily.Replace("2 DATE 1 JAN 1900\n", "2 DATE 1 JAN 1900\n2 PLAC Leeds, Yorkshire\n"), pc =>
 		{
 			var preparer = new TagFilePreparer(pc, "en-us", Path.Combine(ApplicationInformation.RtPath.BaseDirectory, "Languages"),
 				Path.GetDirectoryName(pc.File.GetValueString("database.database")));
 			var file = new ExternalXmlFile(preparer.GetFile(ExternalPropertyFileScope.Local)) { BaseFiles = preparer.GetBaseFiles(ExternalPropertyFileScope.Local) };
 			var data = file.Load();
-			((XmlElement)data.SelectSingleNode("//p[@k='tag-type'][p[@k='tag-type.name']/@v='Birth']//p[@k='role.a']")!).SetAttribute("v", "[P] first saw the light <[D]>[stop]");
+			((XmlElement)data.SelectSingleNode("//p[@k='tag-type'][p[@k='tag-type.name']/@v='Birth']//p[@k='role.a']")!).SetAttribute("v", "[P] first saw the light <[D]><[L:FIRST:LINKS]>[stop]");
 			file.Save(data);
 			saved = File.ReadAllText(preparer.OriginalFilePath);
 		}, out _);

@@ -64,6 +64,26 @@ public sealed class OnlineServicesTests : IDisposable
 		Assert.Contains("You are using a beta version.", AnswerMessages(() => CheckForNewVersion.Check(_pc, new Version(3, 0, 3), null!)));
 	}
 
+	// the window's check at a start, with the weekly check not yet due, keeps the time of the last query (else it never becomes due)
+	[Fact]
+	public void CheckAtAStartThatIsNotDueKeepsTheLastQueryTime()
+	{
+		var settings = GedcomPublisher.Properties.Settings.Default;
+		DateTime last = DateTime.Now.AddDays(-3);
+		settings.upgrade_query_period = "per-week";
+		settings.upgrade_query_last = last;
+		using var form = new FormMain();
+		string log = AnswerMessages(() =>
+		{
+			typeof(FormMain).GetMethod("UpgradeQueryInBackground", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(form, null);
+			for (var clock = Stopwatch.StartNew(); !_log.GetEvents().Any(e => e.RenderedMessage.Contains("no query due")) && clock.ElapsedMilliseconds < 20000; Thread.Sleep(20)) Application.DoEvents();
+			Application.DoEvents();
+		});
+
+		Assert.Contains("(3 days ago, per-week, no query due)", log);
+		Assert.Equal(last, settings.upgrade_query_last);
+	}
+
 	[Fact]
 	public void DownloadButtonFetchesTheRemoteImagesOfAGedcomAndSkipsOneAlreadyThere()
 	{

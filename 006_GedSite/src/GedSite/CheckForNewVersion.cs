@@ -58,7 +58,7 @@ namespace GedSite
             return s;
         }
 
-        public static void QueryUpgrade(string period, DateTime lastChecked, Version currentVersion, Action upgradeAvailableHandler)
+        public static bool QueryUpgrade(string period, DateTime lastChecked, Version currentVersion, Action upgradeAvailableHandler)
         {
             var days = (DateTime.Now - lastChecked).Days;
             var message = $"Last query was {lastChecked.ToString()} ({days.ToString()} days ago, {period}";
@@ -97,6 +97,7 @@ namespace GedSite
             {
                 HttpRequest.GetAsync(GetUrl(currentVersion), (response) => UpgradeQueryHandler(response, upgradeAvailableHandler));
             }
+            return doQuery;
         }
 
         private static void UpgradeQueryHandler(string response, Action upgradeAvailableHandler)

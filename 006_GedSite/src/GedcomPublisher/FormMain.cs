@@ -880,8 +880,10 @@ namespace GedcomPublisher
             Version currentVersion = ProgramVersion.Version;
             string period = Properties.Settings.Default.upgrade_query_period;
             DateTime last = Properties.Settings.Default.upgrade_query_last;
-            CheckForNewVersion.QueryUpgrade(period, last, currentVersion, new Action(ShowUpgradeAvailableButton));
-            Properties.Settings.Default.upgrade_query_last = DateTime.Now;
+            if (CheckForNewVersion.QueryUpgrade(period, last, currentVersion, new Action(ShowUpgradeAvailableButton)))
+            {
+                Properties.Settings.Default.upgrade_query_last = DateTime.Now;
+            }
         }
 
         private void ShowUpgradeAvailableButton()

@@ -199,6 +199,8 @@ namespace GedSite.Variables
                         break;
                 }
             }
+            _mapLinks       = appContext.OutputContext.MapLinks;
+            _placeFormatter = new FormatPlaceStandard(_noDetail);
             if (getPlace == GetPlaceFull)
             {
                 if (_partNames.Count == 1)
@@ -222,10 +224,8 @@ namespace GedSite.Variables
                     return;
                 }
 
-                _mapLinks       = appContext.OutputContext.MapLinks;
                 _includePlaceLink = true;
             }
-            _placeFormatter = new FormatPlaceStandard(_noDetail);
         }
 
         public override string GetTagValue(FormatterContext context, Participant participant, Tag tag)
