@@ -276,7 +276,7 @@ namespace GedSite
             }
         }
 
-        private static string XPathLiteral(string value)
+        internal static string XPathLiteral(string value)
         {
             value = value ?? String.Empty;
             if (value.IndexOf('\'') == -1)

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using CalnoVia.Xml;
+using GedSite;
 
 namespace GedcomPublisher
 {
@@ -46,7 +47,7 @@ namespace GedcomPublisher
 				string templateKey = templateTrans.GetAttribute(kKeyAttribute);
 				string templateName = GetName(templateTrans);
 				
-				string selectExisting = string.Format(kSelectExistingToolByName, ToXPathLiteral(templateKey), ToXPathLiteral(templateName));
+				string selectExisting = string.Format(kSelectExistingToolByName, OutputContext.XPathLiteral(templateKey), OutputContext.XPathLiteral(templateName));
 				if (userParent.SelectSingleElement(selectExisting) == null)
 				{
 					adds.Add(templateTrans);
@@ -73,19 +74,6 @@ namespace GedcomPublisher
 
             return nameElement.GetAttribute(kValueAttribute);
         }
-
-		private static string ToXPathLiteral(string value)
-		{
-			if (!value.Contains("'"))
-			{
-				return "'" + value + "'";
-			}
-			if (!value.Contains("\""))
-			{
-				return "\"" + value + "\"";
-			}
-			return "concat('" + value.Replace("'", "', \"'\", '") + "')";
-		}
 
 		private void AddElement(XmlDocument master, XmlElement tranElement)
 		{
